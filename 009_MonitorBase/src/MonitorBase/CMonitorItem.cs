@@ -1,0 +1,121 @@
+using System;
+using LibXml;
+
+namespace MonitorBase
+{
+    /// <summary>
+    /// 作成対象となる監視の親
+    /// BOM標準監視はx4xでの使用実績があるため、プロパティはメソッド使用せずx4xで使用したものを継続しました。
+    /// </summary>
+    public class CMonitorItem
+    {
+        /// <summary>
+        /// Each property reads or writes its node directly in the loaded XML, so setters take
+        /// effect on the next Save or SaveAs.
+        /// </summary>
+        private readonly string ROOT_XPATH = "MonitorItem";
+        private readonly string TYPE_XPATH = "Type";
+        private readonly string OBJECTNAME_XPATH = "ObjectName";
+        private readonly string NAME_XPATH = "Name";
+        private readonly string ENABLED_XPATH = "Enabled";
+
+        private readonly LibXml.XmlFile m_objXml= new LibXml.XmlFile();
+
+        //ロードしたファイルパス保存用
+        private string  m_Path;
+        public string FilePath { get { return m_Path; } }
+
+        public string Type
+        {
+            get
+            {
+                string[] objectNameXpath = { ROOT_XPATH, TYPE_XPATH };
+                return m_objXml.ReadNodeValue(objectNameXpath);
+            }
+            set
+            {
+                string[] objectNameXpath = { ROOT_XPATH, TYPE_XPATH };
+                m_objXml.WriteNodeValue(objectNameXpath, value);
+            }
+        }
+
+        public string Name
+        {
+            get
+            {
+                string[] valueXpath = { ROOT_XPATH, NAME_XPATH };
+                return m_objXml.ReadNodeValue(valueXpath);
+            }
+            set
+            {
+                string[] valueXpath = { ROOT_XPATH, NAME_XPATH };
+                m_objXml.WriteNodeValue(valueXpath, value);
+            }
+        }
+        public string ObjectName
+        {
+            get
+            {
+                string[] objectNameXpath = { ROOT_XPATH, OBJECTNAME_XPATH };
+                return m_objXml.ReadNodeValue(objectNameXpath);
+            }
+            set
+            {
+                string[] objectNameXpath = { ROOT_XPATH, OBJECTNAME_XPATH };
+                m_objXml.WriteNodeValue(objectNameXpath, value);
+            }
+        }
+        public string Enabled
+        {
+            get
+            {
+                string[] objectNameXpath = { ROOT_XPATH, ENABLED_XPATH };
+                return m_objXml.ReadNodeValue(objectNameXpath);
+            }
+            set
+            {
+                string[] objectNameXpath = { ROOT_XPATH, ENABLED_XPATH };
+                m_objXml.WriteNodeValue(objectNameXpath, value);
+            }
+        }
+
+        public CMonitorItem()
+        {
+
+        }
+
+
+        /// <summary>
+        /// The path is kept for logging and for Save, which writes back to this file.
+        /// </summary>
+        public void Load(string monitorXmlPath)
+        {
+            m_Path = monitorXmlPath;
+            m_objXml.Load(monitorXmlPath);
+        }
+
+        /// <summary>
+        /// Always returns true; failures surface only as exceptions.
+        /// </summary>
+        public bool SaveAs(string strFilePath)
+        {
+            m_objXml.SaveAs(strFilePath);
+            return true;
+        }
+        public bool Save()
+        {
+            m_objXml.Save();
+            bool bRet = true;
+            return bRet;
+        }
+
+        public string CMonTostring()
+        {
+            string copyText = $"監視種別:{Type}" +
+                    $"\n監視項目名:{ Name}" +
+                    $"\nオブジェクト名:{ ObjectName}" +
+                    $"\n";
+            return copyText;
+        }
+    }
+}
