@@ -43,6 +43,12 @@ namespace Common
             _ParamMap[paramName].Add(value);
         }
 
+        // パラメータ追加(値なし)
+        public void AddParam(string paramName)
+        {
+            AddParam(paramName, (string)null);
+        }
+
         // パラメータ追加
         public void AddParam(string paramName, int value)
         {

@@ -280,9 +280,8 @@ namespace Common
         /// <param name="args"></param>
         public virtual bool ParseArgument(string[] args)
         {
-            // Checks run in a fixed order and record errors in ErrorMessages as they go.
-            // ErrorMessages.Add throws on a duplicate key, so each option name may be reported at
-            // most once per parse.
+            // Checks run in a fixed order and record errors in ErrorMessages as they go. Each
+            // option name is reported at most once per parse: the first error for it is kept.
             var cmd = new CommandLine(args);
 
             var result = true;
@@ -411,7 +410,7 @@ namespace Common
 
             // Each frx value is resolved against DesignDir, so DesignDir must be set first by
             // LoadConf. A missing file is reported and skipped while the remaining paths are still
-            // checked. Two missing files cause a duplicate-key exception in SetInvalid.
+            // checked. Only the first missing file is reported.
             if (cmd.HasParam(PARAM_FRX_PATH))
             {
                 // frxパス
@@ -441,8 +440,7 @@ namespace Common
 
 
             // The parent folder is created, and any existing file at OutPath is deleted up front
-            // so a fresh output is written. When both steps fail, the second SetException for the
-            // same key throws.
+            // so a fresh output is written. When both steps fail, the first error is reported.
             if (cmd.HasParam(PARAM_OUT_PATH))
             {
                 // 出力パス                
@@ -511,7 +509,7 @@ namespace Common
             else if (cmd.HasParam(PARAM_REPORT_SERVER_DB_USERPLAIN))
             {
                 // レポートサーバデータベースﾕｰｻﾞ
-                this.RDB.User = cmd.GetValue(PARAM_REPORT_SERVER_DB_USERPLAIN);
+                this.RDB.UserPlain = cmd.GetValue(PARAM_REPORT_SERVER_DB_USERPLAIN);
             }
             if (cmd.HasParam(PARAM_REPORT_SERVER_DB_PASS))
             {
@@ -728,24 +726,26 @@ namespace Common
         }
 
         /// <summary>
-        /// Each error is keyed by option name; adding a second error with the same key throws
-        /// ArgumentException.
+        /// Each error is keyed by option name; a second error with the same key is not added.
         /// </summary>
         protected void SetInvalid(string key, string value)
         {
             var msg = string.Format(this.InvalidMsgFormat, key, value);
-            this.ErrorMessages.Add(key, msg);
+            this.SetException(key, msg);
         }
 
         protected void SetNotSpecified(string key)
         {
             var msg = string.Format(this.NotSpecifiedMsgFormat, key);
-            this.ErrorMessages.Add(key, msg);
+            this.SetException(key, msg);
         }
 
         protected void SetException(string key, string msg)
         {
-            this.ErrorMessages.Add(key, msg);
+            if (!this.ErrorMessages.ContainsKey(key))
+            {
+                this.ErrorMessages.Add(key, msg);
+            }
         }
         #endregion Method
 
