@@ -92,7 +92,7 @@ namespace SelteRa
         {
             // The client is disposed only at finalization, so a client that is not replaced keeps
             // its resources until the object is collected.
-            if (this.Client != null)
+            if (this.Client != null && !System.Environment.HasShutdownStarted)
             {
                 this.Client.Dispose();
             }
