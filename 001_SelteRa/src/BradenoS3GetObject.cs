@@ -32,7 +32,7 @@ namespace SelteRa
         {
             try
             {
-                using (GetObjectResponse response = _s3.Client.GetObject(getReq))
+                using (GetObjectResponse response = _s3.Client.GetObject(new GetObjectRequest { BucketName = getReq.BucketName, Key = getReq.Key }))
                 {
                     // The response is disposed after writing, which closes the stream; the file at
                     // dest is written by the SDK.

@@ -42,7 +42,7 @@ namespace SelteRa
             try
             {
                 // FilePath set by BradenoS3PutObjectRequest is uploaded as one object.
-                _s3.Client.PutObject(request);
+                _s3.Client.PutObject(new PutObjectRequest { BucketName = request.BucketName, Key = request.Key, FilePath = request.FilePath });
 
 
             }
@@ -83,7 +83,7 @@ namespace SelteRa
 
             // Step 1: build and Initiate a multipart upload
             InitiateMultipartUploadResponse initResponse =
-                        _s3.Client.InitiateMultipartUpload(request);
+                        _s3.Client.InitiateMultipartUpload(new InitiateMultipartUploadRequest { BucketName = request.BucketName, Key = request.Key });
 
             // Part count is the ceiling of Size / PartSize. For 25 MB with 10 MB parts that is 3
             // parts at offsets 0, 10 and 20 MB.
