@@ -20,7 +20,7 @@ namespace FRDesignCore
         {
             get
             {
-                return Process.GetCurrentProcess().MainModule.FileName;
+                return Path.Combine(AppDomain.CurrentDomain.BaseDirectory, AppDomain.CurrentDomain.FriendlyName);
             }
         }
 
