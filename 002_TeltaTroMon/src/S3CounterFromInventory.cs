@@ -17,10 +17,10 @@ namespace TeltaTroMon
         //オブジェクトカウンターは静的
         #region メンバ変数定義
         private static SelteRaLogger _logger;
-        private static TeltaTro _s3;
+        private static Teltatro _s3;
         private static Parameter _param;
         private static string _downloadRootPath;
-        private static BomBucketInventoryConfigurations _inventoryConfigs;
+        private static BradenoBucketInventoryConfigurations _inventoryConfigs;
         
         /// <summary>
         /// _total counts inventory configurations read, _count counts objects and _size totals
@@ -56,7 +56,7 @@ namespace TeltaTroMon
         #endregion
 
         //リクエストAPIから呼ばれる引数にロガーがないのでロガーを変数に保存しておいてあとで使用する
-        public S3CounterFromInventory(TeltaTro s3, Parameter param, SelteRaLogger logger)
+        public S3CounterFromInventory(Teltatro s3, Parameter param, SelteRaLogger logger)
         {
             _s3 = s3;
             _param = param;
@@ -101,7 +101,7 @@ namespace TeltaTroMon
         }
 
         //バケット、インベントリIDでインベントリコンフィグを作る
-        private int SetInventoryConfigById(string bucket, ref BomBucketInventoryConfigurations inventoryConfigs)
+        private int SetInventoryConfigById(string bucket, ref BradenoBucketInventoryConfigurations inventoryConfigs)
         {
             _logger.WriteLog("set inventory id list start");
 
@@ -140,7 +140,7 @@ namespace TeltaTroMon
         }
 
         //バケット、インベントリパスでインベントリコンフィグを作る
-        private int SetInventoryConfigByPath(string bucket, ref BomBucketInventoryConfigurations inventoryConfigs)
+        private int SetInventoryConfigByPath(string bucket, ref BradenoBucketInventoryConfigurations inventoryConfigs)
         {
             _logger.WriteLog("set inventory directory list start");
 
@@ -175,7 +175,7 @@ namespace TeltaTroMon
         //バケット名でインベントリコンフィグをセットする
         private int SetInventoryConfigs(string bucket)
         {
-            _inventoryConfigs = new BomBucketInventoryConfigurations(_s3, bucket);
+            _inventoryConfigs = new BradenoBucketInventoryConfigurations(_s3, bucket);
 
             int count = 0;
 
@@ -193,7 +193,7 @@ namespace TeltaTroMon
         }
 
         //最新のインベントリのManifestをダウンロードする
-        private void DownloadInventoryManifest(string bucket, BomInventoryConfiguration config, BomS3GetObject getobj, string downloadPath, ref DownloadInventory inventory)
+        private void DownloadInventoryManifest(string bucket, BradenoInventoryConfiguration config, BradenoS3GetObject getobj, string downloadPath, ref DownloadInventory inventory)
         {
             try
             {
@@ -204,7 +204,7 @@ namespace TeltaTroMon
 
                 if (!File.Exists(downloadmanifestFile))
                 {
-                    BomS3GetObjectRequest request = new BomS3GetObjectRequest(bucket, config.InventoryDirKey + config.LatestManifestFolderName + "/manifest.json");
+                    BradenoS3GetObjectRequest request = new BradenoS3GetObjectRequest(bucket, config.InventoryDirKey + config.LatestManifestFolderName + "/manifest.json");
                     getobj.GetObject(request, downloadmanifestFile);
                 }
                 else
@@ -228,7 +228,7 @@ namespace TeltaTroMon
         }
 
         //インベントリのFileリストに書かれたインベントリファイルをダウンロードする
-        private void DownloadInventoryFile(string bucket, BomS3GetObject getobj, InventoryFile file, string downloadInventoryPath)
+        private void DownloadInventoryFile(string bucket, BradenoS3GetObject getobj, InventoryFile file, string downloadInventoryPath)
         {
             // A "_FAILED" marker beside the target means the last attempt broke, so the file is
             // fetched again even though a partial copy exists.
@@ -238,7 +238,7 @@ namespace TeltaTroMon
             {
                 try
                 {
-                    BomS3GetObjectRequest request = new BomS3GetObjectRequest(bucket, file.key);
+                    BradenoS3GetObjectRequest request = new BradenoS3GetObjectRequest(bucket, file.key);
                     getobj.GetObject(request, downloadInventoryPath);
 
                     if (File.Exists(failedFile))
@@ -332,7 +332,7 @@ namespace TeltaTroMon
 
                 _logger.WriteLog("download inventory manifest start");
 
-                BomS3GetObject _getobj = new BomS3GetObject(_s3);
+                BradenoS3GetObject _getobj = new BradenoS3GetObject(_s3);
 
                 //インベントリファイルのManifestをダウンロードする
                 //   └manifest.json
@@ -362,7 +362,7 @@ namespace TeltaTroMon
                 for (int i = 0; i < _listDownloadInventory.Count(); i++)
                 {
                     //Maniefestをロード
-                    BomS3InventoryManifest inventoryManifest = new BomS3InventoryManifest(_listDownloadInventory[i].DownloadManifestFilePath);
+                    BradenoS3InventoryManifest inventoryManifest = new BradenoS3InventoryManifest(_listDownloadInventory[i].DownloadManifestFilePath);
 
                     _listDownloadInventory[i].Manifest = inventoryManifest;
 
@@ -437,7 +437,7 @@ namespace TeltaTroMon
                         strKey = strKey.EndsWith("/") ? strKey : strKey + "/";
                     }
 
-                    using (BomS3InventoryGetInfo info = new BomS3InventoryGetInfo(
+                    using (BradenoS3InventoryGetInfo info = new BradenoS3InventoryGetInfo(
                                                                     inventory.ListDecompressInventoryFilePath,
                                                                     inventory.Manifest.Manifest.fileSchema,
                                                                     _param.GetValue("type"),
@@ -541,7 +541,7 @@ namespace TeltaTroMon
                     {
                         // Each old manifest is read before its folder is removed, to find which
                         // data and decompressed files belong to it.
-                        BomS3InventoryManifest manifest = new BomS3InventoryManifest(dir.FullName + "\\manifest.json");
+                        BradenoS3InventoryManifest manifest = new BradenoS3InventoryManifest(dir.FullName + "\\manifest.json");
 
                         foreach (var file in manifest.Manifest.files)
                         {

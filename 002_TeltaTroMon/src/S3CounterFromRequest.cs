@@ -15,7 +15,7 @@ namespace TeltaTroMon
         //オブジェクトカウンターは静的
         #region メンバ変数定義
         private static SelteRaLogger _logger;
-        private static TeltaTro _s3;
+        private static Teltatro _s3;
         private static Parameter _param;
         private static int _total;
         private static Int64 _count;
@@ -48,7 +48,7 @@ namespace TeltaTroMon
         #endregion
 
         //リクエストAPIから呼ばれる引数にロガーがないのでロガーを変数に保存しておいてあとで使用する
-        public S3CounterFromRequest(TeltaTro s3, Parameter param, SelteRaLogger logger)
+        public S3CounterFromRequest(Teltatro s3, Parameter param, SelteRaLogger logger)
         {
             _s3 = s3;
             _param = param;
@@ -75,7 +75,7 @@ namespace TeltaTroMon
         }
 
         //オブジェクトリストを出力する
-        private void OutputList(string bucket, BomS3ObjectListGetInfo objlist)
+        private void OutputList(string bucket, BradenoS3ObjectListGetInfo objlist)
         {
             if(string.IsNullOrEmpty(_listDir))
             {
@@ -138,7 +138,7 @@ namespace TeltaTroMon
                 #region メインプロセス
                 _logger.WriteLog("request get object list start");
 
-                using (BomS3ObjectListGetInfo info = new BomS3ObjectListGetInfo(
+                using (BradenoS3ObjectListGetInfo info = new BradenoS3ObjectListGetInfo(
                                                                      _s3,
                                                                      bucket,
                                                                      strPrefix,

@@ -151,7 +151,7 @@ namespace TeltaTroMon
                     // segment, so it is rejected before any request is made.
                     if (objectkey.StartsWith("/") || objectkey.Contains("//"))
                     {
-                        string message = string.Format(Properties.Resources.ERROR_INVALID_PARAM_S3_FOLDER);
+                        string message = string.Format(Properties.Resources.ERROR_INVALID_PARAM_S3_FOLDER, objectkey);
                         OutputStream(message);
                         logger.WriteLog(message);
                         return Constants.RTNCODE_BOOTPARAM_ERROR;
@@ -244,7 +244,7 @@ namespace TeltaTroMon
                     logger.WriteLog("AWS S3 setting start");
                     // Built with the decrypted credentials; the proxy must be set before
                     // SetS3Client creates the client.
-                    SelteRa.TeltaTro s3 = new SelteRa.TeltaTro(cryptAccesskeyid, cryptSeacretkey, param.GetValue(Constants.PARAM_NAME_REGION));
+                    SelteRa.Teltatro s3 = new SelteRa.Teltatro(cryptAccesskeyid, cryptSeacretkey, param.GetValue(Constants.PARAM_NAME_REGION));
                     if (proxy != null)
                     {
                         s3.SetProxy(proxy);
@@ -272,7 +272,7 @@ namespace TeltaTroMon
                     }
                     else
                     {
-                        var buck = new SelteRa.BomS3BucketListGetInfo(s3);
+                        var buck = new SelteRa.BradenoS3BucketListGetInfo(s3);
                         // No buckets found counts as its own error with exit code 2.
                         if (buck.GetInfo(true) == 0)
                         {
