@@ -439,7 +439,7 @@ namespace BomEasySettingInstaller
 
                 //監視項目全般の規定値,config設定値を取得
                 Logger.Logger.Instance.Trace("監視項目全般の規定値,config設定値を読み込みます。");
-                MonitorValue monitorValue = new MonitorValue
+                MonitorSetting.MonitorValue monitorValue = new MonitorSetting.MonitorValue
                 {
                     InstancePath = controlvalue.cBOM_INSTANCE_PATH, //インスタンス配下に作成するフォルダーパス
                     InstanceMonitorPath = controlvalue.cBOM_INSTANCE_MONITOR_PATH, //インスタンス配下のmonitorフォルダーパス
@@ -805,7 +805,7 @@ namespace BomEasySettingInstaller
         {
             bool FnBomInstall = true;
             //常駐サービスのインストールディレクトリのデフォルト値
-            string installDir = "\"" + Drive + "\\" + controlvalue.cINSTALL_DIR_COMPANY_NAME + "\\\"";
+            string installDir = "\"" + Drive + "\\" + controlvalue.cINSTALL_DIR_COMPANY_NAME + "\"";
             //インストーラーのインストールログファイルパス
             string msiLogPath = Path.Combine(LogFolderPath, "installer.log");
             //インストールオプションを取得

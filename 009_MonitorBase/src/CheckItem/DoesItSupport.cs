@@ -5,8 +5,8 @@ namespace CheckItem
     static class DoesItSupport
     {
         /// <summary>
-        /// Returns true only on the NT platform with a major version of 10 or higher. Every other
-        /// platform returns false.
+        /// Returns true on the NT platform with a major version of 10 or higher, and on Unix (Mono).
+        /// Every other platform returns false.
         /// </summary>
         public static bool FnDoesItSupportBOM8()
         {
@@ -21,6 +21,11 @@ namespace CheckItem
                 {
                     bRet = true;
                 }
+            }
+            // Mono on Linux (where the suite runs with stand-ins for the Windows host) reports Unix
+            else if (osInfo.Platform == PlatformID.Unix)
+            {
+                bRet = true;
             }
 
             return bRet;

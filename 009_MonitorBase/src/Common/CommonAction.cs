@@ -88,10 +88,10 @@ namespace Common
         /// <returns></returns>
         public static string FnMakeCounterPath(string CounterPath, string instance)
         {
-            // The pattern is greedy, so everything up to the last backslash is replaced. For
-            // example, with instance "C:", "\\h\\Disk\\Free" becomes "(C:)Free".
-            string targetStr = @"(.*)\\";
-            string replacementStr = @"(" + instance + ")";
+            // The bracketed instance before the last backslash is replaced. For example, with
+            // instance "D:", "\\LogicalDisk(C:)\\% Free Space" becomes "\\LogicalDisk(D:)\\% Free Space".
+            string targetStr = @"\(.*\)\\";
+            string replacementStr = @"(" + instance + @")\";
             string replaceCounterPath = System.Text.RegularExpressions.Regex.Replace(CounterPath, targetStr, replacementStr);
             return replaceCounterPath;
         }

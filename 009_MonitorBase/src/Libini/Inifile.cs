@@ -36,8 +36,7 @@ namespace Libini
             if (Common.CommonAction.FnFileCheck(strFileName))
             {
                 var wholeText = File.ReadAllText(strFileName);
-                // Splits on LF only. Any CR left on a line ends up in the value, because only the
-                // key has CR removed.
+                // Splits on LF only; the CR of a CRLF file is removed from the key and the value.
                 m_arrLines = wholeText.Split('\n');
                 FileLoaded = true;
                 m_FilePath = strFileName;
@@ -72,6 +71,7 @@ namespace Libini
                             strKeyName = strKeyName.Replace("\r", "");
                             //　;以降の文を空白に置換する場合はこの次の行を使用 
                             strValue = Regex.Replace(strValue, ";.*$", "");
+                            strValue = strValue.Replace("\r", "");
                             // A key that appears twice in the same section makes Add throw, and
                             // the rest of Load is not run.
                             m_dic.Add(strKeyName, strValue);

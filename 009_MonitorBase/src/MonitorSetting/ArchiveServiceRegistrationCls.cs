@@ -121,7 +121,7 @@ namespace MonitorSetting
             {
                 result = true;
                 //サービス障害時の回復設定
-                setCommand = "Sc failure \"" + serviceName + "\" reset= 0 actions= restart/60000restart/60000/none/60000";
+                setCommand = "Sc failure \"" + serviceName + "\" reset= 0 actions= restart/60000/restart/60000/none/60000";
                 int retCode = CommonAction.FnCommandLog(setCommand);
                 if (retCode != 0)
                 {

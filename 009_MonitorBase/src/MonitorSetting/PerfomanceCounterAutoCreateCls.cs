@@ -54,8 +54,7 @@ namespace MonitorSetting
             Logger.Logger.Instance.Debug("監視項目一覧取得成功");
             int monCount = orgMon.Count;
             Logger.Logger.Instance.Debug($"監視項目数 : {orgMon.Count}");
-            // The bound is monCount - 1, so the last monitor in orgMon is never examined.
-            for (var il = 0; il < monCount - 1; il++)
+            for (var il = 0; il < monCount; il++)
             {
                 var mon = orgMon[il];
                 //パフォーマンスカウンタの監視
@@ -103,15 +102,11 @@ namespace MonitorSetting
                                 {
                                     //Check状態を取得
                                     var isChecked = Container.IsGetCheckObjectExist(instance);
-                                    // Null means not seen yet; only an existing false is rewritten
-                                    // as false, so an earlier true is never cleared here and an
-                                    // unseen instance gets no entry from this branch.
-                                    if (isChecked != null)
+                                    // Null means not seen yet: it is marked false (to create); an
+                                    // earlier true is never cleared here.
+                                    if (isChecked != true)
                                     {
-                                        if (isChecked == false)
-                                        {
-                                            Container.IsSetCheckObjectExist(instance, false);
-                                        }
+                                        Container.IsSetCheckObjectExist(instance, false);
                                     }
                                 }
 
@@ -176,7 +171,7 @@ namespace MonitorSetting
                             // already changed value.
                             container.FirstMonitor.Enabled = "true";
                             //310181 監視名称が長いため切り捨て
-                            string monitorName = Condition.MonitorPerfName(subKey, int.Parse(key));
+                            string monitorName = Condition.MonitorPerfName(subKey, ik + 1);
                             // Example: a 200-character name is cut to its first 127 characters;
                             // this counts chars, not bytes.
                             container.FirstMonitor.Name = monitorName.Length > MONITOR_NAME_MAX_LENGTH ? monitorName.Substring(0, MONITOR_NAME_MAX_LENGTH) : monitorName;
@@ -200,13 +195,13 @@ namespace MonitorSetting
         {
             string instanceRegEx = "\\((.*?)\\)";
             var instanceMatchResult = Regex.Matches(counterPath, instanceRegEx);
-            // Matches[0] throws when the path has no parentheses. The returned value includes the
-            // brackets, e.g. "(C:)".
-            if (string.IsNullOrWhiteSpace(instanceMatchResult[0].Value))
+            // Matches[0] throws when the path has no parentheses. The returned value is the text
+            // inside the brackets, e.g. "C:".
+            if (string.IsNullOrWhiteSpace(instanceMatchResult[0].Groups[1].Value))
             {
                 return "";
             }
-            return instanceMatchResult[0].Value;
+            return instanceMatchResult[0].Groups[1].Value;
         }
 
         private string FnGetCounterFromCounterPath(string counterPath)
