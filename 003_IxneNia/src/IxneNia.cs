@@ -195,7 +195,7 @@ namespace IxneNia {
                     #region "AWS S3設定"
                     logger.WriteLog("AWS S3 setting start");
 
-                    TeltaTro s3 = new TeltaTro(
+                    Teltatro s3 = new Teltatro(
                         accessIdRaw,
                         secretKeyRaw,
                         param.GetValue(Constants.PARAM_NAME_REGION)
@@ -246,7 +246,7 @@ namespace IxneNia {
 
                     long success_count = 0;
                     long failed_count = 0;
-                    var s3object = new BomS3PutObject(s3);
+                    var s3object = new BradenoS3PutObject(s3);
                     String bucket = param.GetValue(Constants.PARAM_NAME_BUCKET);
 
                     if(toFolder.Length > 0) {
@@ -255,9 +255,9 @@ namespace IxneNia {
 
                         for(int i = 0; i < folderparts.Count(); i++) {
                             key = key + folderparts[i] + "/";
-                            if(!SelteRa.TeltaTroCommon.IsExistS3Object(s3, bucket, key)) {
+                            if(!SelteRa.TeltatroCommon.IsExistS3Object(s3, bucket, key)) {
                                 try {
-                                    BomS3PutObjectRequest folderquest = new BomS3PutObjectRequest(
+                                    BradenoS3PutObjectRequest folderquest = new BradenoS3PutObjectRequest(
                                         bucket,
                                         key,
                                         null
@@ -296,7 +296,7 @@ namespace IxneNia {
                         String upfilefullname = upfile.FromUploadFile;
 
                         if(!GetBoolParam(param, Constants.PARAM_NAME_OVERWRITE, false) &&
-                            TeltaTroCommon.IsExistS3Object(s3, bucket, putkey)) {
+                            TeltatroCommon.IsExistS3Object(s3, bucket, putkey)) {
                             //すでにS3にオブジェクトが格納されている場合(上書きフラグOFF)
                             logger.WriteLog("This file already exists. This uploading skipped. [LOCAL : {0}] [AWS S3 BUCKET : {1}] [AWS S3 KEY : {2}]",
                                 upfilefullname, bucket, putkey);
@@ -312,7 +312,7 @@ namespace IxneNia {
                             //ファイルサイズを取得
                             if(upfile.Size <= Constants.MULTIUPLOAD_SIZE_MB * Math.Pow(2, 20)) {
                                 //単純アップロード
-                                var quest = new BomS3PutObjectRequest(
+                                var quest = new BradenoS3PutObjectRequest(
                                     bucket,
                                     putkey,
                                     upfilefullname
@@ -343,7 +343,7 @@ namespace IxneNia {
 
                                 logger.WriteLog("multipart upload [SIZE : {0}byte] [PART SIZE : {1}byte]", upfile.Size.ToString(), partSize.ToString());
 
-                                var quest = new BomS3PutObjectMultipartRequest(
+                                var quest = new BradenoS3PutObjectMultipartRequest(
                                     bucket,
                                     putkey,
                                     upfilefullname,

@@ -197,7 +197,7 @@ namespace IxneNia
 
             // ファイルリストの取得
             files.AddRange(getFileInfoList(new DirectoryInfo(folder), searchPattern)
-                .Select(o => o.FullName)
+                .Select(o => o.FullName.Replace(Path.DirectorySeparatorChar, '\\'))
                 .ToList());
 
             // 戻り値の生成
