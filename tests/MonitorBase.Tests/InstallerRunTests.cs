@@ -137,5 +137,47 @@ namespace MonitorBase.Tests
                 Assert.Contains("<InterVal>60</InterVal>", arc);
             }
         }
+
+        [Fact]
+        public void InstalledProductEndsWith4BeforeInstalling()
+        {
+            string key = Path.Combine(root, "registry", "LocalMachine", "software", "microsoft", "windows", "currentversion", "uninstall", ProductCode.ToLowerInvariant());
+            Directory.CreateDirectory(key);
+            File.WriteAllText(Path.Combine(key, "values.xml"), "<values>\n</values>\n");
+
+            Assert.Equal(4, Run());
+            Assert.DoesNotContain("msiexec", Commands);
+        }
+
+        [Fact]
+        public void MissingInstallerEndsWith21()
+        {
+            File.Delete(Path.Combine(App, "Installer", "BOM8.msi"));
+
+            Assert.Equal(21, Run());
+            Assert.Equal("", Commands);
+        }
+
+        [Fact]
+        public void MissingLicenceFileEndsWith11BeforeThatInstanceIsCreated()
+        {
+            File.Delete(Path.Combine(App, "License", "server01"));
+
+            Assert.Equal(11, Run());
+            Assert.Contains("msiexec /i ", Commands);
+            Assert.DoesNotContain("-i:server01", Commands);
+            Assert.DoesNotContain("MxSysConf", Commands);
+        }
+
+        [Fact]
+        public void FailingCustomHookEndsWith1()
+        {
+            Write(@"custom\CreateInstanceBefore.bat", "exit 3\n");
+
+            Assert.Equal(1, Run());
+            Assert.Contains("cmd /c " + Path.Combine(App, "custom", "CreateInstanceBefore.bat"), Commands);
+            Assert.Contains("msiexec /i ", Commands);
+            Assert.DoesNotContain("BomCmdInstance", Commands);
+        }
     }
 }
