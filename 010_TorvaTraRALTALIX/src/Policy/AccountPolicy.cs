@@ -1,3 +1,4 @@
+using TorvaTra.RALTALIX.CustomExtensions;
 using TorvaTra.RALTALIX.System32;
 using System.Collections.Generic;
 

@@ -12,6 +12,21 @@ namespace TorvaTra.RALTALIX.RegistryAccess
     /// </summary>
     public static class RegInstalledProgram
     {
+        /// <summary>
+        /// Value names of an Uninstall entry.
+        /// </summary>
+        public static class RegValueName
+        {
+            public const string UninstallString = "UninstallString";
+            public const string Language = "Language";
+            public const string Comments = "Comments";
+            public const string HelpLink = "HelpLink";
+            public const string URLUpdateInfo = "URLUpdateInfo";
+            public const string DisplayIcon = "DisplayIcon";
+            public const string Version = "Version";
+            public const string QuietUninstallString = "QuietUninstallString";
+        }
+
         // 32bit and other application install target.
         private const string PathUninstall = @"SOFTWARE\Microsoft\Windows\CurrentVersion\Uninstall";
 

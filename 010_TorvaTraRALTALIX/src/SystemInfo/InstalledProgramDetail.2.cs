@@ -14,40 +14,25 @@ namespace TorvaTra.RALTALIX.SystemInfo
     /// One Uninstall registry entry with every value kept as a string. The constructor never sets
     /// InstallLocation.
     /// </summary>
-    public class InstalledProgramDetail
+    public partial class InstalledProgramDetail
     {
         #region [ Constructors ]
 
-        public InstalledProgramDetail()
+        private void SetDetails(Dictionary<string, string> regValues)
         {
-        }
-
-        public InstalledProgramDetail(Dictionary<string, string> regValues)
-        {
-            EstimatedSize = regValues.GetValueOrDefault(RegInstalledProgram.RegValueName.EstimatedSize);
-			DisplayVersion = regValues.GetValueOrDefault(RegInstalledProgram.RegValueName.DisplayVersion);
-			InstallDate = regValues.GetValueOrDefault(RegInstalledProgram.RegValueName.InstallDate);
 			UninstallString = regValues.GetValueOrDefault(RegInstalledProgram.RegValueName.UninstallString);
-			Publisher = regValues.GetValueOrDefault(RegInstalledProgram.RegValueName.Publisher);
 			Language = regValues.GetValueOrDefault(RegInstalledProgram.RegValueName.Language);
-			DisplayName = regValues.GetValueOrDefault(RegInstalledProgram.RegValueName.DisplayName);
-			SystemComponent = regValues.GetValueOrDefault(RegInstalledProgram.RegValueName.SystemComponent);
 			Comments = regValues.GetValueOrDefault(RegInstalledProgram.RegValueName.Comments);
             HelpLink = regValues.GetValueOrDefault(RegInstalledProgram.RegValueName.HelpLink);
             URLUpdateInfo = regValues.GetValueOrDefault(RegInstalledProgram.RegValueName.URLUpdateInfo);
             DisplayIcon = regValues.GetValueOrDefault(RegInstalledProgram.RegValueName.DisplayIcon);
 			Version = regValues.GetValueOrDefault(RegInstalledProgram.RegValueName.Version);
             QuietUninstallString = regValues.GetValueOrDefault(RegInstalledProgram.RegValueName.QuietUninstallString);
-			ParentKeyName = regValues.GetValueOrDefault(RegInstalledProgram.RegValueName.ParentKeyName);
-			ParentDisplayName = regValues.GetValueOrDefault(RegInstalledProgram.RegValueName.ParentDisplayName);
-
         }
 
         #endregion
 
         #region [ Properties ]
-
-        public string EstimatedSize { get; set; }
 
         /// <summary>
         /// Null when EstimatedSize is empty or not a whole number in Int32 range.
@@ -135,19 +120,9 @@ namespace TorvaTra.RALTALIX.SystemInfo
 
         public string InstallLocation { get; set; }
 
-        public string DisplayVersion { get; set; }
-
-        public string InstallDate { get; set; }
-
         public string UninstallString { get; set; }
 
-        public string Publisher { get; set; }
-
         public string Language { get; set; }
-
-        public string DisplayName { get; set; }
-
-        public string SystemComponent { get; set; }
 
         public string Comments { get; set; }
 
@@ -160,10 +135,6 @@ namespace TorvaTra.RALTALIX.SystemInfo
         public string Version { get; set; }
 
         public string QuietUninstallString { get; set; }
-
-        public string ParentKeyName { get; set; }
-
-        public string ParentDisplayName { get; set; }
 
         #endregion
 

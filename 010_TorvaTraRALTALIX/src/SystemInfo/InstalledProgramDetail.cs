@@ -5,7 +5,7 @@ namespace TorvaTra.RALTALIX.SystemInfo {
     using TorvaTra.RALTALIX.RegistryAccess;
 
     /// <summary>Installed Program with detail informations</summary>
-    public class InstalledProgramDetail
+    public partial class InstalledProgramDetail
     {
         /// <summary>Installed Program with detail informations</summary>
         public InstalledProgramDetail() : this(null)
@@ -30,6 +30,7 @@ namespace TorvaTra.RALTALIX.SystemInfo {
             // padding compare equal when duplicates are removed.
             this.Publisher = dic.GetValueOrDefault("Publisher")?.TrimEnd('\0');
             this.InstallDate = dic.GetValueOrDefault("InstallDate");
+            this.SetDetails(dic);
         }
         /// <summary>SystemComponent</summary>
         public string SystemComponent { get; set; }

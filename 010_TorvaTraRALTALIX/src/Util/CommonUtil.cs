@@ -104,7 +104,7 @@ namespace TorvaTra.RALTALIX.Util
                     if (error.Length > 0)
                     {
                         error.Remove(0, Environment.NewLine.Length);
-                        string msg = string.Format(Resources.Msg_Err_ProccessError, fullpath) + "\r\n" + error.ToString();
+                        string msg = string.Format(Resources.Msg_Err_ProccessError, fullpath, process.ExitCode) + "\r\n" + error.ToString();
                         throw new ExternalProgramException(msg);
                     }
 
@@ -125,7 +125,7 @@ namespace TorvaTra.RALTALIX.Util
                 }
                 catch (Exception ex)
                 {
-                    string msg = string.Format(Resources.Msg_Err_ProccessError, fullpath);
+                    string msg = string.Format(Resources.Msg_Err_ProccessError, fullpath, ex.Message);
                     throw new ExternalProgramException(msg, ex);
                 }
                 finally
