@@ -324,4 +324,75 @@ namespace BomVmLogViewer
             EventType = eventType;
         }
     }
+
+    public class PerformanceChartTypeArgs : EventArgs
+    {
+        public enum Event
+        {
+            Reset,
+        }
+        public Int32 Index;
+        public Event EventType;
+        public List<string> UnitStringList;
+
+        public PerformanceChartTypeArgs(Int32 index, PerformanceChartTypeArgs.Event eventType, List<string> unitStringList)
+        {
+            Index = index;
+            EventType = eventType;
+            UnitStringList = unitStringList;
+        }
+    }
+
+    public class PerformanceChartArgs : EventArgs
+    {
+        public enum Event
+        {
+            Redrow,
+            Clear,
+        }
+        public Int32 Index;
+        public Event EventType;
+        public PerformanceInfo Info;
+
+        public PerformanceChartArgs(Int32 index, PerformanceChartArgs.Event eventType, PerformanceInfo? info)
+        {
+            Index = index;
+            EventType = eventType;
+            Info = info.GetValueOrDefault();
+        }
+    }
+
+    public class PerformanceTableArgs : EventArgs
+    {
+        public enum Event
+        {
+            Redrow,
+            Clear,
+        }
+        public Int32 Index;
+        public Event EventType;
+        public PerformanceInfo Info;
+
+        public PerformanceTableArgs(Int32 index, PerformanceTableArgs.Event eventType, PerformanceInfo? info)
+        {
+            Index = index;
+            EventType = eventType;
+            Info = info.GetValueOrDefault();
+        }
+    }
+
+    /// <summary>
+    /// 汎用イベント
+    /// </summary>
+    public class CustomEventArgs : EventArgs
+    {
+        public Delegate Method;
+        public object[] Arguments;
+
+        public CustomEventArgs(Delegate method, object[] arguments)
+        {
+            Method = method;
+            Arguments = arguments;
+        }
+    }
 }

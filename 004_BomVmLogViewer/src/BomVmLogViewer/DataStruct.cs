@@ -1,5 +1,5 @@
 using BomVmCommon;
-using BomVmCommon.ArchiveDb;
+using static BomVmCommon.ArchiveDb;
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms.DataVisualization.Charting;
@@ -60,6 +60,13 @@ namespace BomVmLogViewer
     }
     public struct TargetStatus
     {
+        // 電源状態 (runtime.powerState)
+        public enum GUEST_POWER_STATUS
+        {
+            POWEROFF = 0,
+            POWERON = 1,
+            SUSPEND = 2,
+        }
         public ViewTarget Target;
         public int PowerStatus;
         public TargetStatus(ViewTarget target, int powerStatus)

@@ -31,7 +31,7 @@ namespace BomVmLogViewer
             InitializeComponent();
 
             // 設定変更の排他制御を行う名称
-            String name = string.Format(@"Global\{1}BomVmLogViewer_Setting[{0}]", new WindowsIdentity(WindowsIdentity.GetCurrent().Token).User, "MUTEX_TORVATRA_BOM8_");
+            String name = string.Format(@"Global\{1}BomVmLogViewer_Setting[{0}]", Environment.UserName, "MUTEX_TORVATRA_BOM8_");
 
             // 変数追加
             // (リクエストマネージャよりも先に初期化を行うこと）

@@ -6,7 +6,6 @@ namespace BomVmLogViewer
 	using System.Windows.Forms;
 	using System.Windows.Forms.DataVisualization.Charting;
 	using BomVmCommon;
-	using BomVmCommon.EarlyWarning;
 	using System.Diagnostics.Contracts;
 	using System.Linq;
 

@@ -73,8 +73,8 @@ namespace BomVmLogViewer
                         if ( target.IsHostAgent() )
                         {
                             root = new TreeNode( status.Target.DisplayName );
-                            root.ImageIndex = (int)Utils.TreeIonIndex.HostDisconnect;
-                            root.SelectedImageIndex = (int)Utils.TreeIonIndex.HostDisconnect;
+                            root.ImageIndex = IMAGE_INDEX_HOST;
+                            root.SelectedImageIndex = IMAGE_INDEX_HOST;
                             root.Tag = status.Target;
                             treeviewTarget.Nodes.Add( root );
                             break;
@@ -95,18 +95,18 @@ namespace BomVmLogViewer
                             switch ( status.PowerStatus )
                             {
                                 case (int)TargetStatus.GUEST_POWER_STATUS.POWERON:
-                                    connectStatus = (int)Utils.TreeIonIndex.Guset;
+                                    connectStatus = IMAGE_INDEX_POWER_ON;
                                     break;
                                 case (int)TargetStatus.GUEST_POWER_STATUS.SUSPEND:
-                                    connectStatus = (int)Utils.TreeIonIndex.Suspend;
+                                    connectStatus = IMAGE_INDEX_POWER_SUSPEND;
                                     break;
                                 default:
-                                    connectStatus = (int)Utils.TreeIonIndex.GusetOff;
+                                    connectStatus = IMAGE_INDEX_POWER_OFF;
                                     break;
                             }
                             TreeNode guest = new TreeNode( status.Target.DisplayName );
-                            guest.ImageIndex = (int)Utils.TreeIonIndex.GusetOff;
-                            guest.SelectedImageIndex = (int)Utils.TreeIonIndex.GusetOff;
+                            guest.ImageIndex = IMAGE_INDEX_POWER_OFF;
+                            guest.SelectedImageIndex = IMAGE_INDEX_POWER_OFF;
                             guest.Tag = status.Target;
                             guest.ImageIndex = connectStatus;
                             guest.SelectedImageIndex = connectStatus;
@@ -840,10 +840,10 @@ namespace BomVmLogViewer
             SummaryHistoryLogArgs e = (SummaryHistoryLogArgs)arg;
             switch ( e.EventType )
             {
-                // Each OpenLog opens a new modeless window with read-only date, property and
+                // Each Renew opens a new modeless window with read-only date, property and
                 // message columns. The message column fills the remaining width. There is one row
                 // per change entry, in list order.
-                case SummaryHistoryLogArgs.Event.OpenLog:
+                case SummaryHistoryLogArgs.Event.Renew:
 
                     string title = e.Title;
                     List<DataGridViewColumn> columns = new List<DataGridViewColumn>();
@@ -892,7 +892,7 @@ namespace BomVmLogViewer
             HardwareChartArgs e = (HardwareChartArgs)arg;
             switch ( e.EventType )
             {
-                case HardwareChartArgs.Event.RedrawChart:
+                case HardwareChartArgs.Event.Redraw:
                     foreach ( KeyValuePair<ChartKey, ChartData> data in e.ChartDataMap )
                     {
                         // Every series is forced to Line and tagged with its key before the map is

@@ -41,10 +41,10 @@ namespace BomVmLogViewer
                     li.SubItems.Add(status.State);
                     switch (status.State)
                     {
-                    case HardwareStatus.HARDWARE_STRING_NORMAL:  li.ImageIndex = 4; break;
-                    case HardwareStatus.HARDWARE_STRING_WARNING: li.ImageIndex = 5; break;
-                    case HardwareStatus.HARDWARE_STRING_ERROR:   li.ImageIndex = 6; break;
-                    case HardwareStatus.HARDWARE_STRING_UNKNOWN: li.ImageIndex = 7; break;
+                    case HARDWARE_STRING_NORMAL:  li.ImageIndex = 4; break;
+                    case HARDWARE_STRING_WARNING: li.ImageIndex = 5; break;
+                    case HARDWARE_STRING_ERROR:   li.ImageIndex = 6; break;
+                    case HARDWARE_STRING_UNKNOWN: li.ImageIndex = 7; break;
                     }
                     li.SubItems.Add(status.CurrentReading);
                     itemList.Add(li);
@@ -100,7 +100,7 @@ namespace BomVmLogViewer
 
             switch (e.EventType)
             {
-            case PerformanceTrackBarArgs.Event.Renew:
+            case PerformanceTrackBarArgs.Event.Reset:
                 // With no stored state for the current target the bar goes to the maximum, the
                 // live position.
                 int barPosition = trackBarScale.Maximum;
@@ -148,7 +148,7 @@ namespace BomVmLogViewer
 
             switch (e.EventType)
             {
-            case PerformanceChartTypeArgs.Event.Renew:
+            case PerformanceChartTypeArgs.Event.Reset:
             	toolStripComboBoxChartKind.Items.Clear();
                 // More than one unit allows the multi-unit chart type list; otherwise only the
                 // single-unit types are offered.

@@ -1,5 +1,4 @@
 using BomVmCommon;
-using BomVmMessage;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;

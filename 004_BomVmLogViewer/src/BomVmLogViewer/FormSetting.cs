@@ -1,7 +1,6 @@
 using System;
 using System.Windows.Forms;
 using BomVmCommon;
-using BomVmViewerCommon;
 
 namespace BomVmLogViewer
 {

@@ -463,11 +463,11 @@ namespace BomVmLogViewer
         public const string MUTEX_PREFIX = "MUTEX_TORVATRA_BOM8_";
 
         /// <summary>
-        /// The name carries the current user's SID in brackets. Processes of the same user share
+        /// The name carries the current user's name in brackets. Processes of the same user share
         /// this lock across all sessions because of the Global\ prefix, while other users get their
         /// own mutex.
         /// </summary>
-        private static readonly string MUTEX_XML_WRITE = string.Format(@"Global\{0}{1}[{2}]", MUTEX_PREFIX, "BomVmLogViewer_XML_WRITE", (new WindowsIdentity(WindowsIdentity.GetCurrent().Token)).User);
+        private static readonly string MUTEX_XML_WRITE = string.Format(@"Global\{0}{1}[{2}]", MUTEX_PREFIX, "BomVmLogViewer_XML_WRITE", Environment.UserName);
 
         static string _Password =  null;
         static string _PasswordPlain = null;

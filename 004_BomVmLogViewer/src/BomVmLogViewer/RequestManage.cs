@@ -215,8 +215,8 @@ namespace BomVmLogViewer
             }
 
             // サマリ情報再読込
-            QueuePush(new RequestMethodData( requestId : RequestId.Redraw_Summary
-                                            ,afterMethod : delegate(Exception ex)
+            QueuePush(new RequestMethodData( requestid : RequestId.Redraw_Summary, args : null
+                                            ,aftermethod : delegate(Exception ex)
                                             {
                                                 if (null != ex)
                                                 {
@@ -224,7 +224,7 @@ namespace BomVmLogViewer
                                                 }
                                             }
                                             ),
-                      priority : Priority.LOW);
+                      prio : Priority.LOW);
 
             if (lastTarger != target)
             {
