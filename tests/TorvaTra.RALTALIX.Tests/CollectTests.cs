@@ -122,6 +122,14 @@ namespace TorvaTra.RALTALIX.Tests
                 "IPsecRule-1", "v2.10|Action=RequireInRequestOut|EP1_4=10.0.0.0/8|Protocol=6|Name=Rule1|");
             Seed(@"SOFTWARE\Policies\Microsoft\WindowsFirewall\ConSecRules", "IPsecRule-1", "v2.10|Action=SecureServer|Name=GpoRule|");
             using (var key = Registry.CurrentConfig.CreateSubKey(@"Software\Fonts")) key.SetValue("LogPixels", 96);
+            string host = Environment.MachineName;
+            File.WriteAllText(Path.Combine(_dir, "directory.xml"), $@"<Directory>
+  <Entry path=""WinNT://WORKGROUP/{host}"" bind=""WinNT://{host},computer"" class=""Computer"">
+    <Entry path=""WinNT://WORKGROUP/{host}/Administrator"" class=""User""><Property name=""objectSid"" type=""binary"">{Sid("S-1-5-21-1-2-3-500")}</Property></Entry>
+    <Entry path=""WinNT://WORKGROUP/{host}/Administrators"" class=""Group""><Property name=""objectSid"" type=""binary"">{Sid("S-1-5-32-544")}</Property>
+      <Member>WinNT://WORKGROUP/{host}/Administrator</Member></Entry>
+  </Entry>
+</Directory>");
             string zip = Path.Combine(_dir, "r.zip"), log = Path.Combine(_dir, "r.log");
 
             var (code, _) = Run("-out", zip, "-log", log);
@@ -158,6 +166,11 @@ namespace TorvaTra.RALTALIX.Tests
                 Assert.Contains("<DiffVolumeDriveLetter>D:</DiffVolumeDriveLetter>", Read(archive, "WMI/ShadowStorage.xml"));
                 Assert.Contains("<Team>Team1</Team>", Read(archive, "WMI/NetLbfo.xml"));
                 Assert.Contains("<Name>Data</Name><Path>D:\\Data</Path>", Read(archive, "ComputerManagement/SharedFolders.xml"));
+                string users = Read(archive, "ComputerManagement/LocalUsersAndGroups.xml");
+                Assert.Contains($"<ADSI><Path>WinNT://WORKGROUP/{host}/Administrator</Path></ADSI>", users);
+                Assert.Contains("<Groups><String>Administrators</String></Groups>", users);
+                Assert.Contains("<Users><String>Administrator</String></Users>", users);
+                Assert.Contains("<S-1-5-32-544><String>Administrator</String></S-1-5-32-544>", Read(archive, "ComputerManagement/LocalComputer.xml"));
             }
         }
 
@@ -179,6 +192,8 @@ namespace TorvaTra.RALTALIX.Tests
             }
         }
 
+        private static string Sid(string sid) => Convert.ToBase64String(SidCommon.ToBytesSidString(sid));
+
         private static string Read(ZipArchive archive, string name)
         {
             using (var reader = new StreamReader(archive.GetEntry(name).Open(), Encoding.UTF8)) return reader.ReadToEnd();
@@ -196,6 +211,7 @@ namespace TorvaTra.RALTALIX.Tests
             info.EnvironmentVariables["PATH"] = stubs + Path.PathSeparator + Environment.GetEnvironmentVariable("PATH");
             info.EnvironmentVariables["SystemRoot"] = stubs;
             info.EnvironmentVariables["WMI_DATA_FILE"] = Path.Combine(Bin, "wmi.xml");
+            info.EnvironmentVariables["DIRECTORY_DATA_FILE"] = Path.Combine(_dir, "directory.xml");
             info.EnvironmentVariables["MONO_IOMAP"] = "all";
             using (var process = Process.Start(info))
             {
