@@ -149,14 +149,16 @@ namespace BomVmCommon
         /// <param name="samplingInterval">抜き取り間隔（秒指定）。-1:1分単位、0:すべての値、それ以外はその秒数毎の平均値</param>
         private ChartData CreateChartData(List<KeyValuePair<DateTime, double>> points, DateTime beginDateTime, DateTime? endDateTime, int samplingInterval)
         {
-            long interval = TimeSpan.TicksPerSecond * ((samplingInterval < 0) ? 60 : samplingInterval);
+            // 抜き取りの区切りは Archive DB と同じく time_t の倍数
+            ulong interval = (ulong)((samplingInterval < 0) ? 60 : samplingInterval);
             Series series = new Series();
             series.XValueType = ChartValueType.DateTime;
 
             for (int i = 0; i < points.Count; )
             {
                 // 同じ抜き取り間隔に入る値を平均する
-                long slot = (interval == 0) ? points[i].Key.Ticks : points[i].Key.Ticks / interval * interval;
+                DateTime time = points[i].Key;
+                ulong slot = (interval == 0) ? 0 : Utils.ToTime_t(time) / interval;
                 double sum = 0;
                 int count = 0;
                 do
@@ -164,8 +166,12 @@ namespace BomVmCommon
                     sum += points[i++].Value;
                     count++;
                 }
-                while ((interval != 0) && (i < points.Count) && (points[i].Key.Ticks / interval * interval == slot));
-                series.Points.Add(new DataPoint(new DateTime(slot).ToOADate(), sum / count));
+                while ((interval != 0) && (i < points.Count) && (Utils.ToTime_t(points[i].Key) / interval == slot));
+                if (interval != 0)
+                {
+                    time = Utils.ToDateTimeFromTime_t(slot * interval);
+                }
+                series.Points.Add(new DataPoint(time.ToOADate(), sum / count));
             }
 
             DateTime endTime = endDateTime.HasValue ? endDateTime.Value
