@@ -7,9 +7,9 @@ using System.Linq;
 
 namespace System.Windows.Forms.DataVisualization.Charting
 {
-    public enum SeriesChartType { Point, FastPoint, Bubble, Line, Spline, StepLine, FastLine, Bar, StackedBar, StackedBar100, Column, StackedColumn, StackedColumn100, Area, SplineArea, StackedArea, StackedArea100, Pie, Doughnut }
+    public enum SeriesChartType { Line, StackedArea, StackedColumn, Pie }
 
-    public enum ChartValueType { Auto, Double, Single, Int32, Int64, UInt32, UInt64, String, DateTime, Date, Time, DateTimeOffset }
+    public enum ChartValueType { Auto, DateTime }
 
     public enum AxisType { Primary, Secondary }
 
@@ -38,23 +38,15 @@ namespace System.Windows.Forms.DataVisualization.Charting
 
     public class Series
     {
-        public string Name { get; set; }
         public DataPointCollection Points { get; } = new DataPointCollection();
         public object Tag { get; set; }
-        public SeriesChartType ChartType { get; set; } = SeriesChartType.Column;
+        public SeriesChartType ChartType { get; set; } = SeriesChartType.Line;
         public int BorderWidth { get; set; } = 1;
         public Color Color { get; set; } = Color.Empty;
         public bool Enabled { get; set; } = true;
         public ChartValueType XValueType { get; set; }
         public ChartValueType YValueType { get; set; }
         public AxisType YAxisType { get; set; }
-
-        public Series() : this("") { }
-
-        public Series(string name)
-        {
-            Name = name;
-        }
     }
 
     public class LabelStyle
@@ -88,8 +80,6 @@ namespace System.Windows.Forms.DataVisualization.Charting
         public Axis AxisY { get; } = new Axis();
         public Axis AxisY2 { get; } = new Axis();
         public ChartArea3DStyle Area3DStyle { get; } = new ChartArea3DStyle();
-
-        public ChartArea() : this("") { }
 
         public ChartArea(string name)
         {
