@@ -191,7 +191,8 @@ namespace SelteRa
                             }
                         );
 
-                    if (response != null && response.InventoryConfiguration != null)
+                    if (response != null && response.InventoryConfiguration != null
+                        && response.InventoryConfiguration.Destination != null)
                     {
                         // 書き出し先＋バケット＋インベントリIDをフォルダパスに変換
                         string prefix = response.InventoryConfiguration.Destination.S3BucketDestination.Prefix;
@@ -294,7 +295,6 @@ namespace SelteRa
 
                 // S3上のインベントリディレクトリのinfo
                 Regex isDatePattern = new Regex(sDatePattern);
-                // An empty path from inventoryFolderFormat points this at the bucket root.
                 S3DirectoryInfo s3dirInfo = new S3DirectoryInfo(_s3.Client, _bucket, inventoryDirPath);
 
                 // return テンプレートに違反する場合のフォルダは対象外
@@ -341,11 +341,10 @@ namespace SelteRa
             // 書き出し先＋バケット＋インベントリIDのディレクトリを形成
             if (!string.IsNullOrEmpty(prefix))
             {
-                // An empty prefix gives an empty path instead of a path built from bucket and ID
-                // alone.
                 return prefix + delim + bucket + delim + inventoryid + delim;
             }
-            return "";
+            // Without a prefix the reports lie under bucket and ID alone.
+            return bucket + delim + inventoryid + delim;
         }
     }
 }

@@ -232,10 +232,8 @@ namespace SelteRa
                 if (_flgList)
                 {
                     _list = new List<AwsS3MetaDataInfo>();
-                    // Adds one entry for each subfolder that has subfolders, then the target
-                    // folder itself last.
+                    // Adds one entry for each subfolder, then the target folder itself last.
                     countDirectories(target, ref wkCount, ref wkSize);
-                    addListForFolder(target, wkSize);
 
                 }
                 else
