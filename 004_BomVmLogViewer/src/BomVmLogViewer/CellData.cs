@@ -18,8 +18,9 @@ namespace BomVmLogViewer
         }
 
         public CellData(double value)
-            : this(value, "", Utils.SiPrefix.SP_NONE, "0.00")
         {
+            Value = value;
+            Text = value.ToString("#,0.00");
         }
 
         public CellData(string text)
