@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Net;
 using System.Text;
 
 namespace BomVmReportCreater
@@ -71,7 +70,7 @@ namespace BomVmReportCreater
         /// </summary>
         public static string ToEscapeString(string text)
         {
-            return WebUtility.HtmlEncode(text);
+            return (text == null) ? "" : text.Replace("&", "&amp;").Replace("<", "&lt;").Replace(">", "&gt;").Replace("\"", "&quot;").Replace("'", "&#39;");
         }
     }
 }
