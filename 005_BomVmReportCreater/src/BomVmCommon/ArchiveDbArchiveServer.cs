@@ -15,13 +15,13 @@ namespace BomVmCommon
         /// <summary>
         /// 全クエリ共通の取り出し条件（ソースコンピューター、インスタンス）
         /// </summary>
-        protected const string WHERE_SOURCE = "SourceComputer = coalesce(@src, SourceComputer) AND InstanceId = @inst";
-        protected const string WHERE_TARGET = " AND (@targets::text[] IS NULL OR TargetName = ANY(@targets::text[]))";
-        protected const string WHERE_COUNTER = " AND (@counters::bigint[] IS NULL OR CounterId = ANY(@counters::bigint[]))"
+        private const string WHERE_SOURCE = "SourceComputer = coalesce(@src, SourceComputer) AND InstanceId = @inst";
+        private const string WHERE_TARGET = " AND (@targets::text[] IS NULL OR TargetName = ANY(@targets::text[]))";
+        private const string WHERE_COUNTER = " AND (@counters::bigint[] IS NULL OR CounterId = ANY(@counters::bigint[]))"
                                              + " AND (@instances::text[] IS NULL OR Instance = ANY(@instances::text[]))";
-        protected const string WHERE_BEGIN = " AND (@begin::bigint IS NULL OR CollectTime >= to_timestamp(@begin::bigint))";
-        protected const string WHERE_END = " AND (@end::bigint IS NULL OR CollectTime <= to_timestamp(@end::bigint))";
-        protected const string TIME_T = "extract(epoch from CollectTime)::bigint";
+        private const string WHERE_BEGIN = " AND (@begin::bigint IS NULL OR CollectTime >= to_timestamp(@begin::bigint))";
+        private const string WHERE_END = " AND (@end::bigint IS NULL OR CollectTime <= to_timestamp(@end::bigint))";
+        private const string TIME_T = "extract(epoch from CollectTime)::bigint";
 
         private string _SourceComputer;
         private string _ConnectionString;
