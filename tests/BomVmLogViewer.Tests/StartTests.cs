@@ -10,6 +10,7 @@ namespace BomVmLogViewer.Tests
     /// <summary>
     /// Starts the viewer through its Main on a UI thread of its own, as the program is started.
     /// </summary>
+    [Collection("viewer")]
     public class StartTests
     {
         private static readonly MethodInfo Main = typeof(FormMain).Assembly.EntryPoint;

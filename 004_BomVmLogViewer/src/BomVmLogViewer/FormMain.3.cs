@@ -91,7 +91,7 @@ namespace BomVmLogViewer
 			{
 				// Queued at low priority with no arguments; the result is handled by
 				// GeneralAfterDelegate.
-				_RequestManage.QueuePush(new RequestMethodData(RequestId.GuestInformationSummary, null,
+				_RequestManage.QueuePush(new RequestMethodData(RequestID.EventRedrawSummaryHistoryLog, null,
 					null, new RequestMethodData.AfterDelegate(GeneralAfterDelegate)),
 					RequestQueue.Priority.LOW);
 			}
@@ -916,7 +916,7 @@ namespace BomVmLogViewer
 				this.GetPerformanceDateTime(out startDateTime, out endDateTime);
 
 				// パフォーマンスカウンタの取得
-				_RequestManage.QueuePush(new RequestMethodData(RequestId.GetPerformanceCounterList,
+				_RequestManage.QueuePush(new RequestMethodData(RequestID.EventReloadPerformance,
 					new object[] { startDateTime, endDateTime },
 					null, new RequestMethodData.AfterDelegate(GeneralAfterDelegate)),
 					RequestQueue.Priority.LOW);
@@ -1342,7 +1342,7 @@ namespace BomVmLogViewer
 							this.GetPerformanceDateTime(out startDateTime, out endDateTime);
 
 							// パフォーマンスカウンタの取得
-							_RequestManage.QueuePush(new RequestMethodData(RequestId.GetMetric,
+							_RequestManage.QueuePush(new RequestMethodData(RequestID.EventRedrawHardwareChart,
 								new object[] { hardware.GroupName, hardware.Name, startDateTime, endDateTime },
 								null, new RequestMethodData.AfterDelegate(GeneralAfterDelegate)),
 								RequestQueue.Priority.LOW);

@@ -60,7 +60,7 @@ namespace BomVmLogViewer
                     GetPerformanceDateTime(out startTime, out endTime);
                     // The chart refresh is queued at HIGH priority over the range now shown. Any
                     // exception is reported through GeneralAfterDelegate.
-                    _RequestManage.QueuePush(new RequestMethodData(RequestIdBase.LOG_VIEWER_RENEW_CHART_PERFORMANCE, new object[] { index, chart, startTime, endTime,}, null,
+                    _RequestManage.QueuePush(new RequestMethodData(RequestID.EventRegistPerformance, new object[] { index, chart, startTime, endTime,}, null,
                         GeneralAfterDelegate),
                         RequestQueue.Priority.HIGH);
                 }

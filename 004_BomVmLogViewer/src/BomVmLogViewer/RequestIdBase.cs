@@ -3,7 +3,6 @@ namespace BomVmLogViewer
     public class RequestIdBase
     {
         public const int UserMethod = 1;
-        public const int LOG_VIEWER_RENEW_CHART_PERFORMANCE = 13;   // パフォーマンスチャート登録
 
         protected int ID;
 

@@ -1,0 +1,185 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using Npgsql;
+using Xunit;
+
+namespace BomVmLogViewer.Tests
+{
+    /// <summary>
+    /// The archive RequestManage opens (always named bom6_archive), created from bom6_archive.sql
+    /// and the test archive of BomVmCommon's tests, and dropped at the end. Only this project uses
+    /// that name; its tests run one after another in this collection.
+    /// </summary>
+    [CollectionDefinition("viewer")]
+    public class ViewerCollection : ICollectionFixture<ArchiveFixture>
+    {
+    }
+
+    public sealed class ArchiveFixture : IDisposable
+    {
+        public ArchiveFixture()
+        {
+            Execute("postgres", "DROP DATABASE IF EXISTS bom6_archive WITH (FORCE)");
+            Execute("postgres", "CREATE DATABASE bom6_archive");
+            string dir = AppDomain.CurrentDomain.BaseDirectory;
+            Execute("bom6_archive", File.ReadAllText(Path.Combine(dir, "bom6_archive.sql")) + File.ReadAllText(Path.Combine(dir, "archive_seed.sql")));
+            // The viewer shows the hours up to now: the samples are moved by whole hours so that
+            // the last one falls within the past hour.
+            const string shift = "make_interval(hours => floor(extract(epoch from now() - timestamptz '2026-11-03 00:00+00') / 3600)::int)";
+            foreach (string table in new[] { "T_AM_InventoryJournal", "T_AM_HostStorageJournal", "T_PF_CounterDetailedData", "T_PF_HourlyPerformanceValueData" })
+            {
+                Execute("bom6_archive", "UPDATE " + table + " SET CollectTime = CollectTime + " + shift);
+            }
+        }
+
+        public void Dispose()
+        {
+            NpgsqlConnection.ClearAllPools();
+            Execute("postgres", "DROP DATABASE IF EXISTS bom6_archive WITH (FORCE)");
+        }
+
+        public static void Execute(string database, string sql)
+        {
+            var builder = new NpgsqlConnectionStringBuilder
+            {
+                Host = Environment.GetEnvironmentVariable("PGHOST") ?? "127.0.0.1",
+                Username = Environment.GetEnvironmentVariable("PGUSER") ?? "postgres",
+                Password = Environment.GetEnvironmentVariable("PGPASSWORD") ?? "postgres",
+                Database = database,
+                Pooling = false,
+            };
+            using (var connection = new NpgsqlConnection(builder.ConnectionString))
+            using (var command = new NpgsqlCommand(sql, connection))
+            {
+                connection.Open();
+                command.ExecuteNonQuery();
+            }
+        }
+    }
+
+    /// <summary>
+    /// The main window as Main creates it, on a UI thread of its own; the test thread calls its
+    /// handlers on that thread and waits for what the request worker hands back.
+    /// </summary>
+    public sealed class Viewer : IDisposable
+    {
+        public static readonly string[] Args = { "-c:Archive", "-i:VMINST01", "-h:127.0.0.1", "-s:BOMSRV", "-u:postgres", "-wd:postgres" };
+
+        public FormMain Form { get; private set; }
+        private readonly Thread _Ui;
+
+        public Viewer()
+        {
+            Assert.True(Property.ParseArgument(Args), Property.LastErrorMessage);
+            // Each test starts from the default settings.
+            var settings = (System.Configuration.ApplicationSettingsBase)typeof(FormMain).Assembly.GetType("BomVmLogViewer.Properties.Settings").GetProperty("Default").GetValue(null);
+            settings.Reset();
+            var shown = new ManualResetEventSlim();
+            _Ui = new Thread(() =>
+            {
+                Form = new FormMain();
+                Form.Shown += (s, e) => shown.Set();
+                Application.Run(Form);
+            });
+            _Ui.SetApartmentState(ApartmentState.STA);
+            _Ui.Start();
+            Assert.True(shown.Wait(30000), "the main window did not show");
+            Until(() => Get<TreeView>("treeviewTarget").Nodes.Count == 1 && Get<TreeView>("treeviewTarget").Nodes[0].Nodes.Count == 2);
+        }
+
+        /// <summary>Runs f on the UI thread.</summary>
+        public T Ui<T>(Func<T> f) => (T)Form.Invoke(f);
+        public void Ui(Action a) => Form.Invoke(a);
+
+        /// <summary>A field of FormMain (a control or state).</summary>
+        public T Get<T>(string field) => (T)typeof(FormMain).GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(Form);
+
+        /// <summary>Calls one of FormMain's handlers on the UI thread.</summary>
+        public void Call(string handler, params object[] args)
+        {
+            MethodInfo method = typeof(FormMain).GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
+            Ui(() => { method.Invoke(Form, args.Length == 0 ? new object[] { Form, EventArgs.Empty } : args); });
+        }
+
+        /// <summary>Calls a handler that opens a modal window, and returns that window once it shows.</summary>
+        public T Modal<T>(string handler, params object[] args) where T : Form
+        {
+            MethodInfo method = typeof(FormMain).GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
+            Form.BeginInvoke(new MethodInvoker(() => method.Invoke(Form, args.Length == 0 ? new object[] { Form, EventArgs.Empty } : args)));
+            return Window<T>();
+        }
+
+        /// <summary>The first visible window of type T, once one shows.</summary>
+        public T Window<T>() where T : Form
+        {
+            T window = null;
+            Until(() => (window = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible)) != null);
+            return window;
+        }
+
+        /// <summary>Waits until cond (run on the UI thread) holds; a message box shown meanwhile fails the test.</summary>
+        public void Until(Func<bool> cond, int timeoutMs = 30000)
+        {
+            DateTime end = DateTime.Now.AddMilliseconds(timeoutMs);
+            while (true)
+            {
+                Form box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "MessageBoxForm");
+                if (box != null)
+                {
+                    Assert.Fail("message box: " + string.Join(" ", box.Controls.Cast<Control>().Select(c => c.Text)) + box.Text);
+                }
+                if (Ui(cond)) return;
+                Assert.True(DateTime.Now < end, "timed out");
+                Thread.Sleep(50);
+            }
+        }
+
+        /// <summary>The text of the message box that shows next; the box is closed.</summary>
+        public string Box()
+        {
+            Form box = null;
+            DateTime end = DateTime.Now.AddSeconds(30);
+            while ((box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "MessageBoxForm")) == null)
+            {
+                Assert.True(DateTime.Now < end, "no message box");
+                Thread.Sleep(50);
+            }
+            string text = (string)box.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(box);
+            box.Invoke(new MethodInvoker(() => box.Close()));
+            return text;
+        }
+
+        /// <summary>Holds or releases Alt in Mono's X11 keyboard state (Control.ModifierKeys).</summary>
+        public static void Alt(bool down)
+        {
+            Type x11 = typeof(Form).Assembly.GetType("System.Windows.Forms.XplatUIX11");
+            object keyboard = x11.GetField("Keyboard", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
+            var state = (byte[])keyboard.GetType().GetField("key_state_table", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(keyboard);
+            state[0x12] = (byte)(down ? 0x80 : 0);
+        }
+
+        /// <summary>Selects the tree node at the path (0 = host, 0/i = guest i) as a click does.</summary>
+        public void Select(params int[] path)
+        {
+            Ui(() =>
+            {
+                TreeNode node = Get<TreeView>("treeviewTarget").Nodes[path[0]];
+                if (path.Length > 1) node = node.Nodes[path[1]];
+                Get<TreeView>("treeviewTarget").SelectedNode = node;
+            });
+        }
+
+        public void Dispose()
+        {
+            if (_Ui.IsAlive)
+            {
+                Form.BeginInvoke(new MethodInvoker(() => Form.Close()));
+                Assert.True(_Ui.Join(30000), "the main window did not close");
+            }
+        }
+    }
+}
