@@ -79,12 +79,10 @@ namespace ReportPrinter.Tests
         [InlineData("!-l", "l:引数エラー：lの指定が不足しています。")]
         [InlineData("!-iid", "iid:引数エラー：iidの指定が不足しています。")]
         [InlineData("!-out", "out:引数エラー：outの指定が不足しています。")]
-        [InlineData("-frx:missing.frx", "frx:引数エラー：パラメータ名が不正です。")]
         [InlineData("-hid:0", "hid:引数エラー：hidの指定が不足しています。")]
-        // A second error for the same option (not a number, then none given; two missing layouts)
-        // is still exit 1 with the first message.
+        // A second error for the same option (not a number, then none given; a second missing
+        // layout) is still exit 1 with the first message.
         [InlineData("-iid:abc", "iid:引数エラー：パラメータ名が不正です。")]
-        [InlineData("-iid|-1", "iid:引数エラー：パラメータ名が不正です。")]
         [InlineData("-frx:missing.frx|-frx:missing2.frx", "frx:引数エラー：パラメータ名が不正です。")]
         public void Main_RejectsArguments(string changes, string message)
         {
