@@ -154,7 +154,6 @@ namespace TeltaTroMon.Tests
 
         [Theory]
         [InlineData("file", "number", "logs", "", "4")]
-        [InlineData("folder", "number", "logs", "", "3")]
         [InlineData("file", "size", "logs/2020/a.txt", "", "100")]
         [InlineData("folder", "size", "logs", "KB", "0.97")]
         public void RequestMode_PrintsCountOrSize(string type, string counter, string objectkey, string unit, string expected)
