@@ -99,5 +99,112 @@ namespace BomVmLogViewer.Tests
                 v.Ui(() => table.Close());
             }
         }
+
+        /// <summary>Registers the counters named "group counter instance" in a panel through its button and FormRegistCounter.</summary>
+        private static void Register(Viewer v, int index, params string[] counters)
+        {
+            FormRegistCounter dialog = v.Modal<FormRegistCounter>("toolStripButtonRegistCounter" + index + "_Click");
+            var list = (ListView)typeof(FormRegistCounter).GetField("listViewCounter", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(dialog);
+            v.Until(() => list.Items.Count > 0);
+            dialog.Invoke(new MethodInvoker(() =>
+            {
+                foreach (ListViewItem item in list.Items)
+                {
+                    item.Checked = counters.Contains(item.SubItems[0].Text + " " + item.SubItems[1].Text + " " + item.SubItems[2].Text);
+                }
+                dialog.AcceptButton.PerformClick();
+            }));
+        }
+
+        [Fact]
+        public void RegisteredCountersAreDrawnAndSavedToTheSettings()
+        {
+            using (var v = new Viewer())
+            {
+                v.Select(0);
+                v.Until(() => v.Get<TextBox>("textBoxPerformanceScaleBegin").Tag != null);
+                Register(v, 0, "cpu usage ", "cpu usage 0", "mem usage ");
+                DataGridView grid = v.Get<DataGridView>("dataGridViewPerformance0");
+                Chart chart = v.Get<Chart>("chartPerformance0");
+                v.Until(() => grid.Rows.Count == 3 && chart.Series.Count == 3);
+                Assert.Equal(new[] { "esx01", "0", "esx01" }, v.Ui(() => Column(grid, 3)));
+                Assert.True(v.Ui(() => chart.Series.All(s => s.Points.Count > 0)));
+                Assert.NotEqual("", Property.PerfData0);
+
+                // A guest has no counters in panel 0; back on the host, they are read from the settings.
+                v.Select(0, 0);
+                v.Until(() => grid.Rows.Count == 0 && v.Get<TabControl>("tabControl").TabPages.Contains(v.Get<TabPage>("tabpageSummaryGuest")));
+                v.Select(0);
+                v.Until(() => grid.Rows.Count == 3 && chart.Series.Count == 3);
+            }
+        }
+
+        [Fact]
+        public void PerformancePanelFollowsTrackBarChartKind3DAndCheckColumn()
+        {
+            using (var v = new Viewer())
+            {
+                v.Select(0);
+                v.Until(() => v.Get<TextBox>("textBoxPerformanceScaleBegin").Tag != null);
+                v.Ui(() => v.Get<TabControl>("tabControl").SelectedTab = v.Get<TabPage>("tabpagePerformance"));
+                Register(v, 0, "cpu usage ", "cpu usage 0");
+                DataGridView grid = v.Get<DataGridView>("dataGridViewPerformance0");
+                Chart chart = v.Get<Chart>("chartPerformance0");
+                v.Until(() => grid.Rows.Count == 2 && chart.Series.Count == 2);
+                // cpu.usage of the host, 1 + (sample % 6): the last hour holds the samples 4, 5 and 6.
+                Assert.Equal(new[] { "6.00", "6.00", "4.00", "5.00" }, v.Ui(() => Enumerable.Range(5, 4).Select(c => grid.Rows[0].Cells[c].FormattedValue.ToString()).ToArray()));
+
+                // One step back: the period ends PerfScaleHour hours ago.
+                TrackBar bar = v.Get<TrackBar>("trackBarScale");
+                v.Ui(() => bar.Value = bar.Maximum - 1);
+                DateTime end = v.Ui(() => (DateTime)v.Get<TextBox>("textBoxPerformanceScaleEnd").Tag);
+                Assert.True(end < DateTime.Now.AddHours(-Property.PerfScaleHour + 1));
+                v.Until(() => chart.Series.Count == 2 && chart.Series[0].Points.Count > 0 && DateTime.FromOADate(chart.Series[0].Points.Last().XValue) <= end);
+                Assert.True(v.Ui(() => v.Get<TextBox>("textBoxPerformanceScaleEnd").Visible));
+                v.Until(() => grid.Rows.Count == 2 && grid.Rows[0].Cells[5].FormattedValue.ToString() == "3.00");
+
+                v.Ui(() => v.Get<ToolStripComboBox>("toolStripComboBoxChartKind0").SelectedIndex = 1);
+                Assert.True(v.Ui(() => chart.Series.All(s => s.ChartType == SeriesChartType.StackedColumn)));
+                v.Ui(() => v.Get<ToolStripButton>("toolStripButton3D0").Checked = true);
+                Assert.True(v.Ui(() => chart.ChartAreas[0].Area3DStyle.Enable3D));
+
+                // Unchecking a row hides its series.
+                v.Ui(() => grid.Rows[1].Cells[0].Value = FormMain.LISTCHECK_FALSE);
+                Assert.Equal(new[] { true, false }, v.Ui(() => chart.Series.Select(s => s.Enabled).ToArray()));
+            }
+        }
+
+        [Fact]
+        public void HostHardwareListsSensorsAndAltDoubleClickChartsOne()
+        {
+            // A day's period holds the inventory scans of the sensors and the last change of one.
+            using (var v = new Viewer(() => { Property.PerfScaleHour = 24; Property.HWHistoryHour = 24; }))
+            {
+                v.Select(0);
+                ListView sensors = v.Get<ListView>("listviewHardWareState");
+                DataGridView log = v.Get<DataGridView>("dataGridViewHardWareLog");
+                v.Until(() => sensors.Items.Count == 5 && log.Rows.Count > 0);
+                // Normal and warning icons (image list 4 and 5); the temperature's last change is logged.
+                Assert.Equal("FAN1:標準:3700 RPM:4, CPU1 Temp:警告:47 C:5", v.Ui(() => string.Join(", ", sensors.Items.Cast<ListViewItem>().Skip(3).Select(i => string.Join(":", i.SubItems.Cast<ListViewItem.ListViewSubItem>().Select(x => x.Text)) + ":" + i.ImageIndex))));
+                Assert.Equal(new[] { "CPU1 Temp|[標準]が[警告]に変化しました。" }, v.Ui(() => log.Rows.Cast<DataGridViewRow>().Select(r => r.Cells[2].Value + "|" + r.Cells[3].Value).ToArray()));
+
+                v.Ui(() => v.Get<TabControl>("tabControl").SelectedTab = v.Get<TabPage>("tabpageHardWare"));
+                v.Ui(() => sensors.Items.Cast<ListViewItem>().First(i => i.Text == "FAN1").Selected = true);
+                Viewer.Alt(true);
+                try
+                {
+                    v.Call("listviewHardWareState_MouseDoubleClick", v.Form, DoubleClick);
+                }
+                finally
+                {
+                    Viewer.Alt(false);
+                }
+                FormChart chart = v.Window<FormChart>();
+                Assert.Equal("ファン FAN1", v.Ui(() => chart.Text));
+                // The sensor's readings of the day, one for each inventory scan.
+                Assert.Equal(new[] { 3400.0, 3500, 3600, 3700 }, v.Ui(() => chart.Controls.OfType<Chart>().Single().Series.Single().Points.Select(p => p.YValues[0]).ToArray()));
+                v.Ui(() => chart.Close());
+            }
+        }
     }
 }

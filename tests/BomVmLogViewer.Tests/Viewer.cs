@@ -27,13 +27,14 @@ namespace BomVmLogViewer.Tests
             Execute("postgres", "CREATE DATABASE bom6_archive");
             string dir = AppDomain.CurrentDomain.BaseDirectory;
             Execute("bom6_archive", File.ReadAllText(Path.Combine(dir, "bom6_archive.sql")) + File.ReadAllText(Path.Combine(dir, "archive_seed.sql")));
-            // The viewer shows the hours up to now: the samples are moved by whole hours so that
-            // the last one falls within the past hour.
-            const string shift = "make_interval(hours => floor(extract(epoch from now() - timestamptz '2026-11-03 00:00+00') / 3600)::int)";
-            foreach (string table in new[] { "T_AM_InventoryJournal", "T_AM_HostStorageJournal", "T_PF_CounterDetailedData", "T_PF_HourlyPerformanceValueData" })
+            // The viewer shows the hours up to now: the samples are moved by whole 20 minute
+            // steps so that the last one falls within the past 20 minutes.
+            const string shift = "(floor(extract(epoch from now() - timestamptz '2026-11-02 23:40+00') / 1200) * interval '20 minutes')";
+            foreach (string table in new[] { "T_AM_InventoryJournal", "T_AM_HostStorageJournal", "T_PF_CounterDetailedData" })
             {
                 Execute("bom6_archive", "UPDATE " + table + " SET CollectTime = CollectTime + " + shift);
             }
+            Execute("bom6_archive", "UPDATE T_PF_HourlyPerformanceValueData SET CollectTime = date_trunc('hour', CollectTime + " + shift + ")");
         }
 
         public void Dispose()
@@ -72,12 +73,12 @@ namespace BomVmLogViewer.Tests
         public FormMain Form { get; private set; }
         private readonly Thread _Ui;
 
-        public Viewer()
+        public Viewer(Action settings = null)
         {
             Assert.True(Property.ParseArgument(Args), Property.LastErrorMessage);
             // Each test starts from the default settings.
-            var settings = (System.Configuration.ApplicationSettingsBase)typeof(FormMain).Assembly.GetType("BomVmLogViewer.Properties.Settings").GetProperty("Default").GetValue(null);
-            settings.Reset();
+            ((System.Configuration.ApplicationSettingsBase)typeof(FormMain).Assembly.GetType("BomVmLogViewer.Properties.Settings").GetProperty("Default").GetValue(null)).Reset();
+            settings?.Invoke();
             var shown = new ManualResetEventSlim();
             _Ui = new Thread(() =>
             {
@@ -86,6 +87,7 @@ namespace BomVmLogViewer.Tests
                 Application.Run(Form);
             });
             _Ui.SetApartmentState(ApartmentState.STA);
+            _Ui.IsBackground = true;
             _Ui.Start();
             Assert.True(shown.Wait(30000), "the main window did not show");
             Until(() => Get<TreeView>("treeviewTarget").Nodes.Count == 1 && Get<TreeView>("treeviewTarget").Nodes[0].Nodes.Count == 2);
@@ -98,11 +100,19 @@ namespace BomVmLogViewer.Tests
         /// <summary>A field of FormMain (a control or state).</summary>
         public T Get<T>(string field) => (T)typeof(FormMain).GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(Form);
 
-        /// <summary>Calls one of FormMain's handlers on the UI thread.</summary>
+        /// <summary>Calls one of FormMain's handlers on the UI thread; a message box it shows fails the test.</summary>
         public void Call(string handler, params object[] args)
         {
             MethodInfo method = typeof(FormMain).GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
-            Ui(() => { method.Invoke(Form, args.Length == 0 ? new object[] { Form, EventArgs.Empty } : args); });
+            IAsyncResult call = Form.BeginInvoke(new MethodInvoker(() => method.Invoke(Form, args.Length == 0 ? new object[] { Form, EventArgs.Empty } : args)));
+            while (!call.AsyncWaitHandle.WaitOne(50))
+            {
+                if (Application.OpenForms.Cast<Form>().Any(f => f.GetType().Name == "MessageBoxForm"))
+                {
+                    Assert.Fail("message box: " + Box());
+                }
+            }
+            Form.EndInvoke(call);
         }
 
         /// <summary>Calls a handler that opens a modal window, and returns that window once it shows.</summary>
@@ -127,10 +137,9 @@ namespace BomVmLogViewer.Tests
             DateTime end = DateTime.Now.AddMilliseconds(timeoutMs);
             while (true)
             {
-                Form box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "MessageBoxForm");
-                if (box != null)
+                if (Application.OpenForms.Cast<Form>().Any(f => f.GetType().Name == "MessageBoxForm"))
                 {
-                    Assert.Fail("message box: " + string.Join(" ", box.Controls.Cast<Control>().Select(c => c.Text)) + box.Text);
+                    Assert.Fail("message box: " + Box());
                 }
                 if (Ui(cond)) return;
                 Assert.True(DateTime.Now < end, "timed out");

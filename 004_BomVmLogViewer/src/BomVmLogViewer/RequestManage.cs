@@ -2154,7 +2154,7 @@ namespace BomVmLogViewer
             {
                 cloneChartList.Add(chartListPair.Key, chartListPair.Value.Clone());
             }
-            _Events.DoHardwareChartEvent(HardwareChartArgs.Event.Redraw, chartList, "RenewHardwareChart");
+            _Events.DoHardwareChartEvent(HardwareChartArgs.Event.Redraw, cloneChartList, "RenewHardwareChart");
             _Events.SetTaskLogText("");
 
             return true;
