@@ -206,5 +206,159 @@ namespace BomVmLogViewer.Tests
                 v.Ui(() => chart.Close());
             }
         }
+
+        [Fact]
+        public void CsvOutputWritesThePanelsCountersOfThePeriod()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "vmcsv_" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            try
+            {
+                using (var v = new Viewer(() => Property.CSVOutPath = folder))
+                {
+                    v.Select(0);
+                    v.Until(() => v.Get<TextBox>("textBoxPerformanceScaleBegin").Tag != null);
+                    Register(v, 0, "cpu usage ");
+                    v.Until(() => v.Get<DataGridView>("dataGridViewPerformance0").Rows.Count == 1);
+
+                    FormCsvOut dialog = v.Modal<FormCsvOut>("toolStripButtonCsvOut0_Click");
+                    T Field<T>(string name) => (T)typeof(FormCsvOut).GetField(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(dialog);
+                    void Click(string handler) => typeof(FormCsvOut).GetMethod(handler, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(dialog, new object[] { dialog, EventArgs.Empty });
+                    dialog.Invoke(new MethodInvoker(() => Click("buttonNext_Click")));
+                    v.Until(() => Field<Button>("buttonFinished").Visible && Field<Button>("buttonFinished").Enabled);
+                    dialog.Invoke(new MethodInvoker(() =>
+                    {
+                        Field<CheckBox>("checkBoxOpenOutputFolder").Checked = false;
+                        Click("buttonFinished_Click");
+                    }));
+                    v.Until(() => !dialog.Visible);
+                }
+                // The last hour: the host's cpu.usage samples 4, 5 and 6.
+                string file = Directory.GetFiles(folder).Single();
+                Assert.Equal("VmCounter_" + DateTime.Now.AddHours(-1).ToString("yyyyMMdd") + ".csv", Path.GetFileName(file));
+                string[] lines = File.ReadAllLines(file, System.Text.Encoding.GetEncoding("shift-jis"));
+                Assert.Equal("日時,ターゲット,グループ,カウンター,カウンターID,インスタンス,値,単位", lines[0]);
+                Assert.Equal(new[] { "esx01,cpu,usage,1,esx01,4,%", "esx01,cpu,usage,1,esx01,5,%", "esx01,cpu,usage,1,esx01,6,%" }, lines.Skip(1).Select(l => l.Substring(l.IndexOf(',') + 1)));
+            }
+            finally
+            {
+                Directory.Delete(folder, true);
+            }
+        }
+
+        /// <summary>A private field of owner, declared by its class or a base class.</summary>
+        private static T Field<T>(object owner, string name)
+        {
+            for (Type type = owner.GetType(); ; type = type.BaseType)
+            {
+                var field = type.GetField(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
+                if (field != null) return (T)field.GetValue(owner);
+            }
+        }
+
+        [Fact]
+        public void SettingsAreSavedAndAppliedAndReadOnlyWhileAnotherHoldsThem()
+        {
+            using (var v = new Viewer())
+            {
+                v.Select(0);
+                Chart chart = v.Get<Chart>("chartCpuHost");
+                v.Until(() => chart.Series.Count == 3);
+                double begin = v.Ui(() => chart.ChartAreas[0].AxisX.Minimum);
+                int hours = Property.SummaryScaleHour;
+
+                // Six more hours of summary and the Y axis labels: the summary is redrawn from the new period.
+                FormSetting dialog = v.Modal<FormSetting>("menuSetting_Click");
+                dialog.Invoke(new MethodInvoker(() =>
+                {
+                    Field<NumericUpDown>(dialog, "UpDownSummaryScaleHour").Value += 6;
+                    Field<CheckBox>(dialog, "checkBoxAxisYVisible").Checked = true;
+                    Field<Button>(dialog, "buttonOK").PerformClick();
+                }));
+                v.Until(() => !dialog.Visible && chart.ChartAreas[0].AxisY.LabelStyle.Enabled && chart.Series.Count == 3 && chart.ChartAreas[0].AxisX.Minimum < begin);
+                Assert.Equal(begin - 0.25, v.Ui(() => chart.ChartAreas[0].AxisX.Minimum), 3);
+                var settings = (System.Configuration.ApplicationSettingsBase)typeof(FormMain).Assembly.GetType("BomVmLogViewer.Properties.Settings").GetProperty("Default").GetValue(null);
+                settings.Reload();
+                Assert.Equal(hours + 6, Property.SummaryScaleHour);
+                Assert.True(Property.SummaryAxisYVisible);
+
+                // Another holder of the settings' mutex: the dialog opens read-only.
+                using (var held = new ManualResetEventSlim())
+                using (var release = new ManualResetEventSlim())
+                {
+                    var holder = new Thread(() =>
+                    {
+                        using (var mutex = new Mutex(false, string.Format(@"Global\MUTEX_TORVATRA_BOM8_BomVmLogViewer_Setting[{0}]", Environment.UserName)))
+                        {
+                            mutex.WaitOne();
+                            held.Set();
+                            release.Wait();
+                            mutex.ReleaseMutex();
+                        }
+                    });
+                    holder.Start();
+                    held.Wait();
+                    FormSetting readOnly = v.Modal<FormSetting>("menuSetting_Click");
+                    Assert.False(v.Ui(() => Field<Button>(readOnly, "buttonOK").Enabled || Field<CheckBox>(readOnly, "checkBoxAxisYVisible").Enabled));
+                    readOnly.Invoke(new MethodInvoker(() => Field<Button>(readOnly, "buttonCancel").PerformClick()));
+                    v.Until(() => !readOnly.Visible);
+                    release.Set();
+                    holder.Join();
+                }
+            }
+        }
+
+        [Fact]
+        public void SettingsExportToAFileAndImportBack()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "vmset_" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            try
+            {
+                using (var v = new Viewer(() => Property.PerfScaleHour = 6))
+                {
+                    // Accepts the file dialog the handler opens, in the folder of the test.
+                    string Accept(string handler, string name, bool box = true)
+                    {
+                        FileDialog dialog = v.Get<FileDialog>(handler.StartsWith("menuPropertyExport") ? "saveFileDialog" : "openFileDialog");
+                        v.Form.BeginInvoke(new MethodInvoker(() => typeof(FormMain).GetMethod(handler, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(v.Form, new object[] { v.Form, EventArgs.Empty })));
+                        v.Until(() => Field<Form>(dialog, "form").Visible);
+                        v.Ui(() =>
+                        {
+                            ComboBox box = Field<ComboBox>(dialog, "fileNameComboBox");
+                            box.Text = Path.Combine(folder, name ?? box.Text);
+                            typeof(FileDialog).GetMethod("OnClickOpenSaveButton", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(dialog, new object[] { dialog, EventArgs.Empty });
+                        });
+                        return box ? v.Box() : null;
+                    }
+
+                    Assert.Equal("設定情報のエクスポートが完了しました。", Accept("menuPropertyExport_Click", null));
+                    string file = Directory.GetFiles(folder).Single();
+                    Assert.Matches(@"^VMSetting_\d{14}\.xml$", Path.GetFileName(file));
+
+                    // Changed after the export; the import brings the exported value back.
+                    Property.PerfScaleHour = 12;
+                    Accept("menuPropertyImport_Click", Path.GetFileName(file), false);
+                    v.Until(() => !Field<Form>(v.Get<FileDialog>("openFileDialog"), "form").Visible);
+                    Assert.Equal(6, Property.PerfScaleHour);
+                }
+            }
+            finally
+            {
+                Directory.Delete(folder, true);
+            }
+        }
+
+        [Fact]
+        public void QuitClosesTheWindowAndStopsTheRequests()
+        {
+            using (var v = new Viewer())
+            {
+                var worker = (Thread)typeof(RequestQueue).GetField("_Thread", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(v.Get<RequestManage>("_RequestManage"));
+                v.Call("menuQuit_Click");
+                Assert.True(v.Ended(30000), "Application.Run did not return");
+                Assert.True(worker.Join(10000), "the request worker did not stop");
+            }
+        }
     }
 }

@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Runtime.InteropServices;
 using System.Threading;
 using System.Windows.Forms;
 using Npgsql;
@@ -12,7 +13,8 @@ namespace BomVmLogViewer.Tests
     /// <summary>
     /// The archive RequestManage opens (always named bom6_archive), created from bom6_archive.sql
     /// and the test archive of BomVmCommon's tests, and dropped at the end. Only this project uses
-    /// that name; its tests run one after another in this collection.
+    /// that name; its tests run one after another in this collection, and two runs of them at once
+    /// (a whole-solution run beside a run of this project) take turns on a file lock.
     /// </summary>
     [CollectionDefinition("viewer")]
     public class ViewerCollection : ICollectionFixture<ArchiveFixture>
@@ -21,8 +23,20 @@ namespace BomVmLogViewer.Tests
 
     public sealed class ArchiveFixture : IDisposable
     {
+        [DllImport("libc", SetLastError = true)]
+        private static extern int open(string path, int flags, int mode);
+        [DllImport("libc")]
+        private static extern int flock(int fd, int operation);
+        [DllImport("libc")]
+        private static extern int close(int fd);
+
+        private readonly int _Lock;
+
         public ArchiveFixture()
         {
+            // O_RDWR | O_CREAT, then LOCK_EX: waits while another run holds the archive.
+            _Lock = open(Path.Combine(Path.GetTempPath(), "bom6_archive.lock"), 2 | 64, Convert.ToInt32("666", 8));
+            Assert.True(_Lock >= 0 && flock(_Lock, 2) == 0, "cannot lock the archive");
             Execute("postgres", "DROP DATABASE IF EXISTS bom6_archive WITH (FORCE)");
             Execute("postgres", "CREATE DATABASE bom6_archive");
             string dir = AppDomain.CurrentDomain.BaseDirectory;
@@ -41,6 +55,7 @@ namespace BomVmLogViewer.Tests
         {
             NpgsqlConnection.ClearAllPools();
             Execute("postgres", "DROP DATABASE IF EXISTS bom6_archive WITH (FORCE)");
+            close(_Lock);
         }
 
         public static void Execute(string database, string sql)
@@ -182,12 +197,22 @@ namespace BomVmLogViewer.Tests
             });
         }
 
+        /// <summary>Whether the UI thread (Application.Run) ends within ms.</summary>
+        public bool Ended(int ms) => _Ui.Join(ms);
+
         public void Dispose()
         {
             if (_Ui.IsAlive)
             {
+                // Dialogs and message boxes left open by a failed test go first.
+                foreach (Form other in Application.OpenForms.Cast<Form>().Where(f => f != Form).ToList())
+                {
+                    other.BeginInvoke(new MethodInvoker(() => other.Close()));
+                }
                 Form.BeginInvoke(new MethodInvoker(() => Form.Close()));
-                Assert.True(_Ui.Join(30000), "the main window did not close");
+                // Not asserted, so that a test's own failure is the one reported; the UI thread is
+                // a background thread, and closing is tested by itself.
+                _Ui.Join(30000);
             }
         }
     }
