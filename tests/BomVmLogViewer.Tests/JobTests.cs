@@ -70,6 +70,7 @@ namespace BomVmLogViewer.Tests
                 {
                     Assert.Contains("Microsoft Windows Server 2019 (64-bit)", Column(v.Get<DataGridView>("datagridviewSummaryGuest"), 1));
                     Assert.DoesNotContain(v.Get<TabPage>("tabpageSummaryHost"), v.Get<TabControl>("tabControl").TabPages.Cast<TabPage>());
+                    Assert.True(v.Get<TabPage>("tabpageSummaryGuest").Visible);
                     Assert.Equal(new[] { "C:\\", "D:\\" }, Column(v.Get<DataGridView>("datagridviewStrageGuest"), 1));
                     Assert.Single(v.Get<DataGridView>("datagridviewCpuGuest").Rows.Cast<DataGridViewRow>());
                     Assert.True(v.Get<Chart>("chartCpuGuest").Series.Count(s => s.Points.Count > 0) > 0);

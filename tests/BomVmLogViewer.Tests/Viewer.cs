@@ -214,6 +214,9 @@ namespace BomVmLogViewer.Tests
                 // a background thread, and closing is tested by itself.
                 _Ui.Join(30000);
             }
+            // The next test starts once this one's request worker has stopped (it saves settings).
+            var worker = (Thread)typeof(RequestQueue).GetField("_Thread", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(Get<RequestManage>("_RequestManage"));
+            worker?.Join(30000);
         }
     }
 }

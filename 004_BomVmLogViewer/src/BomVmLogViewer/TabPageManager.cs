@@ -61,6 +61,13 @@ namespace BomVmLogViewer
                 }
                 _TabControl.TabPages.Insert(position, page);
             }
+            // 選択位置が変わらずにページが入れ替わったときは、選び直して選択中のページを表示する
+            int selected = _TabControl.SelectedIndex;
+            if (0 <= selected && !_TabControl.SelectedTab.Visible && 1 < _TabControl.TabCount)
+            {
+                _TabControl.SelectedIndex = (selected + 1) % _TabControl.TabCount;
+                _TabControl.SelectedIndex = selected;
+            }
         }
 
         /// <summary>
