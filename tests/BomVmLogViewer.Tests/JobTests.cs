@@ -281,6 +281,8 @@ namespace BomVmLogViewer.Tests
                 var settings = (System.Configuration.ApplicationSettingsBase)typeof(FormMain).Assembly.GetType("BomVmLogViewer.Properties.Settings").GetProperty("Default").GetValue(null);
                 settings.Reload();
                 Assert.Equal(hours + 6, Property.SummaryScaleHour);
+                // Settings left at their defaults are saved with their values (the counter id map the next start reads).
+                Assert.StartsWith("0,CpuUsage,", (string)settings["PerfCounterIDMap"]);
                 Assert.True(Property.SummaryAxisYVisible);
 
                 // Another holder of the settings' mutex: the dialog opens read-only.

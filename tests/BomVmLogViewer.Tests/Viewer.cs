@@ -90,9 +90,14 @@ namespace BomVmLogViewer.Tests
 
         public Viewer(Action settings = null)
         {
+            // Each test starts as a first start: no saved settings.
+            string local = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData);
+            foreach (string saved in Directory.Exists(local) ? Directory.GetFiles(local, "user.config", SearchOption.AllDirectories) : new string[0])
+            {
+                if (saved.Contains("BomVmLogViewer.Tests")) File.Delete(saved);
+            }
+            ((System.Configuration.ApplicationSettingsBase)typeof(FormMain).Assembly.GetType("BomVmLogViewer.Properties.Settings").GetProperty("Default").GetValue(null)).Reload();
             Assert.True(Property.ParseArgument(Args), Property.LastErrorMessage);
-            // Each test starts from the default settings.
-            ((System.Configuration.ApplicationSettingsBase)typeof(FormMain).Assembly.GetType("BomVmLogViewer.Properties.Settings").GetProperty("Default").GetValue(null)).Reset();
             settings?.Invoke();
             var shown = new ManualResetEventSlim();
             _Ui = new Thread(() =>

@@ -1014,6 +1014,11 @@ namespace BomVmLogViewer
                 haveLock = _MutexXmlWrite.WaitOne(Timeout.Infinite);
                 if (haveLock)
                 {
+                    // 既定値のままの設定も値を書き出す（Monoは保存ファイルに無い既定値を空で書き出し、次回起動で読めなくなる）
+                    foreach (System.Configuration.SettingsPropertyValue value in Properties.Settings.Default.PropertyValues)
+                    {
+                        value.PropertyValue = value.PropertyValue;
+                    }
                     Properties.Settings.Default.Save();
                 }
             }
