@@ -40,6 +40,14 @@ namespace BomVmLogViewer.Tests
             Execute("postgres", "DROP DATABASE IF EXISTS bom6_archive WITH (FORCE)");
             Execute("postgres", "CREATE DATABASE bom6_archive");
             string dir = AppDomain.CurrentDomain.BaseDirectory;
+            // The performance period begins one scale width before the last sampling step (a minute):
+            // seeded early in a 20 minute step, the last hour would hold one sample more,
+            // and near the step's end the tests would run on into the next one.
+            long phase;
+            while ((phase = DateTimeOffset.UtcNow.ToUnixTimeSeconds() % 1200) < 90 || phase > 1110)
+            {
+                Thread.Sleep(1000);
+            }
             Execute("bom6_archive", File.ReadAllText(Path.Combine(dir, "bom6_archive.sql")) + File.ReadAllText(Path.Combine(dir, "archive_seed.sql")));
             // The viewer shows the hours up to now: the samples are moved by whole 20 minute
             // steps so that the last one falls within the past 20 minutes.
