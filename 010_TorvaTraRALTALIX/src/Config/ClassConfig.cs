@@ -46,12 +46,7 @@ namespace TorvaTra.RALTALIX.Config
 
             try
             {
-                var sb = new StringBuilder();
-                foreach (PropertyInfo pi in type.GetProperties(BindingFlags.Public | BindingFlags.Instance | BindingFlags.Static))
-                {
-                    sb.Append(Record(pi.Name, pi.GetValue(obj)));
-                }
-                Data = XmlCompose.GetStrXmlElemWithoutEscape(type.Name, sb.ToString());
+                Data = XmlCompose.GetStrXmlElemWithoutEscape(type.Name, RecordProperties(type, obj));
             }
             finally
             {
@@ -66,7 +61,7 @@ namespace TorvaTra.RALTALIX.Config
         /// </summary>
         private static string Record(string tag, Object value)
         {
-            if (value == null || value is string || !(value is IEnumerable || value.GetType().Assembly == typeof(ClassConfig).Assembly))
+            if (value == null || value is string || value is Enum || !(value is IEnumerable || value.GetType().Assembly == typeof(ClassConfig).Assembly))
             {
                 return XmlCompose.GetStrXmlElem(tag, value?.ToString());
             }
@@ -88,13 +83,23 @@ namespace TorvaTra.RALTALIX.Config
             }
             else
             {
-                foreach (PropertyInfo pi in value.GetType().GetProperties())
-                {
-                    if (pi.GetIndexParameters().Length > 0) continue;
-                    sb.Append(Record(pi.Name, pi.GetValue(value)));
-                }
+                sb.Append(RecordProperties(value.GetType(), value));
             }
             return XmlCompose.GetStrXmlElemWithoutEscape(tag, sb.ToString());
+        }
+
+        /// <summary>
+        /// The public instance and static properties of the type, indexers left out, each recorded.
+        /// </summary>
+        private static string RecordProperties(Type type, Object obj)
+        {
+            var sb = new StringBuilder();
+            foreach (PropertyInfo pi in type.GetProperties(BindingFlags.Public | BindingFlags.Instance | BindingFlags.Static))
+            {
+                if (pi.GetIndexParameters().Length > 0) continue;
+                sb.Append(Record(pi.Name, pi.GetValue(obj)));
+            }
+            return sb.ToString();
         }
     }
 }
