@@ -25,7 +25,9 @@ namespace BomVmReportCreater
 
         public abstract void Mainprocessing(ref string html);
 
-        public abstract void Postprocessing(ref string html);
+        public virtual void Postprocessing(ref string html)
+        {
+        }
 
         public abstract void Remove(ref string html);
 

@@ -15,8 +15,6 @@ namespace BomVmReportCreater
     {
         private MhtmlFile _MhtmlFile = null;
         private ChartDataCreator _ChartDataCreator = null;
-        private Dictionary<string, string> _ObjectionMap;
-        private Dictionary<string, string> _StyleMap;
         private ArchiveDb.Target _Target;
         private List<string> _CounterGroupList;
         private int _SamplingInterval;
@@ -29,8 +27,6 @@ namespace BomVmReportCreater
         {
             _MhtmlFile = mhtmlFile;
             _ChartDataCreator = chartDataCreator;
-            _ObjectionMap = objectionMap;
-            _StyleMap = styleMap;
             _Target = target;
             _CounterGroupList = counterGroupList;
             _SamplingInterval = samplingInterval;
@@ -114,10 +110,6 @@ namespace BomVmReportCreater
             sheetInfo = sheetInfo.Replace("<![CDATA[Performance.Title]]>", MhtmlFile.ToEscapeString(Name));
             html = html.Insert(match.Index, sheetInfo);
             AddMenu(ref html, "Performance." + _Target.Name, MhtmlFile.ToEscapeString(Name));
-        }
-
-        public override void Postprocessing(ref string html)
-        {
         }
 
         public override void Remove(ref string html)

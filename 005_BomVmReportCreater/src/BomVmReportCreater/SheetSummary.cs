@@ -18,8 +18,6 @@ namespace BomVmReportCreater
         private MhtmlFile _MhtmlFile = null;
         private ChartDataCreator _ChartDataCreator = null;
         private Property _Property = null;
-        private Dictionary<string, string> _ObjectionMap;
-        private Dictionary<string, string> _StyleMap;
         private List<ArchiveDb.Target> _TargetList;
         private int _SamplingInterval;
         private Font _Font;
@@ -38,8 +36,6 @@ namespace BomVmReportCreater
             _MhtmlFile = mhtmlFile;
             _ChartDataCreator = chartDataCreator;
             _Property = property;
-            _ObjectionMap = objectionMap;
-            _StyleMap = styleMap;
             _TargetList = targetList;
             _SamplingInterval = samplingInterval;
             _Font = font;
@@ -111,10 +107,6 @@ namespace BomVmReportCreater
                 html = html.Replace("<![CDATA[Summary.Chart." + key + "]]>", MhtmlFile.ToEscapeString(AddChart(_MhtmlFile, _TitleMap[key], _ChartMap[key], _BeginDateTime, _EndDateTime, _Font)));
             }
             AddMenu(ref html, "Summary", Name);
-        }
-
-        public override void Postprocessing(ref string html)
-        {
         }
 
         public override void Remove(ref string html)

@@ -12,19 +12,13 @@ namespace BomVmReportCreater
     /// </summary>
     class SheetSystem : Sheet
     {
-        private MhtmlFile _MhtmlFile = null;
         private ChartDataCreator _ChartDataCreator = null;
-        private Dictionary<string, string> _ObjectionMap;
-        private Dictionary<string, string> _StyleMap;
         private Dictionary<string, ArchiveDb.Inventory> _Inventory;
         private List<ArchiveDb.Storage> _StorageList;
 
         public SheetSystem(MhtmlFile mhtmlFile, ChartDataCreator chartDataCreator, Dictionary<string, string> objectionMap, Dictionary<string, string> styleMap)
         {
-            _MhtmlFile = mhtmlFile;
             _ChartDataCreator = chartDataCreator;
-            _ObjectionMap = objectionMap;
-            _StyleMap = styleMap;
             _Inventory = new Dictionary<string, ArchiveDb.Inventory>();
             _StorageList = new List<ArchiveDb.Storage>();
             Name = objectionMap.ContainsKey("Menu.System") ? objectionMap["Menu.System"] : "";
@@ -73,10 +67,6 @@ namespace BomVmReportCreater
                 html = html.Insert(match.Index + match.Length, storageInfo.ToString());
             }
             AddMenu(ref html, "System", Name);
-        }
-
-        public override void Postprocessing(ref string html)
-        {
         }
 
         public override void Remove(ref string html)

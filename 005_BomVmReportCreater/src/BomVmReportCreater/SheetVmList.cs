@@ -13,18 +13,14 @@ namespace BomVmReportCreater
     /// </summary>
     class SheetVmList : Sheet
     {
-        private MhtmlFile _MhtmlFile = null;
         private ChartDataCreator _ChartDataCreator = null;
         private Dictionary<string, string> _ObjectionMap;
-        private Dictionary<string, string> _StyleMap;
         private Dictionary<string, Dictionary<string, ArchiveDb.Inventory>> _InventoryMap;
 
         public SheetVmList(MhtmlFile mhtmlFile, ChartDataCreator chartDataCreator, Dictionary<string, string> objectionMap, Dictionary<string, string> styleMap)
         {
-            _MhtmlFile = mhtmlFile;
             _ChartDataCreator = chartDataCreator;
             _ObjectionMap = objectionMap;
-            _StyleMap = styleMap;
             _InventoryMap = new Dictionary<string, Dictionary<string, ArchiveDb.Inventory>>();
             Name = objectionMap.ContainsKey("Menu.VmList") ? objectionMap["Menu.VmList"] : "";
         }
@@ -61,10 +57,6 @@ namespace BomVmReportCreater
             }
             html = html.Insert(match.Index + match.Length, vmInfo.ToString());
             AddMenu(ref html, "VmList", Name);
-        }
-
-        public override void Postprocessing(ref string html)
-        {
         }
 
         public override void Remove(ref string html)
