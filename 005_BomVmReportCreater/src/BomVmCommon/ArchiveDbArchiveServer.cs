@@ -157,11 +157,11 @@ namespace BomVmCommon
         /// <param name="lastTime">true:デバイス毎に最新時刻のデータ（時刻の降順） false:期間内のデータ（時刻順）</param>
         private List<Storage> GetStorage(List<string> targetNameList, bool lastTime, DateTime? beginDateTime, DateTime? endDateTime, string where = "")
         {
-            string sql = "SELECT TargetName, " + TIME_T + ", Name, FreeSpace, Capacity, Type FROM"
-                       + " (SELECT *, max(CollectTime) OVER (PARTITION BY TargetName, Name) AS LastTime FROM T_AM_HostStorageJournal"
-                       + "  WHERE " + WHERE_SOURCE + WHERE_TARGET + where + WHERE_BEGIN + WHERE_END + ") s"
-                       + (lastTime ? " WHERE CollectTime = LastTime ORDER BY CollectTime DESC, TargetName, Name"
-                                   : " ORDER BY CollectTime, TargetName, Name");
+            string columns = "SELECT TargetName, " + TIME_T + ", Name, FreeSpace, Capacity, Type FROM";
+            string journal = " T_AM_HostStorageJournal WHERE " + WHERE_SOURCE + WHERE_TARGET + where + WHERE_BEGIN + WHERE_END;
+            string sql = lastTime ? columns + " (SELECT *, max(CollectTime) OVER (PARTITION BY TargetName, Name) AS LastTime FROM" + journal
+                                  + ") s WHERE CollectTime = LastTime ORDER BY CollectTime DESC, TargetName, Name"
+                                  : columns + journal + " ORDER BY CollectTime, TargetName, Name";
             List<string[]> rows = Query(sql, targetNameList, null, null, beginDateTime, endDateTime);
             return (rows == null) ? null : rows.ConvertAll(row => new Storage(row[0], row[1], row[2], row[3], row[4], row[5]));
         }

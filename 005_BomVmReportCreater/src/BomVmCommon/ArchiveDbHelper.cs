@@ -72,7 +72,10 @@ namespace BomVmCommon
                     }
 
                     CsvParser csv = new CsvParser();
-                    csv.Parse(Marshal.PtrToStringUni(result));
+                    if (csv.Parse(Marshal.PtrToStringUni(result)) != 0)
+                    {
+                        throw new Exception("検索結果の CSV を解析できません。");
+                    }
                     return csv.TableData.ConvertAll(row => row.ToArray());
                 }
                 finally
