@@ -25,6 +25,12 @@ namespace FRDesignCore.Example
                 Console.WriteLine(e.Message);
                 return 1;
             }
+            // 引数なしでは FROptionArgs は何も検査しない
+            if (opts.DesignFile == null)
+            {
+                Console.WriteLine("FRDesignCore.Example.exe -in:レイアウト -out:出力ファイル [-data:フォルダー] [-format:形式] [-params:名前:値]");
+                return 1;
+            }
 
             // テーブル定義からデータテーブルを作成
             if (opts.DataDir != null)

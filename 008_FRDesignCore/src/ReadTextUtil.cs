@@ -45,11 +45,6 @@ namespace FRDesignCore
         public static List<string> GetDataToList(string text, string recordRegex, RecordType type)
         {
             var list = new List<string>();
-            if (type == RecordType.File)
-            {
-                list.Add(text);
-                return list;
-            }
             foreach (Match m in Regex.Matches(text, recordRegex))
             {
                 list.Add(m.Value);

@@ -54,7 +54,6 @@ namespace FastReport
                 }
             }
             _pages = root.Elements("ReportPage").ToList();
-            Name = (string)root.Attribute("ReportInfo.Name") ?? System.IO.Path.GetFileNameWithoutExtension(fileName);
         }
 
         public void SetParameterValue(string complexName, object value)
