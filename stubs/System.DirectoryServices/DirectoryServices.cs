@@ -31,8 +31,6 @@ namespace System.DirectoryServices
         /// <summary>Wraps a member object that Invoke("Members") returned.</summary>
         public DirectoryEntry(object adsObject) { _element = (XElement)adsObject; }
 
-        internal DirectoryEntry(XElement element) { _element = element; }
-
         internal XElement Element
         {
             get

@@ -15,8 +15,7 @@ namespace System.Management
 {
     public class ManagementScope
     {
-        public ManagementScope(string path) { Path = path; }
-        public string Path { get; }
+        public ManagementScope(string path) { }
     }
 
     public class ObjectQuery
@@ -27,8 +26,8 @@ namespace System.Management
 
     public class ManagementNamedValueCollection
     {
-        private readonly Dictionary<string, object> _values = new Dictionary<string, object>();
-        public void Add(string name, object value) { _values[name] = value; }
+        /// <summary>The instance file answers without context values.</summary>
+        public void Add(string name, object value) { }
     }
 
     public class EnumerationOptions
@@ -40,7 +39,6 @@ namespace System.Management
     {
         public ManagementPath(string path) { Path = path; }
         public string Path { get; }
-        public override string ToString() => Path;
     }
 
     public class PropertyData
@@ -103,7 +101,7 @@ namespace System.Management
 
         public ManagementObjectSearcher(string queryString) : this((string)null, queryString) { }
         public ManagementObjectSearcher(string scope, string queryString) { _query = queryString; }
-        public ManagementObjectSearcher(ManagementScope scope, ObjectQuery query) : this(scope?.Path, query.QueryString) { }
+        public ManagementObjectSearcher(ManagementScope scope, ObjectQuery query) : this((string)null, query.QueryString) { }
 
         public EnumerationOptions Options { get; } = new EnumerationOptions();
 
