@@ -181,9 +181,7 @@ namespace BomVmCommon.Tests
         [InlineData("remote")]
         public void ReportsAFailedQueryByNullAndItsMessage(string kind)
         {
-            var db = kind == "server"
-                ? new ArchiveDbArchiveServer(ArchiveFixture.SourceComputer, ArchiveFixture.InstanceId, _archive.Host, _archive.Database, _archive.User, "wrong", 5, 30)
-                : (ArchiveDb)new ArchiveDbHelper(ArchiveFixture.InstanceId, _archive.Host, 8000, 0, Crypted("wrong"));
+            var db = _archive.Open(kind, "wrong");
 
             Assert.Null(db.GetTargets());
             Assert.Contains("password", db.LastErrorMessage);
@@ -199,12 +197,6 @@ namespace BomVmCommon.Tests
             Assert.True(ArchiveDb.DecryptString(crypted, out string plain));
             Assert.Equal("pass,word 日本", plain);
             Assert.False(ArchiveDb.DecryptString("not a cryptogram", out _));
-        }
-
-        private static string Crypted(string plain)
-        {
-            ArchiveDb.EncryptString(plain, out string crypted);
-            return crypted;
         }
     }
 }

@@ -37,18 +37,18 @@ namespace BomVmCommon.Tests
 
         /// <summary>
         /// "server": ArchiveDbArchiveServer; "helper": the local ArchiveDbHelper; "remote": the
-        /// remote ArchiveDbHelper with the encrypted password.
+        /// remote ArchiveDbHelper with the encrypted password. A password given replaces the archive's.
         /// </summary>
-        public ArchiveDb Open(string kind)
+        public ArchiveDb Open(string kind, string password = null)
         {
             switch (kind)
             {
                 case "server":
-                    return new ArchiveDbArchiveServer(SourceComputer, InstanceId, Host, Database, User, Password, 5, 30);
+                    return new ArchiveDbArchiveServer(SourceComputer, InstanceId, Host, Database, User, password ?? Password, 5, 30);
                 case "helper":
                     return new ArchiveDbHelper(InstanceId);
                 default:
-                    ArchiveDb.EncryptString(Password, out string crypted);
+                    ArchiveDb.EncryptString(password ?? Password, out string crypted);
                     return new ArchiveDbHelper(InstanceId, Host, 8000, 0, crypted);
             }
         }

@@ -105,7 +105,7 @@ namespace BomVmLogViewer.Tests
         private static void Register(Viewer v, int index, params string[] counters)
         {
             FormRegistCounter dialog = v.Modal<FormRegistCounter>("toolStripButtonRegistCounter" + index + "_Click");
-            var list = (ListView)typeof(FormRegistCounter).GetField("listViewCounter", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(dialog);
+            var list = Field<ListView>(dialog, "listViewCounter");
             v.Until(() => list.Items.Count > 0);
             dialog.Invoke(new MethodInvoker(() =>
             {
@@ -223,13 +223,12 @@ namespace BomVmLogViewer.Tests
                     v.Until(() => v.Get<DataGridView>("dataGridViewPerformance0").Rows.Count == 1);
 
                     FormCsvOut dialog = v.Modal<FormCsvOut>("toolStripButtonCsvOut0_Click");
-                    T Field<T>(string name) => (T)typeof(FormCsvOut).GetField(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(dialog);
                     void Click(string handler) => typeof(FormCsvOut).GetMethod(handler, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(dialog, new object[] { dialog, EventArgs.Empty });
                     dialog.Invoke(new MethodInvoker(() => Click("buttonNext_Click")));
-                    v.Until(() => Field<Button>("buttonFinished").Visible && Field<Button>("buttonFinished").Enabled);
+                    v.Until(() => Field<Button>(dialog, "buttonFinished").Visible && Field<Button>(dialog, "buttonFinished").Enabled);
                     dialog.Invoke(new MethodInvoker(() =>
                     {
-                        Field<CheckBox>("checkBoxOpenOutputFolder").Checked = false;
+                        Field<CheckBox>(dialog, "checkBoxOpenOutputFolder").Checked = false;
                         Click("buttonFinished_Click");
                     }));
                     v.Until(() => !dialog.Visible);
@@ -278,7 +277,7 @@ namespace BomVmLogViewer.Tests
                 }));
                 v.Until(() => !dialog.Visible && chart.ChartAreas[0].AxisY.LabelStyle.Enabled && chart.Series.Count == 3 && chart.ChartAreas[0].AxisX.Minimum < begin);
                 Assert.Equal(begin - 0.25, v.Ui(() => chart.ChartAreas[0].AxisX.Minimum), 3);
-                var settings = (System.Configuration.ApplicationSettingsBase)typeof(FormMain).Assembly.GetType("BomVmLogViewer.Properties.Settings").GetProperty("Default").GetValue(null);
+                var settings = Viewer.Settings;
                 settings.Reload();
                 Assert.Equal(hours + 6, Property.SummaryScaleHour);
                 // Settings left at their defaults are saved with their values (the counter id map the next start reads).
@@ -357,7 +356,7 @@ namespace BomVmLogViewer.Tests
         {
             using (var v = new Viewer())
             {
-                var worker = (Thread)typeof(RequestQueue).GetField("_Thread", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(v.Get<RequestManage>("_RequestManage"));
+                var worker = v.Worker;
                 v.Call("menuQuit_Click");
                 Assert.True(v.Ended(30000), "Application.Run did not return");
                 Assert.True(worker.Join(10000), "the request worker did not stop");

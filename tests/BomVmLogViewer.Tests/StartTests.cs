@@ -42,7 +42,7 @@ namespace BomVmLogViewer.Tests
         [Fact]
         public void MainOpensTheMainWindowForAnArchive()
         {
-            RunMain(new[] { "-c:Archive", "-i:VMINST01", "-h:127.0.0.1", "-s:BOMSRV", "-u:postgres", "-wd:postgres" }, form =>
+            RunMain(Viewer.Args, form =>
             {
                 Assert.IsType<FormMain>(form);
                 Assert.EndsWith("[BOMSRV$VMINST01]", form.Text);

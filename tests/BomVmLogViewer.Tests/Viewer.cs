@@ -94,6 +94,13 @@ namespace BomVmLogViewer.Tests
         public static readonly string[] Args = { "-c:Archive", "-i:VMINST01", "-h:127.0.0.1", "-s:BOMSRV", "-u:postgres", "-wd:postgres" };
 
         public FormMain Form { get; private set; }
+
+        /// <summary>The viewer's Properties.Settings.Default.</summary>
+        public static System.Configuration.ApplicationSettingsBase Settings =>
+            (System.Configuration.ApplicationSettingsBase)typeof(FormMain).Assembly.GetType("BomVmLogViewer.Properties.Settings").GetProperty("Default").GetValue(null);
+
+        /// <summary>The thread of the window's request queue.</summary>
+        public Thread Worker => (Thread)typeof(RequestQueue).GetField("_Thread", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(Get<RequestManage>("_RequestManage"));
         private readonly Thread _Ui;
 
         public Viewer(Action settings = null)
@@ -104,7 +111,7 @@ namespace BomVmLogViewer.Tests
             {
                 if (saved.Contains("BomVmLogViewer.Tests")) File.Delete(saved);
             }
-            ((System.Configuration.ApplicationSettingsBase)typeof(FormMain).Assembly.GetType("BomVmLogViewer.Properties.Settings").GetProperty("Default").GetValue(null)).Reload();
+            Settings.Reload();
             Assert.True(Property.ParseArgument(Args), Property.LastErrorMessage);
             settings?.Invoke();
             var shown = new ManualResetEventSlim();
@@ -228,8 +235,7 @@ namespace BomVmLogViewer.Tests
                 _Ui.Join(30000);
             }
             // The next test starts once this one's request worker has stopped (it saves settings).
-            var worker = (Thread)typeof(RequestQueue).GetField("_Thread", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(Get<RequestManage>("_RequestManage"));
-            worker?.Join(30000);
+            Worker?.Join(30000);
         }
     }
 }

@@ -9,53 +9,15 @@ using System.Text;
 using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using BomVmCommon;
-using Npgsql;
+using BomVmCommon.Tests;
 using Xunit;
 
 namespace BomVmReportCreater.Tests
 {
     /// <summary>
-    /// The test archive of BomVmCommon's tests (source BOMSRV, instance VMINST01: host esx01, guests
-    /// vm-guest01 and vm-guest02, 2026-11-01 and 02) in a database of its own, read in local helper
-    /// mode through the BomHelperWrap stand-in (PGDATABASE), and dropped at the end.
+    /// On the test archive of BomVmCommon's tests, read in local helper mode through the
+    /// BomHelperWrap stand-in (PGDATABASE).
     /// </summary>
-    public sealed class ArchiveFixture : IDisposable
-    {
-        public string Database { get; } = "bomvm_report_" + Guid.NewGuid().ToString("N").Substring(0, 12);
-
-        public ArchiveFixture()
-        {
-            foreach (string[] env in new[] { new[] { "PGHOST", "127.0.0.1" }, new[] { "PGUSER", "postgres" }, new[] { "PGPASSWORD", "postgres" } })
-            {
-                if (string.IsNullOrEmpty(Environment.GetEnvironmentVariable(env[0])))
-                {
-                    Environment.SetEnvironmentVariable(env[0], env[1]);
-                }
-            }
-            Execute("postgres", "CREATE DATABASE " + Database);
-            string dir = AppDomain.CurrentDomain.BaseDirectory;
-            Execute(Database, File.ReadAllText(Path.Combine(dir, "bom6_archive.sql")) + File.ReadAllText(Path.Combine(dir, "archive_seed.sql")));
-            Environment.SetEnvironmentVariable("PGDATABASE", Database);
-        }
-
-        public void Dispose()
-        {
-            NpgsqlConnection.ClearAllPools();
-            Execute("postgres", "DROP DATABASE IF EXISTS " + Database + " WITH (FORCE)");
-        }
-
-        private static void Execute(string database, string sql)
-        {
-            var builder = new NpgsqlConnectionStringBuilder { Host = Environment.GetEnvironmentVariable("PGHOST"), Username = Environment.GetEnvironmentVariable("PGUSER"), Password = Environment.GetEnvironmentVariable("PGPASSWORD"), Database = database, Pooling = false };
-            using (var connection = new NpgsqlConnection(builder.ConnectionString))
-            using (var command = new NpgsqlCommand(sql, connection))
-            {
-                connection.Open();
-                command.ExecuteNonQuery();
-            }
-        }
-    }
-
     public class ReportCreaterTests : IClassFixture<ArchiveFixture>, IDisposable
     {
         private readonly string _OutDir = Path.Combine(Path.GetTempPath(), "VmReport " + Guid.NewGuid().ToString("N"));

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.IO.Compression;
 using System.Linq;
 using System.Text;
 using Amazon.S3;
@@ -28,8 +27,8 @@ namespace SelteRa.Tests
             Directory.CreateDirectory(_dir);
             if (_seeded) return;
             _s3.Client.PutBucket(Bucket);
-            AddConfig(Bucket, "daily", "inv");
-            AddConfig(Bucket, "weekly", "inv");  // no report yet
+            S3Seed.AddInventory(_s3.Client, Bucket, "daily", "inv");
+            S3Seed.AddInventory(_s3.Client, Bucket, "weekly", "inv");  // no report yet
             // moto writes no reports: two reports of "daily", the later one with two data files.
             Put(Dir + "2026-01-31T00-00Z/manifest.json", Encoding.UTF8.GetBytes("{}"));
             Put(Dir + "2026-02-01T00-00Z/manifest.json", Encoding.UTF8.GetBytes(
@@ -38,9 +37,9 @@ namespace SelteRa.Tests
                 "{\"key\":\"" + Dir + "data/one.csv.gz\",\"size\":1,\"MD5checksum\":\"x\"}," +
                 "{\"key\":\"" + Dir + "data/two.csv.gz\",\"size\":1,\"MD5checksum\":\"x\"}]}"));
             // one.csv: 1,200 files of 2 bytes under big/; two.csv: the folder d/ with files of 10 and 5 bytes.
-            Put(Dir + "data/one.csv.gz", Gzip(string.Concat(Enumerable.Range(0, 1200)
+            Put(Dir + "data/one.csv.gz", S3Seed.Gzip(string.Concat(Enumerable.Range(0, 1200)
                 .Select(i => "\"bkt-inv\",\"big/f" + i + "\",\"2\",\"2026-01-01T00:00:00.000Z\",\"e\"\n"))));
-            Put(Dir + "data/two.csv.gz", Gzip(
+            Put(Dir + "data/two.csv.gz", S3Seed.Gzip(
                 "\"bkt-inv\",\"d/\",\"0\",\"2026-01-01T00:00:00.000Z\",\"e\"\n" +
                 "\"bkt-inv\",\"d/a.txt\",\"10\",\"2026-01-01T00:00:00.000Z\",\"e\"\n" +
                 "\"bkt-inv\",\"d/s/\",\"0\",\"2026-01-01T00:00:00.000Z\",\"e\"\n" +
@@ -49,45 +48,9 @@ namespace SelteRa.Tests
             _seeded = true;
         }
 
-        private void AddConfig(string bucket, string id, string prefix)
-        {
-            _s3.Client.PutBucketInventoryConfiguration(new PutBucketInventoryConfigurationRequest
-            {
-                BucketName = bucket,
-                InventoryId = id,
-                InventoryConfiguration = new InventoryConfiguration
-                {
-                    InventoryId = id,
-                    IsEnabled = true,
-                    IncludedObjectVersions = InventoryIncludedObjectVersions.Current,
-                    Schedule = new InventorySchedule { Frequency = InventoryFrequency.Daily },
-                    Destination = new InventoryDestination
-                    {
-                        S3BucketDestination = new InventoryS3BucketDestination
-                        {
-                            BucketName = "arn:aws:s3:::" + bucket,
-                            Prefix = prefix,
-                            InventoryFormat = InventoryFormat.CSV
-                        }
-                    }
-                }
-            });
-        }
-
         private void Put(string key, byte[] body)
         {
             _s3.Client.PutObject(new PutObjectRequest { BucketName = Bucket, Key = key, InputStream = new MemoryStream(body) });
-        }
-
-        private static byte[] Gzip(string text)
-        {
-            var mem = new MemoryStream();
-            using (var gz = new GZipStream(mem, CompressionMode.Compress))
-            {
-                var bytes = Encoding.ASCII.GetBytes(text);
-                gz.Write(bytes, 0, bytes.Length);
-            }
-            return mem.ToArray();
         }
 
         public void Dispose()
@@ -150,7 +113,7 @@ namespace SelteRa.Tests
 
             // With no destination prefix the reports lie under bucket/id/.
             _s3.Client.PutBucket("bkt-np");
-            AddConfig("bkt-np", "np", null);
+            S3Seed.AddInventory(_s3.Client, "bkt-np", "np", null);
             _s3.Client.PutObject(new PutObjectRequest { BucketName = "bkt-np", Key = "bkt-np/np/2026-03-01T00-00Z/manifest.json", ContentBody = "{}" });
             configs = new BradenoBucketInventoryConfigurations(_s3, "bkt-np");
             Assert.Equal(1, configs.SetListConfig());

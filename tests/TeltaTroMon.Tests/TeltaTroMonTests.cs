@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.IO.Compression;
 using System.Linq;
 using System.Text;
 using Amazon.S3;
@@ -35,31 +34,9 @@ namespace TeltaTroMon.Tests
                 {
                     client.PutObject(new PutObjectRequest { BucketName = "bk1", Key = o.Key, ContentBody = new string('x', o.Value) });
                 }
-                client.PutBucketInventoryConfiguration(new PutBucketInventoryConfigurationRequest
-                {
-                    BucketName = "bk1",
-                    InventoryId = "cfg1",
-                    InventoryConfiguration = new InventoryConfiguration
-                    {
-                        InventoryId = "cfg1",
-                        IsEnabled = true,
-                        IncludedObjectVersions = InventoryIncludedObjectVersions.Current,
-                        Schedule = new InventorySchedule { Frequency = InventoryFrequency.Daily },
-                        Destination = new InventoryDestination
-                        {
-                            S3BucketDestination = new InventoryS3BucketDestination { BucketName = "arn:aws:s3:::bk1", InventoryFormat = InventoryFormat.CSV, Prefix = "inv" },
-                        },
-                    },
-                });
+                S3Seed.AddInventory(client, "bk1", "cfg1", "inv");
                 var csv = string.Concat(Objects.Select(o => string.Format("\"bk1\",\"{0}\",\"{1}\",\"2026-12-01T00:00:00.000Z\",\"etag\"\n", o.Key, o.Value)));
-                var gz = new MemoryStream();
-                using (var zip = new GZipStream(gz, CompressionMode.Compress, true))
-                {
-                    var bytes = Encoding.UTF8.GetBytes(csv);
-                    zip.Write(bytes, 0, bytes.Length);
-                }
-                gz.Position = 0;
-                client.PutObject(new PutObjectRequest { BucketName = "bk1", Key = "inv/bk1/cfg1/data/f1.csv.gz", InputStream = gz });
+                client.PutObject(new PutObjectRequest { BucketName = "bk1", Key = "inv/bk1/cfg1/data/f1.csv.gz", InputStream = new MemoryStream(S3Seed.Gzip(csv)) });
                 client.PutObject(new PutObjectRequest
                 {
                     BucketName = "bk1",
