@@ -165,7 +165,7 @@ namespace TorvaTra.RALTALIX.Tests
                 Assert.Equal("C:", Read(archive, "WMI/SystemDrive.txt"));
                 Assert.Contains("<DiffVolumeDriveLetter>D:</DiffVolumeDriveLetter>", Read(archive, "WMI/ShadowStorage.xml"));
                 Assert.Contains("<Team>Team1</Team>", Read(archive, "WMI/NetLbfo.xml"));
-                Assert.Contains("<Name>Data</Name><Path>D:\\Data</Path>", Read(archive, "ComputerManagement/SharedFolders.xml"));
+                Assert.Contains("<AccountSid>WD</AccountSid></DirSecACE></ShareACEs>", Read(archive, "ComputerManagement/SharedFolders.xml"));
                 string users = Read(archive, "ComputerManagement/LocalUsersAndGroups.xml");
                 Assert.Contains($"<ADSI><Path>WinNT://WORKGROUP/{host}/Administrator</Path></ADSI>", users);
                 Assert.Contains("<Groups><String>Administrators</String></Groups>", users);

@@ -17,6 +17,7 @@ namespace TorvaTra.RALTALIX.ComputerManagement
         public SharedFolderAccessAllow(string sddl) : base(string.Empty)
         {
             this.SetBaseProperties(sddl);
+            this.SetOthers();
         }
 
         private void SetOthers()

@@ -56,6 +56,8 @@ namespace TorvaTra.RALTALIX.ComputerManagement
                             {
                                 MSFTSmbShare _share = new MSFTSmbShare(instance);
                                 SharedFolderSetting setting = new SharedFolderSetting(_share);
+                                setting.SetAccessAllow();
+                                setting.SetSecurity();
                                 // Default for shares with no directory match or when off-domain,
                                 // so every real share's setting has a non-null Volume.
                                 LDAPVolume volume = new LDAPVolume(null);
