@@ -45,6 +45,9 @@ namespace MonitorBase.Tests
             // the licence files are only read for a key to hand on and a monitor count
             Write(@"License\localhost", "[LICENSE]\r\nKEY=test-key\r\nLICENSE=50\r\n");
             Write(@"License\server01", "[LICENSE]\r\nKEY=test-key\r\nLICENSE=50\r\n");
+            // the disks and adapters BomComExec.exe lists: "<DriveLetter or perf index><TAB>name"
+            File.WriteAllText(Path.Combine(root, "objects.dat"), "DriveLetter\tC:\nDriveLetter\tD:\n234\t0 C:\n234\t1 D:\n234\t_Total\n" +
+                "236\tC:\n236\tD:\n510\tEthernet0\n510\tEthernet1\n510\tisatap.local\n1820\tEthernet0\n1820\tEthernet1\n");
         }
 
         public void Dispose()
@@ -79,6 +82,7 @@ namespace MonitorBase.Tests
             info.EnvironmentVariables["MONO_IOMAP"] = "all";
             info.EnvironmentVariables["MONO_REGISTRY_PATH"] = Path.Combine(root, "registry");
             info.EnvironmentVariables["BOM_STUBS_LOG"] = Path.Combine(root, "stubs.log");
+            info.EnvironmentVariables["BOMCOMEXEC_DATA"] = Path.Combine(root, "objects.dat");
             using (Process p = Process.Start(info))
             {
                 p.StandardOutput.ReadToEnd();
@@ -125,10 +129,12 @@ namespace MonitorBase.Tests
             {
                 string grp = Path.Combine(Data, instance, "Monitor", "GRP02");
                 Assert.Contains("自動生成グループ01", Xml(Path.Combine(grp, "GRP.xml")));
-                // one monitor per listed object without one: D: disk, disk 1, Ethernet1 (+ isatap) and the four counters
-                Assert.Equal(9, Directory.GetFiles(grp, "MON*.xml").Length);
+                // one monitor per listed object without one: D: disk, disk 1, Ethernet1 (+ isatap) and the five counters
+                Assert.Equal(10, Directory.GetFiles(grp, "MON*.xml").Length);
+                // both counters of \LogicalDisk(C:) are copied to D:
                 Assert.Contains(@"<ObjectName>\LogicalDisk(D:)\% Free Space</ObjectName>", Xml(Path.Combine(grp, "MON06.xml")));
-                Assert.Contains(@"<ObjectName>\Network Adapter(Ethernet1)\Bytes Total/sec</ObjectName>", Xml(Path.Combine(grp, "MON09.xml")));
+                Assert.Contains(@"<ObjectName>\LogicalDisk(D:)\Free Megabytes</ObjectName>", Xml(Path.Combine(grp, "MON07.xml")));
+                Assert.Contains(@"<ObjectName>\Network Adapter(Ethernet1)\Bytes Total/sec</ObjectName>", Xml(Path.Combine(grp, "MON10.xml")));
                 // the template monitors of listed objects stay enabled
                 Assert.All(Directory.GetFiles(Path.Combine(Data, instance, "Monitor", "GRP01"), "MON*.xml"),
                     f => Assert.Contains("<Enabled>true</Enabled>", Xml(f)));
@@ -136,6 +142,17 @@ namespace MonitorBase.Tests
                 Assert.Contains("<DbName>CSV</DbName>", arc);
                 Assert.Contains("<InterVal>60</InterVal>", arc);
             }
+        }
+
+        [Fact]
+        public void LicenceCountLimitsTheAutoCreatedMonitorsAndEndsWith15()
+        {
+            // 9 default monitors and a licence for 10: the first instance set up gets one monitor more
+            Write(@"License\localhost", "[LICENSE]\r\nKEY=test-key\r\nLICENSE=10\r\n");
+            Write(@"License\server01", "[LICENSE]\r\nKEY=test-key\r\nLICENSE=10\r\n");
+
+            Assert.Equal(15, Run());
+            Assert.Single(Directory.GetFiles(Data, "MON*.xml", SearchOption.AllDirectories).Where(f => f.Contains("GRP02")));
         }
 
         [Fact]

@@ -71,9 +71,7 @@ namespace MonitorSetting
             }
             if (orgFlg)
             {
-                // This is the count minus one, for example 3 loaded monitors give 2. Every limit
-                // check below compares against this reduced value.
-                orgTotalCount = orgMon.Count - 1;
+                orgTotalCount = orgMon.Count;
             }
             else
             {

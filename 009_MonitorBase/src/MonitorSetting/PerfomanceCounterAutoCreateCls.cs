@@ -206,12 +206,9 @@ namespace MonitorSetting
 
         private string FnGetCounterFromCounterPath(string counterPath)
         {
-            // Greedy match from the first backslash to the last, e.g. "\LogicalDisk(C:)\" from
+            // The counter path without its instance, e.g. "\LogicalDisk\% Free Space" from
             // "\LogicalDisk(C:)\% Free Space".
-            string counterRegEx = "\\\\.*\\\\";
-            var counterMatchResult = Regex.Match(counterPath, counterRegEx);
-            string targetCounter = counterMatchResult.Value;
-            return targetCounter;
+            return Regex.Replace(counterPath, "\\(.*?\\)", "");
         }
 
     }
