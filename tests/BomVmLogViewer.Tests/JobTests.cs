@@ -132,9 +132,11 @@ namespace BomVmLogViewer.Tests
                 Assert.True(v.Ui(() => chart.Series.All(s => s.Points.Count > 0)));
                 Assert.NotEqual("", Property.PerfData0);
 
-                // A guest has no counters in panel 0; back on the host, they are read from the settings.
+                // A guest has no counters in panel 0; back on the host, all three are read from the
+                // settings as the next start reads them from user.config.
                 v.Select(0, 0);
                 v.Until(() => grid.Rows.Count == 0 && v.Get<TabControl>("tabControl").TabPages.Contains(v.Get<TabPage>("tabpageSummaryGuest")));
+                Viewer.Settings.Reload();
                 v.Select(0);
                 v.Until(() => grid.Rows.Count == 3 && chart.Series.Count == 3);
             }

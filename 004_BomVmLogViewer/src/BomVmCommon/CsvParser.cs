@@ -131,9 +131,9 @@ namespace BomVmCommon
 				return 1;
 			}
 
-			// A final line without a newline is kept only if its last field is non-empty; a
-			// trailing empty field there is lost.
-			if (buffer.Length > 0)
+			// A final line without a newline is kept when it holds anything, a trailing empty
+			// field included.
+			if (buffer.Length > 0 || line.Count > 0)
 			{
 				// 改行が無かったとき最終行はもれるので処理
 				line.Add(buffer.ToString());
