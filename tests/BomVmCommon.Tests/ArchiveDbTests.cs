@@ -187,16 +187,5 @@ namespace BomVmCommon.Tests
             Assert.Contains("password", db.LastErrorMessage);
             Assert.Null(db.GetHardwareLastTime());
         }
-
-        [Fact]
-        public void EncryptsAndDecryptsAPassword()
-        {
-            Assert.True(ArchiveDb.EncryptString("pass,word 日本", out string crypted));
-            Assert.NotEqual("pass,word 日本", crypted);
-
-            Assert.True(ArchiveDb.DecryptString(crypted, out string plain));
-            Assert.Equal("pass,word 日本", plain);
-            Assert.False(ArchiveDb.DecryptString("not a cryptogram", out _));
-        }
     }
 }

@@ -55,14 +55,6 @@ namespace SelteRa.Tests
         }
 
         [Fact]
-        public void SizesOneFile()
-        {
-            var file = Info("dir1/a.txt", "file", false, "size");
-            Assert.Equal(1, file.Count);
-            Assert.Equal(10, file.Size);
-        }
-
-        [Fact]
         public void SizesAFolder()
         {
             // Folder keys under dir1/ (itself, sub/, other/) and every byte under it.

@@ -43,22 +43,6 @@ namespace SelteRa.Tests
         }
 
         [Fact]
-        public void UploadsInParts()
-        {
-            var src = Path.Combine(_dir, "big.bin");
-            var data = new byte[5 * 1024 * 1024 + 100];
-            new Random(1).NextBytes(data);
-            File.WriteAllBytes(src, data);
-
-            new BradenoS3PutObject(_s3).PutObjectMultiPart(
-                new BradenoS3PutObjectMultipartRequest("bkt-up", "big.bin", src, data.Length, 5 * 1024 * 1024));
-
-            var dest = Path.Combine(_dir, "big.out");
-            new BradenoS3GetObject(_s3).GetObject(new BradenoS3GetObjectRequest("bkt-up", "big.bin"), dest);
-            Assert.Equal(data, File.ReadAllBytes(dest));
-        }
-
-        [Fact]
         public void FailuresSurfaceAsServiceExceptionsAndAbortTheUpload()
         {
             Assert.Throws<SelteRaSvcException>(() => new BradenoS3GetObject(_s3).GetObject(

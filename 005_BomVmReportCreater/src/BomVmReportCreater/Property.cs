@@ -116,9 +116,9 @@ namespace BomVmReportCreater
         public List<string> CounterGroupList { get; private set; } = null;
 
         /// <summary>
-        /// コメントテンプレートファイル。指定がない場合は、実行ファイルと同じフォルダーの CommentTemplate.ini
+        /// コメントテンプレートファイル。実行ファイルと同じフォルダーの CommentTemplate.ini
         /// </summary>
-        public string CommentTemplateFile { get; private set; } = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "CommentTemplate.ini");
+        public string CommentTemplateFile { get; } = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "CommentTemplate.ini");
 
         /// <summary>
         /// 抜き取り間隔[sec]。0 の場合は、期間から決める
@@ -166,7 +166,6 @@ namespace BomVmReportCreater
         private const string PARAM_SHEET = "sheet";
         private const string PARAM_VM = "vm";
         private const string PARAM_GROUP = "group";
-        private const string PARAM_TEMPLATE = "template";
         private const string PARAM_CPU_ID = "cpuid";
         private const string PARAM_MEMORY_ID = "memoryid";
         private const string PARAM_DISK_ID = "diskid";
@@ -356,10 +355,6 @@ namespace BomVmReportCreater
             SheetList = cl.GetValueList(PARAM_SHEET);
             VmNameList = cl.GetValueList(PARAM_VM);
             CounterGroupList = cl.GetValueList(PARAM_GROUP);
-            if (cl.HasParam(PARAM_TEMPLATE))
-            {
-                CommentTemplateFile = cl.GetValue(PARAM_TEMPLATE);
-            }
 
             ulong[] counterIds = new ulong[4];
             string[] counterParams = { PARAM_CPU_ID, PARAM_MEMORY_ID, PARAM_DISK_ID, PARAM_NETWORK_ID };
