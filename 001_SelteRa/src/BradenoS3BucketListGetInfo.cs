@@ -65,7 +65,7 @@ namespace SelteRa
         ~BradenoS3BucketListGetInfo()
         {
             //　ListBucketsのResponseは気にしない
-            if (this._list != null) this._list.Clear();
+            if (this._list != null) this._list = null;
         }
 
         /// <summary>
