@@ -37,42 +37,42 @@ namespace SelteRa
         /// <summary>
         /// 取得対象のprefix
         /// </summary>
-        private static string _prefix;
+        private string _prefix;
 
         /// <summary>
         /// 取得対象のfileKey
         /// </summary>
-        private static string _fileKey;
+        private string _fileKey;
 
         /// <summary>
         /// CSVの取得情報項目
         /// </summary>
-        private static string _type;
+        private string _type;
 
         /// <summary>
         /// Key情報文字列があるインデックス
         /// </summary>
-        private static int _idxKey;
+        private int _idxKey;
 
         /// <summary>
         /// Size情報文字列があるインデックス
         /// </summary>
-        private static int _idxSize;
+        private int _idxSize;
         
         /// <summary>
         /// Owner情報文字列があるインデックス
         /// </summary>
-        private static int _idxOwner;
+        private int _idxOwner;
 
         /// <summary>
         /// LastModified情報文字列があるインデックス
         /// </summary>
-        private static int _idxLastModified;
+        private int _idxLastModified;
 
         /// <summary>
         /// ETag情報文字列があるインデックス
         /// </summary>
-        private static int _idxETag;
+        private int _idxETag;
 
         /// <summary>
         /// S3ロガークラスのインスタンス
@@ -275,8 +275,7 @@ namespace SelteRa
         /// <exception cref="SelteRaSvcException">指定した目次が存在しない時など</exception>
         public long GetInfo()
         {
-            // The type used is the one last set by the constructor or SetType, which is shared
-            // across all instances.
+            // The type used is the one last set on this instance by the constructor or SetType.
             return GetInfo(_type);
         }
     }
