@@ -20,7 +20,7 @@ namespace SelteRa
 
         // Teltatro Class Object
 
-        private static Teltatro _s3 = null;
+        private Teltatro _s3 = null;
 
         /// <summary>
         /// BradenoS3PutObject constructor
