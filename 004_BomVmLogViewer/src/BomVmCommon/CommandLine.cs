@@ -163,7 +163,7 @@ namespace BomVmCommon
       {
           // Group 1 is the switch name up to a space or colon, group 2 everything after the
           // optional colon; "-n:abc" gives name "n" and value "abc", "-v" gives value "".
-          Regex rxParam = new Regex(@"-([^ :]+)(?::)?(.*)");
+          Regex rxParam = new Regex(@"^-([^ :]+)(?::)?(.*)");
 
           // Arguments before any switch are stored under the empty-string key.
           string PrevParamName = "";

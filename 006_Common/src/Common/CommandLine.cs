@@ -155,10 +155,10 @@ namespace Common
 
         private void ParseCommandLine(string[] args)
         {
-            // The pattern is not anchored, so the first hyphen anywhere in an argument starts a
-            // name. "-o:out" gives name "o" with value "out", and "-v" gives "v" with value "".
+            // Only an argument that starts with a hyphen is a name. "-o:out" gives name "o" with
+            // value "out", and "-v" gives "v" with value "".
             // The colon is optional, so "-ofile" becomes the name "ofile".
-            Regex re = new Regex(@"-([^ :]+)(?::)?(.*)");
+            Regex re = new Regex(@"^-([^ :]+)(?::)?(.*)");
             // Declared outside the loop so an argument without a hyphen is added to the last name
             // seen. Arguments before any name go under "".
             string pName = "";
