@@ -234,8 +234,7 @@ namespace BomVmLogViewer
             string unit = "";
             System.Windows.Forms.DataVisualization.Charting.Chart targetChart = null;
             DataGridView targetView = null;
-            // Only the storage-host cases leave hostType at its Pie default; every other case sets
-            // it.
+            // Every case sets hostType; the Pie default is only its initial value.
             System.Windows.Forms.DataVisualization.Charting.SeriesChartType hostType = System.Windows.Forms.DataVisualization.Charting.SeriesChartType.Pie;
             System.Windows.Forms.DataVisualization.Charting.SeriesChartType guestType = System.Windows.Forms.DataVisualization.Charting.SeriesChartType.Line;
             switch ( e.EventType )
@@ -275,6 +274,7 @@ namespace BomVmLogViewer
                     unit = "使用率" + "\n" + "　";
                     targetChart = chartStrageHost;
                     targetView = datagridviewStrageHost;
+                    hostType = System.Windows.Forms.DataVisualization.Charting.SeriesChartType.Line;
                     break;
                 case SummaryChartArgs.Event.RedrawCpuGuest:
                 case SummaryChartArgs.Event.ClearCpuGuest:
