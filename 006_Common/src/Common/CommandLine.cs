@@ -113,6 +113,8 @@ namespace Common
             foreach (KeyValuePair<string, List<string>> item in _ParamMap)
             {
                 string pName = item.Key;
+                // 引数名なしの値は値のみを書く
+                string pPrefix = pName.Length > 0 ? "-" + pName + ":" : "";
 
                 // パラメータ値がnullなら引数名のみ
                 foreach (string pValue in item.Value)
@@ -128,17 +130,14 @@ namespace Common
                         if (pValue.Contains(" ")
                          || pValue.Contains("\""))
                         {
-                            sLine.Append("\"-");
-                            sLine.Append(pName);
-                            sLine.Append(":");
+                            sLine.Append("\"");
+                            sLine.Append(pPrefix);
                             sLine.Append(pValue.Replace("\"", "\\\""));     // 値に含まれる"を\"に変更する
                             sLine.Append("\"");
                         }
                         else
                         {
-                            sLine.Append("-");
-                            sLine.Append(pName);
-                            sLine.Append(":");
+                            sLine.Append(pPrefix);
                             sLine.Append(pValue);
                         }
                     }
@@ -162,6 +161,7 @@ namespace Common
             // Declared outside the loop so an argument without a hyphen is added to the last name
             // seen. Arguments before any name go under "".
             string pName = "";
+            bool bareName = false;
 
             foreach (string a in args)
             {
@@ -179,7 +179,13 @@ namespace Common
                 {
                     // コロンを含まないパラメータの値
                     pValue = a;
+                    if (bareName)
+                    {
+                        // 直前の引数名のみの空値を値で置き換える
+                        _ParamMap[pName].RemoveAt(_ParamMap[pName].Count - 1);
+                    }
                 }
+                bareName = m.Success && pValue.Length == 0;
 
                 if (!_ParamMap.ContainsKey(pName))
                 {
