@@ -126,14 +126,13 @@ namespace Common
                 var inputPath = e.FileName;
 
                 // When e.FileName has no directory part, GetDirectoryName returns an empty string
-                // or null, and a null FrxDir makes StartsWith throw. Both FrxDir and the incoming
-                // name should be set before this runs.
-                var dirName = Path.GetDirectoryName(inputPath);
-                var fName = Path.GetFileName(inputPath);
+                // or null. When FrxDir is unset, the incoming name is used as is.
+                var dirName = string.IsNullOrEmpty(inputPath) ? null : Path.GetDirectoryName(inputPath);
+                var fName = Path.GetFileName(inputPath ?? string.Empty);
 
                 // This is a plain string prefix test, so a sibling folder whose name starts with
                 // FrxDir also counts as inside it.
-                if (dirName.StartsWith(FrxDir))
+                if (string.IsNullOrEmpty(FrxDir) || (!string.IsNullOrEmpty(dirName) && dirName.StartsWith(FrxDir)))
                 {
                     fd.FileName = e.FileName; // FRXフォルダ配下ならそのまま使用
                 }
