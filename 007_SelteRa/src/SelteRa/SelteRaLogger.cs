@@ -119,7 +119,7 @@ namespace SelteRa
                 Valid = false;    //240313
                 throw;
             }
-            DeleteOldLogFiles(path);
+            if (!string.IsNullOrEmpty(path)) DeleteOldLogFiles(path);
         }
 
         /// <summary>
