@@ -3,6 +3,7 @@ using System.IO;
 using System.Runtime.Serialization;
 using System.Runtime.Serialization.Json;
 using System.Text;
+using System.Xml;
 using FRDesignCore.Properties;
 
 
@@ -30,7 +31,7 @@ namespace FRDesignCore
                 // Rewinds so the second serializer reads from the start of what was just written.
                 ms.Seek(0, SeekOrigin.Begin);
                 DataContractSerializer dcs2 = new DataContractSerializer(typeof(T1));
-                T1 retObj = (T1)dcs2.ReadObject(ms);
+                T1 retObj = (T1)dcs2.ReadObject(XmlDictionaryReader.CreateTextReader(ms, XmlDictionaryReaderQuotas.Max), false);
                 return retObj;
             }
         }
