@@ -118,7 +118,7 @@ namespace FRDesignCore
         protected virtual void ParseCommandLine(string[] args)
         {
             //parse the args string to get the useful parts of the argumets
-            Regex r = new Regex(@"-([^ :]+)(?::)?(.*)");
+            Regex r = new Regex(@"^-([^ :]+)(?::)?(.*)");
             // Declared outside the loop so that bare values attach to the last option seen.
             string paramName = "";
             foreach (string arg in args)
@@ -138,7 +138,8 @@ namespace FRDesignCore
                 {
                     _paramMap.Add(paramName, new List<string>());
                 }
-                _paramMap[paramName].Add(value);
+                if (!m.Success || value.Length > 0)
+                    _paramMap[paramName].Add(value);
             }
         }
 
