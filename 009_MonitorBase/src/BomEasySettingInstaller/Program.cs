@@ -340,10 +340,13 @@ namespace BomEasySettingInstaller
                         //フォルダパスとファイル名を結合してコピー元パスを作る
                         string tmpEnvConfigFolderPath = Path.Combine(wEnvConfigFolderPath, filename);
                         string tmpEnvSetFolderPath = Path.Combine(wEnvSetFolderPath, filename);
-                        // wRet keeps only the last file's result, so an earlier failed copy is
-                        // hidden if a later one succeeds. An empty folder leaves wRet false and
-                        // exits with 10.
+                        // The loop stops at the first failed copy, so wRet stays false for it. An
+                        // empty folder leaves wRet false and exits with 10.
                         wRet = CommonAction.FnFileCopy(tmpEnvConfigFolderPath, tmpEnvSetFolderPath, true);
+                        if (!wRet)
+                        {
+                            break;
+                        }
                     }
                 }
                 catch
@@ -734,13 +737,13 @@ namespace BomEasySettingInstaller
                 // 拡張子に応じた command 設定
                 if (wExt.Equals(".bat", StringComparison.OrdinalIgnoreCase))
                 {
-                    wCommand = System.IO.Path.Combine(wFolder, (strFileName + wExt));
+                    wCommand = "\"" + System.IO.Path.Combine(wFolder, (strFileName + wExt)) + "\"";
                 }
                 else if (wExt.Equals(".js", StringComparison.OrdinalIgnoreCase) || wExt.Equals(".vbs", StringComparison.OrdinalIgnoreCase))
                 {
                     // .js and .vbs files run through cscript. Files with other extensions leave
                     // the command empty and are skipped with a 0 result.
-                    wCommand = "cscript " + System.IO.Path.Combine(wFolder, (strFileName + wExt)) + " //nologo";
+                    wCommand = "cscript \"" + System.IO.Path.Combine(wFolder, (strFileName + wExt)) + "\" //nologo";
                 }
 
                 Logger.Logger.Instance.Trace("command:" + wCommand);
