@@ -94,18 +94,13 @@ namespace MonitorBase
             m_objXml.Load(monitorXmlPath);
         }
 
-        /// <summary>
-        /// Always returns true; failures surface only as exceptions.
-        /// </summary>
         public bool SaveAs(string strFilePath)
         {
-            m_objXml.SaveAs(strFilePath);
-            return true;
+            return m_objXml.SaveAs(strFilePath);
         }
         public bool Save()
         {
-            m_objXml.Save();
-            bool bRet = true;
+            bool bRet = m_objXml.Save();
             return bRet;
         }
 
