@@ -323,11 +323,11 @@ namespace MonitorValue
         }
 
         /// <summary>
-        /// Uses the network-style isatap and Loopback filter, so _Total is not skipped here.
+        /// Skips _Total, matching the physical drive filter.
         /// </summary>
         public bool FnIgnoreInstance(string instance)
         {
-            return Regex.IsMatch(instance, @"^isatap") || 0 < instance.IndexOf(@"Loopback");
+            return (instance == "_Total");
         }
 
         public string MonitorPerfName(string instance, int counter)
