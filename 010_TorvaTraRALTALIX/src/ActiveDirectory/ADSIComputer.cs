@@ -131,6 +131,11 @@ namespace TorvaTra.RALTALIX.ActiveDirectory
         {
             SearchResultCollection sResult = null;
 
+            if (string.IsNullOrEmpty(_computer.Path))
+            {
+                return sResult;
+            }
+
             using (DirectorySearcher directorySearcher = new DirectorySearcher(_computer))
             {
                 directorySearcher.Filter = filter;
