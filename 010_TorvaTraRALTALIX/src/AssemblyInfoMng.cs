@@ -178,9 +178,14 @@ namespace TorvaTra.RALTALIX
                 return null;
             }
 
-            // The existence check above means a resource stream is present here. Disposing the
-            // reader also disposes that stream.
-            using (var stream = new StreamReader(_assembly.GetManifestResourceStream(name), encoding))
+            // The existence check above ignores case, so the stream can still be missing here.
+            // Disposing the reader also disposes that stream.
+            Stream resourceStream = _assembly.GetManifestResourceStream(name);
+            if (resourceStream == null)
+            {
+                return null;
+            }
+            using (var stream = new StreamReader(resourceStream, encoding))
             {
                 if (stream == null)
                 {
