@@ -139,6 +139,7 @@ namespace TorvaTra.RALTALIX.ComputerManagement
             if (this._ldap)
             {
                 protocol = "LDAP";
+                commandText = "{0}://{1}";
             }
 
             using (DirectoryEntry root = new DirectoryEntry(string.Format(commandText, protocol, Environment.MachineName)))
