@@ -470,7 +470,10 @@ namespace TorvaTra.RALTALIX.ComputerManagement
                 return;
             }
             // release the COM object
-            Marshal.ReleaseComObject(this.comObj);
+            if (this.comObj != null)
+            {
+                Marshal.ReleaseComObject(this.comObj);
+            }
             disposed = true;
         }
         #endregion
