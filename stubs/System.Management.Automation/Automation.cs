@@ -19,6 +19,9 @@ namespace System.Management.Automation
             "{{ [Console]::Error.WriteLine(\"$_\") }} else {{ \"$_\" }} }} }} catch {{ [Console]::Error.WriteLine(\"$_\") }}";
 
         private readonly StringBuilder _script = new StringBuilder();
+        private Process _process;
+        private Task _task;
+        private PSInvocationState _state = PSInvocationState.NotStarted;
 
         private PowerShell() { }
 
@@ -27,6 +30,8 @@ namespace System.Management.Automation
         public Runspace Runspace { get; set; }
 
         public PSDataStreams Streams { get; } = new PSDataStreams();
+
+        public PSInvocationStateInfo InvocationStateInfo => new PSInvocationStateInfo(_state);
 
         public PowerShell AddScript(string script)
         {
@@ -37,7 +42,8 @@ namespace System.Management.Automation
         public IAsyncResult BeginInvoke<TInput, TOutput>(PSDataCollection<TInput> input, PSDataCollection<TOutput> output)
         {
             string encoded = Convert.ToBase64String(Encoding.Unicode.GetBytes(string.Format(Wrapper, _script)));
-            return Task.Run(() =>
+            _state = PSInvocationState.Running;
+            return _task = Task.Run(() =>
             {
                 var info = new ProcessStartInfo("pwsh", "-NoProfile -NonInteractive -EncodedCommand " + encoded)
                 {
@@ -47,7 +53,7 @@ namespace System.Management.Automation
                     StandardOutputEncoding = Encoding.UTF8,
                     StandardErrorEncoding = Encoding.UTF8,
                 };
-                using (Process process = new Process { StartInfo = info })
+                using (Process process = _process = new Process { StartInfo = info })
                 {
                     process.OutputDataReceived += (s, e) => { if (e.Data != null) output.Add((TOutput)(object)new PSObject(e.Data)); };
                     process.ErrorDataReceived += (s, e) => { if (e.Data != null) Streams.Error.Add(new ErrorRecord(e.Data)); };
@@ -56,7 +62,22 @@ namespace System.Management.Automation
                     process.BeginErrorReadLine();
                     process.WaitForExit();
                 }
+                if (_state == PSInvocationState.Running) _state = PSInvocationState.Completed;
             });
+        }
+
+        /// <summary>Ends the pwsh process of the running invocation, with the runtime it started, and waits for it.</summary>
+        public void Stop()
+        {
+            if (_state != PSInvocationState.Running) return;
+            _state = PSInvocationState.Stopped;
+            try
+            {
+                using (Process children = Process.Start("pkill", "-KILL -P " + _process.Id)) children.WaitForExit();
+                _process.Kill();
+            }
+            catch (InvalidOperationException) { }
+            _task.Wait();
         }
 
         public void EndInvoke(IAsyncResult asyncResult)
@@ -65,6 +86,14 @@ namespace System.Management.Automation
         }
 
         public void Dispose() { }
+    }
+
+    public enum PSInvocationState { NotStarted, Running, Stopped, Completed }
+
+    public sealed class PSInvocationStateInfo
+    {
+        internal PSInvocationStateInfo(PSInvocationState state) { State = state; }
+        public PSInvocationState State { get; }
     }
 
     public sealed class PSDataStreams

@@ -223,15 +223,19 @@ namespace TorvaTra.RALTALIX.Config
                     // タイムアウト判定
                     if (!invocation.IsCompleted)
                     {
+                        ps.Stop();
                         throw new RuntimeException(
                             String.Format(Resources.Msg_Err_ExcecuteTimeout, timeout));
                     }
                 }
                 finally
                 {
-                    // This runs on both the normal and the timeout path, so the call is ended and
-                    // its wait handle closed.
-                    ps.EndInvoke(invocation);
+                    // This runs on both the normal and the timeout path; a call that was not
+                    // stopped is ended, and its wait handle is closed.
+                    if (ps.InvocationStateInfo.State != PSInvocationState.Stopped)
+                    {
+                        ps.EndInvoke(invocation);
+                    }
                     invocation.AsyncWaitHandle.Close();
                 }
                 // Any error record fails the whole call, even when output was produced.
