@@ -75,8 +75,10 @@ namespace TorvaTra.RALTALIX.CustomExtensions
 
         public void AddXmlChildValue(string elemName, string value)
         {
-            // _xml must already exist, so AddXmlRoot has to be called before any AddXmlChild or
-            // AddXmlChildValue call.
+            // With no earlier AddXmlRoot call, a placeholder document is created first.
+            if (_xml == null)
+                CreateXml();
+
             var elem = _xml.CreateElement(elemName);
             elem.InnerText = value;
             AddXmlChildElem(elem);
