@@ -57,10 +57,15 @@ namespace TorvaTra.RALTALIX.DateAndTime
             _enable = CollectCommon.FormatBoolString(dt.GetValueOrDefault("Enable"));
             _tzRegKeyName = dt.GetValueOrDefault("TzRegKeyName");
             // FindSystemTimeZoneById throws for an id not found on the machine and for a null id,
-            // so a missing TzRegKeyName value stops construction here.
-            var info = TimeZoneInfo.FindSystemTimeZoneById(_tzRegKeyName);
-            // FindSystemTimeZoneById returns an instance or throws, so this check does not catch
-            // an unknown id.
+            // so a missing or unknown TzRegKeyName value leaves the display name null.
+            TimeZoneInfo info = null;
+            if (!string.IsNullOrEmpty(_tzRegKeyName))
+            {
+                try { info = TimeZoneInfo.FindSystemTimeZoneById(_tzRegKeyName); }
+                catch (TimeZoneNotFoundException) { }
+                catch (InvalidTimeZoneException) { }
+            }
+            // info stays null when the id is missing or cannot be resolved on this machine.
             if (info != null)
             {
                 _tzRegDisplayName = info.DisplayName;
