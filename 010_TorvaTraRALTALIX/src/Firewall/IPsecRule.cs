@@ -182,7 +182,13 @@ namespace TorvaTra.RALTALIX.Firewall {
                 rtn = RegFirewall.GetIPSecRuleData(ruleId);
             }
 
-            // rtn is still null when the type is None or cannot be parsed, and Split then throws.
+            // rtn is still null when the type is None or cannot be parsed; only empty auth sets are built.
+            if (rtn == null) {
+                _regAuth1Set = new AuthSetPhase1(null, null);
+                _regAuth2Set = new AuthSetPhase2(null, null);
+                return;
+            }
+
             string[] wkArr = rtn.Split('|');
 
             _action = RegCommon.GetItemValue(wkArr, "Action");
