@@ -134,7 +134,6 @@ namespace TorvaTra.RALTALIX
                 {
                     Console.SetOut(defaultOut);
                 }
-                defaultOut?.Dispose();
                 this.disposedValue = true;
             }
         }
