@@ -505,7 +505,7 @@ namespace TorvaTra.RALTALIX.RegistryAccess
 
                     foreach (string valueName in valueNames)
                     {
-                        string data = null;
+                        string data = string.Empty;
                         RegistryValueKind kind = key.GetValueKind(valueName);
 
                         // A DWORD comes back as a signed int; casting through uint prints values
@@ -522,6 +522,8 @@ namespace TorvaTra.RALTALIX.RegistryAccess
                             if (values != null && values.Any())
                                 data = BitConverter.ToString(values);
                         }
+                        else if (kind == RegistryValueKind.MultiString)
+                            data = string.Join(", ", (string[])key.GetValue(valueName));
                         else
                             data = key.GetValue(valueName, null).ToString();
 
