@@ -74,7 +74,7 @@ namespace TorvaTra.RALTALIX.Security {
             string strPat2 = @"(\(.+?\))+";
             _listAce = new List<string>();
 
-            // Each match overwrites _listAce, so only the captures of the last run of
+            // Each match appends to _listAce, so the captures of every run of
             // parenthesised ACEs are kept. Outer parentheses are stripped, e.g. "(A;;GA;;;SY)"
             // becomes "A;;GA;;;SY".
             foreach (Match m in Regex.Matches(sddl, strPat2)) {
@@ -82,7 +82,7 @@ namespace TorvaTra.RALTALIX.Security {
                     continue;
                 }
 
-                _listAce = m.Groups[1].Captures.Cast<Capture>().Select(x => x.Value.Trim().TrimStart('(').TrimEnd(')')).ToList();
+                _listAce.AddRange(m.Groups[1].Captures.Cast<Capture>().Select(x => x.Value.Trim().TrimStart('(').TrimEnd(')')));
             }
 
             _sids = ls;
