@@ -10,6 +10,7 @@ namespace TorvaTra.RALTALIX.SystemInfo
 
     using System;
     using System.Collections.Generic;
+    using System.Globalization;
     using System.Linq;
     using System.Text.RegularExpressions;
 
@@ -321,12 +322,12 @@ namespace TorvaTra.RALTALIX.SystemInfo
 
                             updateInfo.ParentName = updateInfo.ProgramName;
 
-                            // InstalledOn is parsed with the current culture. When parsing fails,
+                            // InstalledOn is parsed with the invariant culture. When parsing fails,
                             // both InstallDate and InstallDateDateTime stay null.
-                            if (DateTime.TryParse(obj["InstalledOn"]?.ToString(), out var date))
+                            if (DateTime.TryParse(obj["InstalledOn"]?.ToString(), CultureInfo.InvariantCulture, DateTimeStyles.None, out var date))
                             {
                                 updateInfo.InstallDateDateTime = date;
-                                updateInfo.InstallDate = date.ToString("yyyyMMdd");
+                                updateInfo.InstallDate = date.ToString("yyyyMMdd", CultureInfo.InvariantCulture);
                             }
 
                             list.Add(updateInfo);
