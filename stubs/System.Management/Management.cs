@@ -3,7 +3,8 @@
 // WMI_DATA_FILE: each child element of the root is one instance, its name the WMI class, its child
 // elements the property values (a __PATH element gives the object path). A query
 // "SELECT * FROM Class [WHERE Property = value]" returns the instances of that class whose
-// property text equals the value (ignoring case); the scope (namespace) is not checked.
+// property text equals the value (ignoring case; in a quoted value a backslash escapes the next
+// character); the scope (namespace) is not checked.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -132,7 +133,7 @@ namespace System.Management
         {
             if (literal.Length >= 2 && (literal[0] == '\'' || literal[0] == '"') && literal[literal.Length - 1] == literal[0])
             {
-                return literal.Substring(1, literal.Length - 2).Replace("\\" + literal[0], literal[0].ToString());
+                return Regex.Replace(literal.Substring(1, literal.Length - 2), @"\\(.)", "$1");
             }
             return literal;
         }

@@ -18,7 +18,7 @@ namespace TorvaTra.RALTALIX.WMI {
             this.DeviceID = deviceId;
             // Single quotes in the id are backslash-escaped so they cannot end the WQL string
             // literal early.
-            string command = string.Format("SELECT * FROM Win32_Volume WHERE DeviceID = '{0}'", this.DeviceID.Replace("'", "\\'"));
+            string command = string.Format("SELECT * FROM Win32_Volume WHERE DeviceID = '{0}'", this.DeviceID.Replace("\\", "\\\\").Replace("'", "\\'"));
             using(ManagementObjectSearcher p1Searcher = new ManagementObjectSearcher("root\\cimv2", command))
             {
                 // Asks for the 64-bit WMI provider so a 32-bit process sees the same volumes as a
