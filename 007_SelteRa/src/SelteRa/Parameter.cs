@@ -74,7 +74,7 @@ namespace SelteRa
         /// <param name="args"></param>
         private void parse(string[] args)
         {
-            Regex re = new Regex(@"-([^ :]+)(?::)?(.*)");
+            Regex re = new Regex(@"^-([^ :]+)(?::)?(.*)");
 
             foreach (string arg in args)
             {
