@@ -103,6 +103,40 @@ namespace TorvaTra.RALTALIX.Tests
         }
 
         [Fact]
+        public void DefSequence_StopsACommandAtTheTimeoutAndKeepsEverySddlSection()
+        {
+            string def = Path.Combine(_dir, "seq.xml");
+            File.WriteAllText(def, @"<SequenceDatas>
+  <Sequence index=""1"" title=""Slow"" type=""text"" source=""powershell"" output=""ps/slow.txt"">
+    <Param type=""command"">Start-Sleep -Seconds 60</Param>
+  </Sequence>
+  <Sequence index=""2"" title=""Tasks"" type=""xml"" source=""com"" output=""tasks.xml"">
+    <Param type=""class"">TorvaTra.RALTALIX.ComputerManagement.ScheduleService</Param>
+  </Sequence>
+  <Sequence index=""3"" title=""SDDL"" type=""xml"" source=""sddl"" output=""sddl.xml"">
+    <Param type=""class"">TorvaTra.RALTALIX.Security.SDDL</Param>
+    <Param type=""param"">O:BAG:SYD:(A;;GA;;;SY)S:(AU;SA;GA;;;WD)</Param>
+  </Sequence>
+</SequenceDatas>");
+            string zip = Path.Combine(_dir, "r.zip"), log = Path.Combine(_dir, "r.log");
+            var watch = Stopwatch.StartNew();
+
+            var (code, _) = Run("-def", def, "-out", zip, "-log", log, "-timeout", "3");
+
+            Assert.True(watch.Elapsed < TimeSpan.FromSeconds(40), watch.Elapsed.ToString());
+            Assert.Equal(0, code);
+            using (var archive = ZipFile.OpenRead(zip))
+            {
+                string json = Read(archive, "result.json");
+                Assert.Contains(@"""status"":-1,""title"":""Slow""", json);
+                Assert.Contains(@"""status"":-1,""title"":""Tasks""", json);
+                string sddl = Read(archive, "sddl.xml");
+                Assert.Contains("<AceType>A</AceType>", sddl);
+                Assert.Contains("<AceType>AU</AceType>", sddl);
+            }
+        }
+
+        [Fact]
         public void DefaultSequence_CollectsEachCollectorFromRegistryWmiAndPrograms()
         {
             string registry = Path.Combine(_dir, "registry");
