@@ -92,6 +92,17 @@ namespace ReportPrinter.Tests
             Assert.StartsWith(message, output);
         }
 
+        [Fact]
+        public void ParseArgument_TakesEachValueAfterItsName()
+        {
+            string outPath = Path.Combine(_dir, "my-reports", "rep_123456");
+            var prop = new PrinterProperty();
+            Assert.False(prop.ParseArgument(new[] { "-l", "TEST-KEY", "-iid", "1", "-hid", "5", "-frx", "sales.frx", "-rds", "Bom6Report", "-out", outPath }));
+            Assert.Equal(new[] { "l" }, prop.ErrorMessages.Keys.ToArray());
+            Assert.Equal("TEST-KEY", prop.LicenceKey);
+            Assert.Equal(outPath, prop.OutPath);
+        }
+
         [Theory]
         [InlineData("pdf", ".pdf", "%PDF")]
         [InlineData("excelx", ".xlsx", "PK")]
