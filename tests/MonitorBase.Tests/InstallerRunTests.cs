@@ -47,7 +47,7 @@ namespace MonitorBase.Tests
             Write(@"License\server01", "[LICENSE]\r\nKEY=test-key\r\nLICENSE=50\r\n");
             // the disks and adapters BomComExec.exe lists: "<DriveLetter or perf index><TAB>name"
             File.WriteAllText(Path.Combine(root, "objects.dat"), "DriveLetter\tC:\nDriveLetter\tD:\n234\t0 C:\n234\t1 D:\n234\t_Total\n" +
-                "236\tC:\n236\tD:\n510\tEthernet0\n510\tEthernet1\n510\tisatap.local\n1820\tEthernet0\n1820\tEthernet1\n");
+                "236\tC:\n236\tD:\n236\t_Total\n510\tEthernet0\n510\tEthernet1\n510\tisatap.local\n1820\tEthernet0\n1820\tEthernet1\n");
         }
 
         public void Dispose()
