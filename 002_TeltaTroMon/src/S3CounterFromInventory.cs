@@ -449,7 +449,7 @@ namespace TeltaTroMon
                         info.SetLogger(_logger);
 
                         //途中miss match cast Hiveなど異常の発生があったとき、リトライをする
-                        for (int r = 0; r <= 5; r++)
+                        for (int r = 0; r <= Constants.RETRY_COUNT_READ_INVENTORY_FILE; r++)
                         {
                             try
                             {
@@ -461,12 +461,12 @@ namespace TeltaTroMon
                             {
                                 _logger.WriteLog("read file error. Message [{0}] retry count[{1}]", e.Message, r);
                                 //リトライカウンターが最大値を超えていたらエラーをスローする
-                                if (r >= 5)
+                                if (r >= Constants.RETRY_COUNT_READ_INVENTORY_FILE)
                                 {
                                     throw e;
                                 }
                                 //しばらく待つ
-                                Thread.Sleep(3000);
+                                Thread.Sleep(Constants.RETRY_TIMESPAN_READ_INVENTORY_FILE);
                             }
                             catch (Exception e)
                             {
@@ -509,7 +509,7 @@ namespace TeltaTroMon
             {
                 // Keeps 30 report folders by default; a value for inventorynumber that does not
                 // parse leaves 30.
-                Int32 delNum = Int32.Parse("30");
+                Int32 delNum = Int32.Parse(Constants.DEFAULT_INVENTORYCOUNT);
 
                 if (!_param.IsNullOrEmpty("inventorynumber"))
                 {

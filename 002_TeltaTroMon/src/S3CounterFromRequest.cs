@@ -89,14 +89,14 @@ namespace TeltaTroMon
 
             // The list is written in chunks of 10,000 rows per file, e.g. 25,000 items give files
             // 1 to 3 with 10,000, 10,000 and 5,000 rows.
-            for (int i = objlist.List.Count; 0 < i; i-= 10000, currentIndex += 10000, fileNum++)
+            for (int i = objlist.List.Count; 0 < i; i-= Constants.OBJECT_LIST_FILE_MAX_COUNT, currentIndex += Constants.OBJECT_LIST_FILE_MAX_COUNT, fileNum++)
             {
                 // Each file name carries bucket, the current time and a 1-based chunk number; the
                 // time is read again for each chunk, so chunks written across a second boundary
                 // get different stamps.
                 string outfile = _listDir + string.Format("LIST_{0}_{1}_{2}.csv", bucket, DateTime.Now.ToString("yyyyMMddHHmmss"), fileNum.ToString());
 
-                var pagecount = i > 10000 ? 10000 : i; 
+                var pagecount = i > Constants.OBJECT_LIST_FILE_MAX_COUNT ? Constants.OBJECT_LIST_FILE_MAX_COUNT : i; 
                 
                 //ファイルストリームと、ストリーマーを起動する、フォールディングでストリーマーとストリームを閉じる
                 using (FileStream fileStream = new FileStream(outfile, FileMode.Create, FileAccess.ReadWrite))

@@ -203,11 +203,11 @@ namespace IxneNia {
                     if (proxy != null) {
                         s3.SetProxy(proxy);
                     }
-                    s3.Retrytime = GetPositiveIntParam(param, Constants.PARAM_NAME_RETRYTIME, 4);
+                    s3.Retrytime = GetPositiveIntParam(param, Constants.PARAM_NAME_RETRYTIME, TeltatroConstants.DEFAULT_RETRYTIME);
                     logger.WriteLog("AWS S3 setting retry time : {0}", s3.Retrytime);
-                    s3.Timeout = GetPositiveIntParam(param, Constants.PARAM_NAME_TIMEOUT, 100);
+                    s3.Timeout = GetPositiveIntParam(param, Constants.PARAM_NAME_TIMEOUT, TeltatroConstants.DEFAULT_TIMEOUT);
                     logger.WriteLog("AWS S3 setting timeout : {0}", s3.Timeout);
-                    s3.ReadWriteTimeout = GetPositiveIntParam(param, Constants.PARAM_NAME_READWRITETIMEOUT, GetPositiveIntParam(param, Constants.PARAM_NAME_TIMEOUT, 300));
+                    s3.ReadWriteTimeout = GetPositiveIntParam(param, Constants.PARAM_NAME_READWRITETIMEOUT, GetPositiveIntParam(param, Constants.PARAM_NAME_TIMEOUT, TeltatroConstants.DEFAULT_READWRITETIMEOUT));
                     logger.WriteLog("AWS S3 setting readwritetimeout : {0}", s3.ReadWriteTimeout);
 
                     //設定反映
@@ -328,17 +328,17 @@ namespace IxneNia {
                                 if (upfile.Size > 1 * (long)Math.Pow(2, 30))
                                 {
                                     // 1GB超は、パートサイズ 50MB
-                                    partSize = 50 * (long)Math.Pow(2, 20);
+                                    partSize = Constants.PART_SIZE_MB_OVER_1GB * (long)Math.Pow(2, 20);
                                 }
                                 if (upfile.Size > 100 * (long)Math.Pow(2, 30))
                                 {
                                     // 100GB超は、パートサイズ 500MB
-                                    partSize = 500 * (long)Math.Pow(2, 20);
+                                    partSize = Constants.PART_SIZE_MB_OVER_100GB * (long)Math.Pow(2, 20);
                                 }
                                 if (upfile.Size > 1 * (long)Math.Pow(2, 40))
                                 {
                                     // 1TB超は、パートサイズ 750MB
-                                    partSize = 750 * (long)Math.Pow(2, 20);
+                                    partSize = Constants.PART_SIZE_MB_OVER_1TB * (long)Math.Pow(2, 20);
                                 }
 
                                 logger.WriteLog("multipart upload [SIZE : {0}byte] [PART SIZE : {1}byte]", upfile.Size.ToString(), partSize.ToString());
@@ -530,9 +530,9 @@ namespace IxneNia {
             .Append(Constants.getDescription(Constants.PARAM_NAME_TO, Resources.DESCRIPTION_PARAM_TO))
             .Append(Constants.getDescription(Constants.PARAM_NAME_FILENAME, Resources.DESCRIPTION_PARAM_FILENAME))
             .Append(Constants.getDescription(Constants.PARAM_NAME_OVERWRITE, Resources.DESCRIPTION_PARAM_OVERWRITE))
-            .Append(Constants.getDescription(Constants.PARAM_NAME_RETRYTIME, String.Format(Resources.DESCRIPTION_PARAM_RETRYTIME, 4.ToString())))
-            .Append(Constants.getDescription(Constants.PARAM_NAME_TIMEOUT, String.Format(Resources.DESCRIPTION_PARAM_TIMEOUT, 100.ToString())))
-            .Append(Constants.getDescription(Constants.PARAM_NAME_READWRITETIMEOUT, String.Format(Resources.DESCRIPTION_PARAM_READWRITETIMEOUT, 300.ToString())))
+            .Append(Constants.getDescription(Constants.PARAM_NAME_RETRYTIME, String.Format(Resources.DESCRIPTION_PARAM_RETRYTIME, TeltatroConstants.DEFAULT_RETRYTIME.ToString())))
+            .Append(Constants.getDescription(Constants.PARAM_NAME_TIMEOUT, String.Format(Resources.DESCRIPTION_PARAM_TIMEOUT, TeltatroConstants.DEFAULT_TIMEOUT.ToString())))
+            .Append(Constants.getDescription(Constants.PARAM_NAME_READWRITETIMEOUT, String.Format(Resources.DESCRIPTION_PARAM_READWRITETIMEOUT, TeltatroConstants.DEFAULT_READWRITETIMEOUT.ToString())))
             .Append(Constants.getDescription(Constants.PARAM_NAME_PROXYUSER, Resources.DESCRIPTION_PARAM_PROXYUSER))
             .Append(Constants.getDescription(Constants.PARAM_NAME_PROXYPW, Resources.DESCRIPTION_PARAM_PROXYPW))
             .Append(Constants.getDescription(Constants.PARAM_NAME_PROXYHOST, Resources.DESCRIPTION_PARAM_PROXYHOST))
