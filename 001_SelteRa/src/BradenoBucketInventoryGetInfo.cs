@@ -291,10 +291,9 @@ namespace SelteRa
             try
             {
                 // フォルダ形式
-                string sDatePattern = TeltatroConstants.S3_INVENTORY_MNIFEST_FOLDER_FORM;
+                Regex datePattern = new Regex(TeltatroConstants.S3_INVENTORY_MNIFEST_FOLDER_FORM);
 
                 // S3上のインベントリディレクトリのinfo
-                Regex isDatePattern = new Regex(sDatePattern);
                 S3DirectoryInfo s3dirInfo = new S3DirectoryInfo(_s3.Client, _bucket, inventoryDirPath);
 
                 // return テンプレートに違反する場合のフォルダは対象外
@@ -304,7 +303,7 @@ namespace SelteRa
                 // インベントリフォルダ以下のサブディレクトリからyyyy-MM-ddTHH-mmZ形式のみ抽出
                 S3DirectoryInfo[] manifestList
                     = s3dirInfo.GetDirectories("*",SearchOption.TopDirectoryOnly )
-                        .Where(o => isDatePattern.IsMatch(o.Name)).ToArray() ;
+                        .Where(o => datePattern.IsMatch(o.Name)).ToArray() ;
 
                 // 結果なし
                 if (manifestList == null || manifestList.Count() == 0) return null;

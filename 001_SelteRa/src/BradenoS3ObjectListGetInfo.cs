@@ -149,7 +149,7 @@ namespace SelteRa
 
                         // get meta data list
 
-                        var wkList = wkS3Objects.Select(o => new AwsS3MetaDataInfo
+                        _list.AddRange(wkS3Objects.Select(o => new AwsS3MetaDataInfo
                         {  // set meta data
                             Key = o.Key,
                             Size = o.Key.EndsWith("/")? response.S3Objects.Where(sub =>sub.Key.StartsWith(o.Key)).Sum(sub => sub.Size):o.Size,
@@ -157,8 +157,7 @@ namespace SelteRa
                             LastModified = o.LastModified,
                             Tag = o.ETag
                         }
-                              ).ToList();
-                        _list.AddRange(wkList);
+                              ).ToList());
 
                     }
 
@@ -339,13 +338,13 @@ namespace SelteRa
             //  key ex :  prefix/foldername/ ( not S3DirectoryInfo.FullName =("bucket:¥¥prefix¥¥foldername¥¥")
 
             string DriveRoot = _bucket + ":" + @"\" ;
-            AwsS3MetaDataInfo subList = new AwsS3MetaDataInfo();
+            AwsS3MetaDataInfo folderInfo = new AwsS3MetaDataInfo();
             // The FullName has the form "bucket:\prefix\name\". Removing "bucket:\" and turning
             // "\" into "/" gives the key "prefix/name/".
-            subList.Key = directory.FullName.Substring(DriveRoot.Length).Replace('\\', '/');
-            subList.LastModified = directory.LastWriteTime;
-            subList.Size = size;
-            _list.Add(subList);
+            folderInfo.Key = directory.FullName.Substring(DriveRoot.Length).Replace('\\', '/');
+            folderInfo.LastModified = directory.LastWriteTime;
+            folderInfo.Size = size;
+            _list.Add(folderInfo);
 
         }
 

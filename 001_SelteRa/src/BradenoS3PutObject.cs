@@ -96,8 +96,8 @@ namespace SelteRa
             try
             {
                 // Step 2: upload each part.
-                long stabObjectPosition = 0;
-                for (int partNumber = 1; stabObjectPosition < contentLength; partNumber++)
+                long filePosition = 0;
+                for (int partNumber = 1; filePosition < contentLength; partNumber++)
                 {
                     UploadPartRequest uploadRequest = new UploadPartRequest
                     {
@@ -106,12 +106,12 @@ namespace SelteRa
                         UploadId = initResponse.UploadId,
                         PartNumber = partNumber,
                         PartSize = partSize,
-                        FilePosition = stabObjectPosition, 
+                        FilePosition = filePosition, 
                         FilePath = request.FilePath
                     };
 
                     uploadResponses.Add(_s3.Client.UploadPart(uploadRequest));
-                    stabObjectPosition += partSize;   // next upload position
+                    filePosition += partSize;   // next upload position
                 }
 
                 // Step 3: complete.

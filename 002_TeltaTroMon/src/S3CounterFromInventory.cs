@@ -408,9 +408,9 @@ namespace TeltaTroMon
                     foreach (var in_file in _listDownloadInventory[i].ListDownloadInventoryFilePath)
                     {
                         //パスからファイル名を取得
-                        string hit = in_file.Split('\\').Last();
+                        string fileName = in_file.Split('\\').Last();
                         //拡張子gzをファイル名から削除し、解凍するフォルダと合わせてフルパス名を作る
-                        string destFullPath = rep.Replace(_listDownloadInventory[i].DecompressFolderPath + hit, "");
+                        string destFullPath = rep.Replace(_listDownloadInventory[i].DecompressFolderPath + fileName, "");
 
                         DecompressInventory(in_file, destFullPath);
 
@@ -509,7 +509,7 @@ namespace TeltaTroMon
             {
                 // Keeps 30 report folders by default; a value for inventorynumber that does not
                 // parse leaves 30.
-                Int32 delNum = Int32.Parse(Constants.DEFAULT_INVENTORYCOUNT);
+                Int32 keepNum = Int32.Parse(Constants.DEFAULT_INVENTORYCOUNT);
 
                 if (!_param.IsNullOrEmpty("inventorynumber"))
                 {
@@ -517,7 +517,7 @@ namespace TeltaTroMon
 
                     if (Int32.TryParse(_param.GetValue("inventorynumber"), out num))
                     {
-                        delNum = num;
+                        keepNum = num;
                     }
                 }
                 //インベントリのフォルダ名から時刻形式を表す正規表現
@@ -527,12 +527,12 @@ namespace TeltaTroMon
                 //指定した数残して古いものから削除する
                 foreach (DownloadInventory inventory in listDownloadInventory)
                 {
-                    // Folders are sorted newest first and the first delNum are skipped, so only
-                    // older ones are deleted; with delNum 0 all of them are deleted.
+                    // Folders are sorted newest first and the first keepNum are skipped, so only
+                    // older ones are deleted; with keepNum 0 all of them are deleted.
                     List<DirectoryInfo> delDirList = new DirectoryInfo(inventory.DownloadManifestFolderPath).Parent.GetDirectories("*", SearchOption.TopDirectoryOnly).
                                                     Where(sub => regex.IsMatch(sub.Name)).
                                                     OrderByDescending(sub => sub.Name).
-                                                    Skip(delNum).ToList();
+                                                    Skip(keepNum).ToList();
 
                     //CSVのgzipファイル名から.gzを削除するため、正規表現
                     Regex rep = new Regex(@"\.gz$");

@@ -173,9 +173,9 @@ namespace TeltaTroMon
                     logger.WriteLog("decript password start");
                     // These start empty so the proxy password is empty when proxypassword is not
                     // given.
-                    string cryptProxyPassword = "";
-                    string cryptAccesskeyid = "";
-                    string cryptSeacretkey = "";
+                    string proxyPassword = "";
+                    string accessKeyId = "";
+                    string secretKey = "";
                     // Decrypt returning null makes the raw value be used instead, so both
                     // encrypted and plain credentials are accepted.
                     using (var crypt = new SelteRa.Crypt())
@@ -183,14 +183,14 @@ namespace TeltaTroMon
                             // プロキシパスワード： 複合化したプロキシパスワードを採用
                             if (!param.IsNullOrEmpty(Constants.PARAM_NAME_PROXYPW))
                             {
-                                cryptProxyPassword = (crypt.Decrypt(param.GetValue(Constants.PARAM_NAME_PROXYPW)) ?? param.GetValue(Constants.PARAM_NAME_PROXYPW));
+                                proxyPassword = (crypt.Decrypt(param.GetValue(Constants.PARAM_NAME_PROXYPW)) ?? param.GetValue(Constants.PARAM_NAME_PROXYPW));
                             }
 
                             // アクセスキーID： 複合化したアクセスキーID
-                            cryptAccesskeyid = (crypt.Decrypt(param.GetValue(Constants.PARAM_NAME_ACCESSKEYID)) ?? param.GetValue(Constants.PARAM_NAME_ACCESSKEYID));
+                            accessKeyId = (crypt.Decrypt(param.GetValue(Constants.PARAM_NAME_ACCESSKEYID)) ?? param.GetValue(Constants.PARAM_NAME_ACCESSKEYID));
 
                             // シークレットキー： 複合化したシークレットキー
-                            cryptSeacretkey = (crypt.Decrypt(param.GetValue(Constants.PARAM_NAME_SEACRETKEY)) ?? param.GetValue(Constants.PARAM_NAME_SEACRETKEY));
+                            secretKey = (crypt.Decrypt(param.GetValue(Constants.PARAM_NAME_SEACRETKEY)) ?? param.GetValue(Constants.PARAM_NAME_SEACRETKEY));
 
                     }
                     logger.WriteLog("decript password end");
@@ -205,7 +205,7 @@ namespace TeltaTroMon
                     if (param.HasParam(Constants.PARAM_NAME_PROXYUSER) && param.HasParam(Constants.PARAM_NAME_PROXYPW))
                     {
                         // proxyuser, proxypasswordが入力されていれば。
-                        credential = new NetworkCredential(param.GetValue(Constants.PARAM_NAME_PROXYUSER), cryptProxyPassword);
+                        credential = new NetworkCredential(param.GetValue(Constants.PARAM_NAME_PROXYUSER), proxyPassword);
                     }
                     else
                     {
@@ -244,7 +244,7 @@ namespace TeltaTroMon
                     logger.WriteLog("AWS S3 setting start");
                     // Built with the decrypted credentials; the proxy must be set before
                     // SetS3Client creates the client.
-                    SelteRa.Teltatro s3 = new SelteRa.Teltatro(cryptAccesskeyid, cryptSeacretkey, param.GetValue(Constants.PARAM_NAME_REGION));
+                    SelteRa.Teltatro s3 = new SelteRa.Teltatro(accessKeyId, secretKey, param.GetValue(Constants.PARAM_NAME_REGION));
                     if (proxy != null)
                     {
                         s3.SetProxy(proxy);

@@ -257,12 +257,12 @@ namespace IxneNia {
                             key = key + folderparts[i] + "/";
                             if(!SelteRa.TeltatroCommon.IsExistS3Object(s3, bucket, key)) {
                                 try {
-                                    BradenoS3PutObjectRequest folderquest = new BradenoS3PutObjectRequest(
+                                    BradenoS3PutObjectRequest folderRequest = new BradenoS3PutObjectRequest(
                                         bucket,
                                         key,
                                         null
                                         );
-                                    s3object.PutObjectSingle(folderquest);
+                                    s3object.PutObjectSingle(folderRequest);
                                 }
                                 catch(SelteRaSvcException e) {
                                     failed_count++;
@@ -312,13 +312,13 @@ namespace IxneNia {
                             //ファイルサイズを取得
                             if(upfile.Size <= Constants.MULTIUPLOAD_SIZE_MB * Math.Pow(2, 20)) {
                                 //単純アップロード
-                                var quest = new BradenoS3PutObjectRequest(
+                                var request = new BradenoS3PutObjectRequest(
                                     bucket,
                                     putkey,
                                     upfilefullname
                                 );
 
-                                s3object.PutObjectSingle(quest);
+                                s3object.PutObjectSingle(request);
                             }
                             else {
                                 // パートサイズのデフォルト
@@ -343,7 +343,7 @@ namespace IxneNia {
 
                                 logger.WriteLog("multipart upload [SIZE : {0}byte] [PART SIZE : {1}byte]", upfile.Size.ToString(), partSize.ToString());
 
-                                var quest = new BradenoS3PutObjectMultipartRequest(
+                                var request = new BradenoS3PutObjectMultipartRequest(
                                     bucket,
                                     putkey,
                                     upfilefullname,
@@ -351,7 +351,7 @@ namespace IxneNia {
                                     partSize
                                 );
 
-                                s3object.PutObjectMultiPart(quest);
+                                s3object.PutObjectMultiPart(request);
                             }
 
                             success_count++;
@@ -518,7 +518,7 @@ namespace IxneNia {
         /// </summary>
         /// <returns></returns>
         private static String dispHelp() {
-            String help = new StringBuilder()
+            return new StringBuilder()
             .Append(Resources.DESCRIPTION_HELP_TOP)
             .Append("\r\n")
             .Append(Constants.getDescription(Constants.PARAM_NAME_ACCESSKEYID, Resources.DESCRIPTION_PARAM_ACCESSKEYID))
@@ -541,8 +541,6 @@ namespace IxneNia {
             .Append(Constants.getDescription(Constants.PARAM_NAME_LOGNUMBER, String.Format(Resources.DESCRIPTION_PARAM_LOGNUMBER, Constants.DEFAULT_LOGFILECOUNT)))
             .Append(Constants.getDescription(Constants.PARAM_NAME_HELP, Resources.DESCRIPTION_PARAM_HELP))
             .ToString();
-
-            return help;
         }
         #endregion
 

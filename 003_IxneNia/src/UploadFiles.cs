@@ -174,8 +174,7 @@ namespace IxneNia
         {
             try
             {
-                var fi = new FileInfo(path);
-                return fi.Length;
+                return new FileInfo(path).Length;
             }
             catch
             {
