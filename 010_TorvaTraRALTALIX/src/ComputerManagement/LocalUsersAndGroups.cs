@@ -1,7 +1,6 @@
 using TorvaTra.RALTALIX.ActiveDirectory;
 using TorvaTra.RALTALIX.CustomExtensions;
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.DirectoryServices;
 using System.Linq;
@@ -94,8 +93,8 @@ namespace TorvaTra.RALTALIX.ComputerManagement
 
                             // Looks up the user's SID in the member map. A user in no local group
                             // gets no groups.
-                            var sidOfGroup = userMemberOf.GetValueOrDefault(user.SID, null);
-                            user.SetGroups(sidOfGroup?.ToList());
+                            var groupNames = userMemberOf.GetValueOrDefault(user.SID, null);
+                            user.SetGroups(groupNames?.ToList());
 
                             this.Users.Add(user);
                         }
@@ -123,8 +122,8 @@ namespace TorvaTra.RALTALIX.ComputerManagement
                         using (o)
                         {
                             var group = new GroupSetting(o);
-                            var sidOfUser = groupMembers.GetValueOrDefault(group.SID, null);
-                            group.SetUsers(sidOfUser?.ToList());
+                            var memberNames = groupMembers.GetValueOrDefault(group.SID, null);
+                            group.SetUsers(memberNames?.ToList());
 
                             this.Groups.Add(group);
                         }
@@ -152,7 +151,7 @@ namespace TorvaTra.RALTALIX.ComputerManagement
 
                 // ToList runs inside the using, before root is disposed. The child entries outlive
                 // root and are disposed in Dispose.
-                var entries = ((IEnumerable)entry.Children).Cast<DirectoryEntry>()
+                var entries = entry.Children.Cast<DirectoryEntry>()
                      .Where(child => "User".Equals(child.SchemaClassName, StringComparison.OrdinalIgnoreCase));
                 this._entries = entries.ToList();
             }
@@ -162,17 +161,17 @@ namespace TorvaTra.RALTALIX.ComputerManagement
         {
             // Linear scan per user by SID string. With no match the result is WinNTUser(null),
             // even in directory mode.
-            var x = this._entries.Where(o => SidCommon.ToStringSidBytes((byte[])o.Properties["objectSid"]?.Value) == sid)?.ToList();
-            if (x == null || !x.Any())
+            var matchingEntries = this._entries.Where(o => SidCommon.ToStringSidBytes((byte[])o.Properties["objectSid"]?.Value) == sid)?.ToList();
+            if (matchingEntries == null || !matchingEntries.Any())
             {
                 return new WinNTUser(null);
             }
 
             if (this._ldap)
             {
-                return new LDAPUser(x.First());
+                return new LDAPUser(matchingEntries.First());
             }
-            return new WinNTUser(x.First());
+            return new WinNTUser(matchingEntries.First());
         }
         #endregion
 

@@ -21,12 +21,12 @@ namespace TorvaTra.RALTALIX.ComputerManagement
                 searcher.Options?.Context?.Add("__ProviderArchitecture", 64);
                 searcher.Options?.Context?.Add("__RequiredArchitecture", true);
 
-                foreach (ManagementObject os in searcher.Get())
+                foreach (ManagementObject mo in searcher.Get())
                 {
                     // Each WMI object is disposed right after Win32ShadowStorage is built from it.
-                    using (os)
+                    using (mo)
                     {
-                        storages.Add(new Win32ShadowStorage(os));
+                        storages.Add(new Win32ShadowStorage(mo));
                     }
                 }
             }

@@ -32,8 +32,8 @@ namespace TorvaTra.RALTALIX.ComputerManagement
             {
                 foreach (var ace in this.ListAce)
                 {
-                    DirSecACE madace = new DirSecACE(ace, null, true);
-                    values.Add(madace);
+                    DirSecACE dirSecAce = new DirSecACE(ace, null, true);
+                    values.Add(dirSecAce);
                 }
             }
             _dirSecACEs = values;

@@ -46,7 +46,7 @@ namespace TorvaTra.RALTALIX.ComputerManagement
                     {
                         // With no shares, one placeholder setting with a null share and null
                         // volume is added, so Settings is never empty after construction.
-                        this._settings.Add(new SharedFolderSetting((MSFTSmbShare)null, (LDAPVolume)null));
+                        this._settings.Add(new SharedFolderSetting(null, null));
                     }
                     else
                     {

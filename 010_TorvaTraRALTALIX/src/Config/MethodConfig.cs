@@ -43,14 +43,12 @@ namespace TorvaTra.RALTALIX.Config
             Type type = Type.GetType(clazz);
 
             // Only public methods are found. An overloaded name throws AmbiguousMatchException.
-            MethodInfo mes = type.GetMethod(method);
+            MethodInfo mi = type.GetMethod(method);
 
-            MethodInfo mi = mes;
             // Each string in param becomes one argument, so the target must be static, take only
             // strings, and return a string.
-            Object[] parm = param;
             // メソッド実行
-            Data = (string)mi.Invoke(null, parm);
+            Data = (string)mi.Invoke(null, param);
 
             return true;
         }

@@ -49,10 +49,10 @@ namespace TorvaTra.RALTALIX.Config
             String[] command = data.GetParams("command");// 実行したいコマンド
 
             // スクリプト読込
-            String scrip = String.Empty;
+            String scriptText = String.Empty;
             try
             {
-                scrip = ReadScript(script);
+                scriptText = ReadScript(script);
             }
             catch
             {
@@ -72,30 +72,30 @@ namespace TorvaTra.RALTALIX.Config
             // コマンド結果:判定
             foreach (String param in check)
             {
-                var method = "false";
+                var checkResult = "false";
                 // The helper script text is put in front of every check and command, so its
                 // functions are defined within the same invocation.
-                var methodString = scrip + param;
+                var checkScript = scriptText + param;
 
                 // 取得済かを評価
                 if (CheckResultList.ContainsKey(param))
                 {
-                    method = CheckResultList[param];
+                    checkResult = CheckResultList[param];
                 }
                 else
                 {
                     // 初回はコマンド実行
-                    var result = ExeCommand(methodString, Timeout);
+                    var result = ExeCommand(checkScript, Timeout);
                     if (result != null)
                     {
-                        method = result.Item1.TrimCRLF();
+                        checkResult = result.Item1.TrimCRLF();
                     }
 
-                    CheckResultList.Add(param, method);
+                    CheckResultList.Add(param, checkResult);
                 }
 
                 // 判定
-                if (method != "1" && method.ToLower(new CultureInfo("en-US")) != "true")
+                if (checkResult != "1" && checkResult.ToLower(new CultureInfo("en-US")) != "true")
                 {
                     return false;
                 }
@@ -103,9 +103,9 @@ namespace TorvaTra.RALTALIX.Config
 
             // コマンド実行
             var retString = String.Empty;
-            foreach (String command1 in command)
+            foreach (String commandText in command)
             {
-                var commandString = scrip + command1;
+                var commandString = scriptText + commandText;
                 var ret = ExeCommand(commandString, Timeout);
                 if (ret == null)
                 {

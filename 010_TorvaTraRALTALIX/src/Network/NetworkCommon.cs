@@ -26,7 +26,7 @@ namespace TorvaTra.RALTALIX.Network
             var value = (NetworkConst.NetProfiles)profiles;
             // Example: with Domain=1 and Private=2, profiles 3 has both and profiles 0 also
             // matches any target.
-            if ((int)value == 0 || (value & target) != 0)
+            if (value == NetworkConst.NetProfiles.Any || (value & target) != 0)
             {
                 result = true;
             }

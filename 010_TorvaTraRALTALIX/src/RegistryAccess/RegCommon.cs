@@ -480,7 +480,7 @@ namespace TorvaTra.RALTALIX.RegistryAccess
                 // once RegOpenKeyEx has filled it.
                 if (baseKey != UIntPtr.Zero)
                 {
-                    var hret = NativeMethods.RegCloseKey(baseKey);
+                    NativeMethods.RegCloseKey(baseKey);
                 }
             }
 

@@ -83,10 +83,10 @@ namespace TorvaTra.RALTALIX.SystemInfo
         {
             get
             {
-                const double CONST_DECIMAL_MB = 1048576;
+                const double CONST_DECIMAL_GB = 1048576;
                 if (string.IsNullOrEmpty(this.EstimatedSize)) return 0;
 
-                return double.TryParse(this.EstimatedSize, out double i) ? Math.Round(i / CONST_DECIMAL_MB, 2, MidpointRounding.AwayFromZero) : 0;
+                return double.TryParse(this.EstimatedSize, out double i) ? Math.Round(i / CONST_DECIMAL_GB, 2, MidpointRounding.AwayFromZero) : 0;
             }
         }
 
@@ -97,10 +97,10 @@ namespace TorvaTra.RALTALIX.SystemInfo
         {
             get
             {
-                const double CONST_DECIMAL_MB = 1073741824;
+                const double CONST_DECIMAL_TB = 1073741824;
                 if (string.IsNullOrEmpty(this.EstimatedSize)) return 0;
 
-                return double.TryParse(this.EstimatedSize, out double i) ? Math.Round(i / CONST_DECIMAL_MB, 2, MidpointRounding.AwayFromZero) : 0;
+                return double.TryParse(this.EstimatedSize, out double i) ? Math.Round(i / CONST_DECIMAL_TB, 2, MidpointRounding.AwayFromZero) : 0;
             }
         }
 
@@ -111,10 +111,10 @@ namespace TorvaTra.RALTALIX.SystemInfo
         {
             get
             {
-                const double CONST_DECIMAL_MB = 1099511627776;
+                const double CONST_DECIMAL_PB = 1099511627776;
                 if (string.IsNullOrEmpty(this.EstimatedSize)) return 0;
 
-                return double.TryParse(this.EstimatedSize, out double i) ? Math.Round(i / CONST_DECIMAL_MB, 2, MidpointRounding.AwayFromZero) : 0;
+                return double.TryParse(this.EstimatedSize, out double i) ? Math.Round(i / CONST_DECIMAL_PB, 2, MidpointRounding.AwayFromZero) : 0;
             }
         }
 

@@ -94,7 +94,7 @@ namespace TorvaTra.RALTALIX.SystemInfo {
             int objHashParentDisplayName = obj.ParentDisplayName == null ? 0 : obj.ParentDisplayName.GetHashCode();
             int objHashDisplayName = obj.DisplayName == null ? 0 : obj.DisplayName.GetHashCode();
             int objHashDisplayVersion = obj.DisplayVersion == null ? 0 : obj.DisplayVersion.GetHashCode();
-            int objHashEstimatedSizeft = obj.EstimatedSize == null ? 0 : obj.EstimatedSize.GetHashCode();
+            int objHashEstimatedSize = obj.EstimatedSize == null ? 0 : obj.EstimatedSize.GetHashCode();
             int objHashPublisher = obj.Publisher == null ? 0 : obj.Publisher.GetHashCode();
             int objHashInstallDate = obj.InstallDate == null ? 0 : obj.InstallDate.GetHashCode();
             // XOR is order-insensitive, so swapping values between fields gives the same hash;
@@ -105,7 +105,7 @@ namespace TorvaTra.RALTALIX.SystemInfo {
                 objHashParentDisplayName ^
                 objHashDisplayName ^
                 objHashDisplayVersion ^
-                objHashEstimatedSizeft ^
+                objHashEstimatedSize ^
                 objHashPublisher ^
                 objHashInstallDate;
         }

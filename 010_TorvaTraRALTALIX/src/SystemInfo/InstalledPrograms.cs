@@ -103,7 +103,7 @@ namespace TorvaTra.RALTALIX.SystemInfo
                     // replaced, so the descending sort in Details compares like values. The
                     // replacement is null when the last write time is unavailable.
                     if (string.IsNullOrEmpty(installedProgramDetail.InstallDate) ||
-                        !DateTime.TryParseExact(installedProgramDetail.InstallDate, "yyyyMMdd", CultureInfo.InvariantCulture, DateTimeStyles.None, out var dt))
+                        !DateTime.TryParseExact(installedProgramDetail.InstallDate, "yyyyMMdd", CultureInfo.InvariantCulture, DateTimeStyles.None, out _))
                     {
                         installedProgramDetail.InstallDate = GetLastWriteTime(hKey, view, key);
                     }

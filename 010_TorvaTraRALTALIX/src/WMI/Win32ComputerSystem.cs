@@ -23,16 +23,16 @@ namespace TorvaTra.RALTALIX.WMI
             using (ManagementObjectSearcher searcher = new ManagementObjectSearcher(Query))
             {
                 ManagementObjectCollection info = searcher.Get();
-                foreach (ManagementObject os in info)
+                foreach (ManagementObject mo in info)
                 {
-                    using (os)
+                    using (mo)
                     {
-                        NumberOfProcessors = os["NumberOfProcessors"]?.ToString();
-                        TotalPhysicalMemory = os["TotalPhysicalMemory"]?.ToString();
-                        SystemType = os["SystemType"]?.ToString();
-                        Name = os["Name"]?.ToString();
-                        DNSHostName = os["DNSHostName"]?.ToString();
-                        Domain = os["Domain"]?.ToString();
+                        NumberOfProcessors = mo["NumberOfProcessors"]?.ToString();
+                        TotalPhysicalMemory = mo["TotalPhysicalMemory"]?.ToString();
+                        SystemType = mo["SystemType"]?.ToString();
+                        Name = mo["Name"]?.ToString();
+                        DNSHostName = mo["DNSHostName"]?.ToString();
+                        Domain = mo["Domain"]?.ToString();
                         // The default is the bare DNS host name. It is extended below only for
                         // roles other than standalone.
                         FullComputerName = DNSHostName;
@@ -43,7 +43,7 @@ namespace TorvaTra.RALTALIX.WMI
                         // 3 - Member Server
                         // 4 - Backup Domain Controller
                         // 5 - Primary Domain Controller
-                        string domainRole = os["DomainRole"]?.ToString();
+                        string domainRole = mo["DomainRole"]?.ToString();
                         // Roles 0 and 2 are standalone machines, so they keep the bare host name.
                         // Every other value, including a null role, appends the domain. For
                         // example, host "pc1" with role 1 in domain "corp.local" gives

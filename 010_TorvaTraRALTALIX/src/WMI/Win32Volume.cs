@@ -19,18 +19,18 @@ namespace TorvaTra.RALTALIX.WMI {
             // Single quotes in the id are backslash-escaped so they cannot end the WQL string
             // literal early.
             string command = string.Format("SELECT * FROM Win32_Volume WHERE DeviceID = '{0}'", this.DeviceID.Replace("\\", "\\\\").Replace("'", "\\'"));
-            using(ManagementObjectSearcher p1Searcher = new ManagementObjectSearcher("root\\cimv2", command))
+            using(ManagementObjectSearcher searcher = new ManagementObjectSearcher("root\\cimv2", command))
             {
                 // Asks for the 64-bit WMI provider so a 32-bit process sees the same volumes as a
                 // 64-bit one.
-                p1Searcher.Options?.Context?.Add("__ProviderArchitecture", 64);
+                searcher.Options?.Context?.Add("__ProviderArchitecture", 64);
                 // Important. It is set RequiredArchitecture true then
                 // runs a 64-bit architecture query in a 32-bit process.
-                p1Searcher.Options?.Context?.Add("__RequiredArchitecture", true);
-                ManagementObjectCollection p2Collection = p1Searcher.Get();
+                searcher.Options?.Context?.Add("__RequiredArchitecture", true);
+                ManagementObjectCollection volumes = searcher.Get();
                 // If several objects match, the last one sets the drive letter; each object is
                 // disposed once it has been read.
-                foreach (ManagementObject mo in p2Collection)
+                foreach (ManagementObject mo in volumes)
                 {
                     using(mo)
                     {
