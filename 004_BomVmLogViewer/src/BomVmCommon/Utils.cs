@@ -230,13 +230,13 @@ namespace BomVmCommon
 					30, 1 * 60, 2 * 60, 4 * 60, 6 * 60,
 					12 * 60, 24 * 60, 2 * 24 * 60
 			};
-			foreach (int va in intervals)
+			foreach (int stepMinutes in intervals)
 			{
 				// Returns the first step giving fewer than maxPoint points, e.g. 24 hours and 200
 				// points: 1440/5 = 288, 1440/10 = 144, so 600 seconds.
-				if ((span.TotalMinutes / va) < maxPoint)
+				if ((span.TotalMinutes / stepMinutes) < maxPoint)
 				{
-					return va * 60;
+					return stepMinutes * 60;
 				}
 			}
 			// Spans too long for every step fall back to one week in seconds.

@@ -166,9 +166,9 @@ namespace BomVmLogViewer
             _RequestManage.Start();
 
             // CPU情報取得タスク開始
-            _RequestManage.QueuePush(new RequestMethodData((RequestIdBase)RequestID.EventInitialize, null, null, GeneralAfterDelegate), RequestQueue.Priority.LOW);
+            _RequestManage.QueuePush(new RequestMethodData(RequestID.EventInitialize, null, null, GeneralAfterDelegate), RequestQueue.Priority.LOW);
             // ログ更新要求発行
-            _RequestManage.QueuePush(new RequestMethodData((RequestIdBase)RequestID.EventRedrawTargetTree, null, null, GeneralAfterDelegate), RequestQueue.Priority.LOW);
+            _RequestManage.QueuePush(new RequestMethodData(RequestID.EventRedrawTargetTree, null, null, GeneralAfterDelegate), RequestQueue.Priority.LOW);
 
             // ログ更新タイマ開始
             timerRenew.Start();
@@ -194,7 +194,7 @@ namespace BomVmLogViewer
         private void timerRenew_Tick(object sender, EventArgs e)
         {
             // ログ更新要求発行
-            _RequestManage.QueuePush(new RequestMethodData((RequestIdBase)RequestID.EventRedrawTargetTree, null, null, GeneralAfterDelegate), RequestQueue.Priority.LOW);
+            _RequestManage.QueuePush(new RequestMethodData(RequestID.EventRedrawTargetTree, null, null, GeneralAfterDelegate), RequestQueue.Priority.LOW);
         }
 
 
@@ -256,7 +256,7 @@ namespace BomVmLogViewer
                             _RequestManage.QueueClear(RequestQueue.Priority.LOW);
 
                             // 要求再構築
-                            _RequestManage.QueuePush(new RequestMethodData((RequestIdBase)RequestID.EventChangeProperty, new object[] { true, true, true, true }, null, GeneralAfterDelegate), RequestQueue.Priority.LOW);
+                            _RequestManage.QueuePush(new RequestMethodData(RequestID.EventChangeProperty, new object[] { true, true, true, true }, null, GeneralAfterDelegate), RequestQueue.Priority.LOW);
                         }
                         else
                         {
@@ -333,7 +333,7 @@ namespace BomVmLogViewer
                     _RequestManage.QueueClear(RequestQueue.Priority.LOW);
 
                     // 要求再構築
-                    _RequestManage.QueuePush(new RequestMethodData((RequestIdBase)RequestID.EventChangeProperty, new object[] { SettingForm.IsChangedGeneric, SettingForm.IsChangedSummary, SettingForm.IsChangedPerformance, SettingForm.IsChangedHardware },
+                    _RequestManage.QueuePush(new RequestMethodData(RequestID.EventChangeProperty, new object[] { SettingForm.IsChangedGeneric, SettingForm.IsChangedSummary, SettingForm.IsChangedPerformance, SettingForm.IsChangedHardware },
                                              delegate ()
                                              {
                                                  // リセットをかける場合は全キューをクリアしておく。
@@ -410,7 +410,7 @@ namespace BomVmLogViewer
             timerRenew.Stop();
 
             // ログ更新要求発行
-            _RequestManage.QueuePush(new RequestMethodData((RequestIdBase)RequestID.EventRedrawTargetTree, null, null, GeneralAfterDelegate), RequestQueue.Priority.LOW);
+            _RequestManage.QueuePush(new RequestMethodData(RequestID.EventRedrawTargetTree, null, null, GeneralAfterDelegate), RequestQueue.Priority.LOW);
 
             // ログ更新を再開
             timerRenew.Start();
@@ -437,7 +437,7 @@ namespace BomVmLogViewer
             // SELECT_TARGET runs at HIGH priority, ahead of pending refreshes. Its pre-delegate
             // discards queued low-priority requests only when the selection really moves to a
             // different target.
-            _RequestManage.QueuePush(new RequestMethodData((RequestIdBase)RequestID.EventChangeTarget, new object[] { newTargetName },
+            _RequestManage.QueuePush(new RequestMethodData(RequestID.EventChangeTarget, new object[] { newTargetName },
                                  delegate ()
                                  {
                                      // 前のノードと対象が異なる場合は、保持しているリクエストをすべて破棄する。
@@ -473,7 +473,7 @@ namespace BomVmLogViewer
                                                           if (newTargetName.IsHostAgent() == true)
                                                           {
                                                               // 仮想マシンパーフォーマンスログ更新要求発行
-                                                              _RequestManage.QueuePush(new RequestMethodData((RequestIdBase)RequestID.EventRedrawHardware, null, null, GeneralAfterDelegate), RequestQueue.Priority.LOW);
+                                                              _RequestManage.QueuePush(new RequestMethodData(RequestID.EventRedrawHardware, null, null, GeneralAfterDelegate), RequestQueue.Priority.LOW);
                                                           }
                                                       }));
                                      }
@@ -527,7 +527,7 @@ namespace BomVmLogViewer
             if (e.Button == MouseButtons.Left && System.Windows.Forms.Control.ModifierKeys == Keys.Alt)
             {
                 // タイトル更新要求発行
-                _RequestManage.QueuePush(new RequestMethodData((RequestIdBase)RequestID.EventRedrawSummaryHistoryLog, null, null, GeneralAfterDelegate), RequestQueue.Priority.LOW);
+                _RequestManage.QueuePush(new RequestMethodData(RequestID.EventRedrawSummaryHistoryLog, null, null, GeneralAfterDelegate), RequestQueue.Priority.LOW);
             }
         }
 

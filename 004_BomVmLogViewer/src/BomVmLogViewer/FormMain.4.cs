@@ -66,11 +66,9 @@ namespace BomVmLogViewer
                     TreeNode root = null;
                     // Only the first host-agent entry becomes the root; any further host entries
                     // are ignored.
-                    foreach ( TargetStatus entry in e.TargetList )
+                    foreach ( TargetStatus status in e.TargetList )
                     {
-                        TargetStatus status = entry;
-                        ViewTarget target = status.Target;
-                        if ( target.IsHostAgent() )
+                        if ( status.Target.IsHostAgent() )
                         {
                             root = new TreeNode( status.Target.DisplayName );
                             root.ImageIndex = IMAGE_INDEX_HOST;
@@ -83,11 +81,9 @@ namespace BomVmLogViewer
                     // Without a host entry the tree stays empty and no guests are shown.
                     if ( root == null ) return;
 
-                    foreach ( TargetStatus entry in e.TargetList )
+                    foreach ( TargetStatus status in e.TargetList )
                     {
-                        TargetStatus status = entry;
-                        ViewTarget target = status.Target;
-                        if ( !target.IsHostAgent() )
+                        if ( !status.Target.IsHostAgent() )
                         {
                             int connectStatus = 0;
                             // Any power state other than on or suspended shows the powered-off

@@ -400,7 +400,7 @@ namespace BomVmLogViewer
 		            });
 
                     foreach (ChartKey key in keyList) {
-                        ChartData chartData = (ChartData)e.Info.ChartDataMap[key];
+                        ChartData chartData = e.Info.ChartDataMap[key];
             			// An empty instance name stands for the whole target, so its display name
             			// is shown instead.
             			string instanceName = key.Instance;
@@ -873,13 +873,13 @@ namespace BomVmLogViewer
             // Creates the per-target state at the live track position and a per-chart condition in
             // 2D on first use, then stores the chart name; the 3D setting of an existing condition
             // is kept.
-            if(!_ChartPerformanceKind.ContainsKey((ViewTarget)target)) {
-                _ChartPerformanceKind.Add((ViewTarget)target, new PerformanceKind(trackBarScale.Maximum));
+            if(!_ChartPerformanceKind.ContainsKey(target)) {
+                _ChartPerformanceKind.Add(target, new PerformanceKind(trackBarScale.Maximum));
             }
-            if(!_ChartPerformanceKind[(ViewTarget)target].DisplayConditionMap.ContainsKey(index)) {
-                _ChartPerformanceKind[(ViewTarget)target].DisplayConditionMap.Add(index, new PerformanceKind.DisplayCondition(chartName, false));
+            if(!_ChartPerformanceKind[target].DisplayConditionMap.ContainsKey(index)) {
+                _ChartPerformanceKind[target].DisplayConditionMap.Add(index, new PerformanceKind.DisplayCondition(chartName, false));
             }
-            _ChartPerformanceKind[(ViewTarget)target].DisplayConditionMap[index].ChartName = chartName;
+            _ChartPerformanceKind[target].DisplayConditionMap[index].ChartName = chartName;
         }
 
 #endregion

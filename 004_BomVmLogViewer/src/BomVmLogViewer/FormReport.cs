@@ -167,8 +167,6 @@ namespace BomVmLogViewer
         /// </summary>
         private String CreateCommandLineText()
         {
-            String s_CommandLine = "";
-
             //入力パス
             CommandLine commandLine = new CommandLine();
             // There is no default case. An unlisted mode adds no "c" parameter at all.
@@ -197,16 +195,10 @@ namespace BomVmLogViewer
             // The instance id is passed in every connection mode.
             commandLine.AddParam("i", Property.BomInstanceId);
 
-            CommandLine commandLine2 = commandLine;
-            string text = "begin";
-            DateTime dateTime = this._ReportPanelPeriod.PeriodBegin;
             // Only the date is passed, so any time-of-day part is dropped.
-            commandLine2.AddParam(text, dateTime.ToString("yyyyMMdd"));
+            commandLine.AddParam("begin", this._ReportPanelPeriod.PeriodBegin.ToString("yyyyMMdd"));
 
-            CommandLine commandLine3 = commandLine;
-            string text2 = "end";
-            dateTime = this._ReportPanelPeriod.PeriodEnd;
-            commandLine3.AddParam(text2, dateTime.ToString("yyyyMMdd"));
+            commandLine.AddParam("end", this._ReportPanelPeriod.PeriodEnd.ToString("yyyyMMdd"));
 
             commandLine.AddParam("outdir", this._ReportPanelPeriod.OutputFolder);
             // SamplingInterval is in minutes and the generator takes seconds. Example: 5 becomes
@@ -243,9 +235,7 @@ namespace BomVmLogViewer
             commandLine.AddParam("memoryid", Property.PerformanceID_MemConsumed.ToString());
             commandLine.AddParam("diskid", Property.PerformanceID_DiskUsage.ToString());
             commandLine.AddParam("networkid", Property.PerformanceID_NetUsage.ToString());
-            s_CommandLine = commandLine.CreateCommandLine();
-
-            return s_CommandLine;
+            return commandLine.CreateCommandLine();
         }
 
 
@@ -298,13 +288,13 @@ namespace BomVmLogViewer
                     // begin 1 Jan, end 3 Jan gives 2 days, plus 1 is 3 days, or 259200 seconds.
                     timeSpan = timeSpan.Add(new TimeSpan(1, 0, 0, 0)); // 開始と終了を含むため(パネルに日数を渡すときと操作がそろない)、１日を最後に足す
                     // Even at the 366-day limit plus one day, 31,708,800 s, this fits in an int.
-                    int s_Start = (int)timeSpan.TotalSeconds;
+                    int scaleSec = (int)timeSpan.TotalSeconds;
                     int n_SamplingIntervalFit = 0;
                     int n_SamplingIntervalNew = reportPanelPeriod.SamplingInterval * 60;
                     // Period seconds, interval seconds and the chart point limit are passed in. On
                     // rejection, n_SamplingIntervalFit, in seconds, sets the minimum shown to the
                     // user.
-                    if (Utils.CheckSamplingInterval(s_Start, n_SamplingIntervalNew, Property.ReportChartPointCountMax, out n_SamplingIntervalFit) == false || n_SamplingInterval > 20000000)
+                    if (Utils.CheckSamplingInterval(scaleSec, n_SamplingIntervalNew, Property.ReportChartPointCountMax, out n_SamplingIntervalFit) == false || n_SamplingInterval > 20000000)
                     {
                         int n_Min = n_SamplingIntervalFit / 60;
                         // The fitted interval comes back in seconds, so any remainder rounds up to

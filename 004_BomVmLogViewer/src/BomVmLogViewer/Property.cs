@@ -603,7 +603,7 @@ namespace BomVmLogViewer
                         // pre-blended over the background and made opaque. For example, with alpha
                         // 153/255 = 0.6 and R = 106 over white, R becomes 106 * 0.6 + 255 * 0.4 =
                         // 165.6, which the byte cast truncates to 165.
-                        double alpha = ((double)color.A / 255.0);
+                        double alpha = (color.A / 255.0);
                         color = Color.FromArgb(255, (byte)((color.R * alpha) + (backColor.R * (1.0 - alpha))), (byte)((color.G * alpha) + (backColor.G * (1.0 - alpha))), (byte)((color.B * alpha) + (backColor.B * (1.0 - alpha))));
                         break;
                     }
@@ -643,7 +643,7 @@ namespace BomVmLogViewer
                 case ColorType.AreaTableLegend:
                 case ColorType.Line3DTableLegend:
                     {
-                        double alpha = ((double)color.A / 255.0);
+                        double alpha = (color.A / 255.0);
                         color = Color.FromArgb(255, (byte)((color.R * alpha) + (backColor.R * (1.0 - alpha))), (byte)((color.G * alpha) + (backColor.G * (1.0 - alpha))), (byte)((color.B * alpha) + (backColor.B * (1.0 - alpha))));
                         break;
                     }
@@ -1247,13 +1247,13 @@ namespace BomVmLogViewer
             {
                 string subVersion1 = csv.GetValue(0, 0);
                 string subVersion2 = csv.GetValue(0, 1);
-                int issue1 = 0;
-                int issue2 = 0;
-                if (int.TryParse(subVersion1, out issue1) && int.TryParse(subVersion2, out issue2))
+                int majorVersion = 0;
+                int minorVersion = 0;
+                if (int.TryParse(subVersion1, out majorVersion) && int.TryParse(subVersion2, out minorVersion))
                 {
                     // No range check is made here. A result with no rows in the counter map falls
                     // back to the default version in SetPerformanceCounter.
-                    return (issue1 * 100) + issue2;
+                    return (majorVersion * 100) + minorVersion;
                 }
                 return 0;
             }

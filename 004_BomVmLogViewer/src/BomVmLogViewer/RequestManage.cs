@@ -1380,13 +1380,13 @@ namespace BomVmLogViewer
                     counterIdList = new List<ulong>();
                     counterIdList.Add(Property.PerformanceID_MemConsumed);
                     chartEventId    = SummaryChartArgs.Event.RedrawMemoryHost;
-                    Double srbuPerfHost;
+                    Double hostMemorySize;
                     // Memory size in bytes divided by 1024 gives the KB scale of the consumed
                     // counter. For example, 68719476736 / 1024 = 67108864. The "搭載メモリ量" entry must
                     // exist.
-                    if (true == Double.TryParse(argumentInventorys.Find((SummaryInventory obj)=> {return "搭載メモリ量" == obj.Label; } ).Value, out srbuPerfHost))
+                    if (true == Double.TryParse(argumentInventorys.Find((SummaryInventory obj)=> {return "搭載メモリ量" == obj.Label; } ).Value, out hostMemorySize))
                     {
-                        absolutMaxLevel = srbuPerfHost / 1024;
+                        absolutMaxLevel = hostMemorySize / 1024;
                     }
                     break;
 
@@ -1599,12 +1599,12 @@ namespace BomVmLogViewer
                     counterIdList.Add(Property.PerformanceID_MemSwapped);
                     instanceList = new List<String>{""};
                     chartEventId    = SummaryChartArgs.Event.RedrawMemoryGuest;
-                    Double srbuPerfGuest;
+                    Double guestMemorySize;
                     // Guest memory is configured in MB, and × 1024 gives KB. For example, 4096 ×
                     // 1024 = 4194304. The "メモリ" entry must exist.
-                    if (true == Double.TryParse(argumentInventorys.Find((SummaryInventory obj)=> {return "メモリ" == obj.Label; } ).Value, out srbuPerfGuest))
+                    if (true == Double.TryParse(argumentInventorys.Find((SummaryInventory obj)=> {return "メモリ" == obj.Label; } ).Value, out guestMemorySize))
                     {
-                        absolutMaxLevel = srbuPerfGuest * 1024;
+                        absolutMaxLevel = guestMemorySize * 1024;
                     }
                     break;
 
@@ -2210,12 +2210,10 @@ namespace BomVmLogViewer
                     }
                     scanTimeList.Sort((DateTime obj1, DateTime obj2) => { return obj2.CompareTo(obj1); });
 
-                    DateTime? lastScanStamp = _HardWareLogLastTime;
-
                     // Records the newest snapshot time of this window as the start for the next
                     // call. Windows are scanned newest first, so the first non-empty window sets
                     // it.
-                    if (lastScanStamp < scanTimeList[0])
+                    if (_HardWareLogLastTime < scanTimeList[0])
                     {
                         _HardWareLogLastTime = scanTimeList[0];
                     }

@@ -310,7 +310,6 @@ namespace BomVmCommon
 
             foreach(KeyValuePair<string, Dictionary<string, Inventory>> data in result)
             {
-                string target = data.Key;
                 Dictionary<string, Inventory> data2 = data.Value;
 
                 // Each category's sensors are stored as flat property names of the form
@@ -394,7 +393,6 @@ namespace BomVmCommon
 
                 foreach (KeyValuePair<string,Dictionary<string,Inventory>> data2 in data.Value)
                 {
-                    string target = data2.Key;
                     Dictionary<string, Inventory> data3 = data2.Value;
 
                     // These are the same four categories and key layout as in GetHardwareLastTime.

@@ -366,11 +366,11 @@ namespace BomVmReportCreater
         {
             TimeSpan timeSpan = endDateTime - beginDateTime;
             int[] intervalTable = { 1, 2, 5, 10, 15, 30, 60, 120, 240, 360, 720, 1440, 2880 };
-            foreach (int kibun in intervalTable)
+            foreach (int stepMinutes in intervalTable)
             {
-                if (timeSpan.TotalMinutes / kibun < 200)
+                if (timeSpan.TotalMinutes / stepMinutes < 200)
                 {
-                    return kibun * 60;
+                    return stepMinutes * 60;
                 }
             }
             // This is reached only when the period divided by 2880 minutes still gives 200 points
