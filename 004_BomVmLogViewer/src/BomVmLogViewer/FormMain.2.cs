@@ -495,23 +495,23 @@ namespace BomVmLogViewer
                     // re-enable the matching series.
                     foreach (DataGridViewRow row in datagridviewCpuHost.Rows)
                     {
-                        row.Cells[0].Value = LISTCHECK_TRUE;
+                        row.Cells[LISTIDX_CHECKBOX].Value = LISTCHECK_TRUE;
                     }
                     foreach (DataGridViewRow row in datagridviewMemoryHost.Rows)
                     {
-                        row.Cells[0].Value = LISTCHECK_TRUE;
+                        row.Cells[LISTIDX_CHECKBOX].Value = LISTCHECK_TRUE;
                     }
                     foreach (DataGridViewRow row in datagridviewNetworkHost.Rows)
                     {
-                        row.Cells[0].Value = LISTCHECK_TRUE;
+                        row.Cells[LISTIDX_CHECKBOX].Value = LISTCHECK_TRUE;
                     }
                     foreach (DataGridViewRow row in datagridviewDiskHost.Rows)
                     {
-                        row.Cells[0].Value = LISTCHECK_TRUE;
+                        row.Cells[LISTIDX_CHECKBOX].Value = LISTCHECK_TRUE;
                     }
                     foreach (DataGridViewRow row in datagridviewStrageHost.Rows)
                     {
-                        row.Cells[0].Value = LISTCHECK_TRUE;
+                        row.Cells[LISTIDX_CHECKBOX].Value = LISTCHECK_TRUE;
                     }
                 }
             }
@@ -588,28 +588,28 @@ namespace BomVmLogViewer
         {
             // Only column 0, the check box column, toggles series. Edits to other columns are
             // ignored.
-            if (e.ColumnIndex == 0)
+            if (e.ColumnIndex == LISTIDX_CHECKBOX)
             {
                 SetTableEnabledSummary(datagridviewCpuHost, chartCpuHost, e.RowIndex);
             }
         }
         private void datagridviewMemoryHost_CellValueChanged(object sender, DataGridViewCellEventArgs e)
         {
-            if (e.ColumnIndex == 0)
+            if (e.ColumnIndex == LISTIDX_CHECKBOX)
             {
                 SetTableEnabledSummary(datagridviewMemoryHost, chartMemoryHost, e.RowIndex);
             }
         }
         private void datagridviewNetworkHost_CellValueChanged(object sender, DataGridViewCellEventArgs e)
         {
-            if (e.ColumnIndex == 0)
+            if (e.ColumnIndex == LISTIDX_CHECKBOX)
             {
                 SetTableEnabledSummary(datagridviewNetworkHost, chartNetworkHost, e.RowIndex);
             }
         }
         private void datagridviewDiskHost_CellValueChanged(object sender, DataGridViewCellEventArgs e)
         {
-            if (e.ColumnIndex == 0)
+            if (e.ColumnIndex == LISTIDX_CHECKBOX)
             {
                 SetTableEnabledSummary(datagridviewDiskHost, chartDiskHost, e.RowIndex);
             }
@@ -630,7 +630,7 @@ namespace BomVmLogViewer
                 ChartKey _tag = (ChartKey)datagridviewStrageHost.Rows[e.RowIndex].Tag;
                 bool _enable = false;
 
-                if (LISTCHECK_TRUE == (string)datagridviewStrageHost[0, e.RowIndex].Value)
+                if (LISTCHECK_TRUE == (string)datagridviewStrageHost[LISTIDX_CHECKBOX, e.RowIndex].Value)
                 {
                     _enable = true;
                 }
@@ -655,7 +655,7 @@ namespace BomVmLogViewer
         {
             // A check box edit is committed at once. Otherwise CellValueChanged would fire only
             // when the cell loses focus.
-            if (datagridviewCpuHost.CurrentCellAddress.X == 0 &&
+            if (datagridviewCpuHost.CurrentCellAddress.X == LISTIDX_CHECKBOX &&
                 datagridviewCpuHost.IsCurrentCellDirty)
             {
                 datagridviewCpuHost.CommitEdit(DataGridViewDataErrorContexts.Commit);
@@ -663,7 +663,7 @@ namespace BomVmLogViewer
         }
         private void datagridviewMemoryHost_CurrentCellDirtyStateChanged(object sender, EventArgs e)
         {
-            if (datagridviewMemoryHost.CurrentCellAddress.X == 0 &&
+            if (datagridviewMemoryHost.CurrentCellAddress.X == LISTIDX_CHECKBOX &&
                 datagridviewMemoryHost.IsCurrentCellDirty)
             {
                 datagridviewMemoryHost.CommitEdit(DataGridViewDataErrorContexts.Commit);
@@ -671,7 +671,7 @@ namespace BomVmLogViewer
         }
         private void datagridviewNetworkHost_CurrentCellDirtyStateChanged(object sender, EventArgs e)
         {
-            if (datagridviewNetworkHost.CurrentCellAddress.X == 0 &&
+            if (datagridviewNetworkHost.CurrentCellAddress.X == LISTIDX_CHECKBOX &&
                 datagridviewNetworkHost.IsCurrentCellDirty)
             {
                 datagridviewNetworkHost.CommitEdit(DataGridViewDataErrorContexts.Commit);
@@ -679,7 +679,7 @@ namespace BomVmLogViewer
         }
         private void datagridviewDiskHost_CurrentCellDirtyStateChanged(object sender, EventArgs e)
         {
-            if (datagridviewDiskHost.CurrentCellAddress.X == 0 &&
+            if (datagridviewDiskHost.CurrentCellAddress.X == LISTIDX_CHECKBOX &&
                 datagridviewDiskHost.IsCurrentCellDirty)
             {
                 datagridviewDiskHost.CommitEdit(DataGridViewDataErrorContexts.Commit);
@@ -687,7 +687,7 @@ namespace BomVmLogViewer
         }
         private void datagridviewStrageHost_CurrentCellDirtyStateChanged(object sender, EventArgs e)
         {
-            if (datagridviewStrageHost.CurrentCellAddress.X == 0 &&
+            if (datagridviewStrageHost.CurrentCellAddress.X == LISTIDX_CHECKBOX &&
                 datagridviewStrageHost.IsCurrentCellDirty)
             {
                 datagridviewStrageHost.CommitEdit(DataGridViewDataErrorContexts.Commit);

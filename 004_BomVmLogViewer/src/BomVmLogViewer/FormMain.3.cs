@@ -36,7 +36,7 @@ namespace BomVmLogViewer
 			// _HostPerfEnabled and in the index passed to PerformanceOutLine. The flag is flipped
 			// first, so the new state is what gets passed.
 			_HostPerfEnabled[0] = !_HostPerfEnabled[0];
-			PerformanceOutLine(0, labelCpuHost, labelCpuHostFold, chartCpuHost,
+			PerformanceOutLine(TABLELAYOUT_INDEX_CPU, labelCpuHost, labelCpuHostFold, chartCpuHost,
 				tableLayoutHostTable, tableLayoutHostChart, _HostPerfEnabled[0]);
 		}
 
@@ -46,7 +46,7 @@ namespace BomVmLogViewer
 		private void labelMemoryHost_Click(object sender, EventArgs e)
 		{
 			_HostPerfEnabled[1] = !_HostPerfEnabled[1];
-			PerformanceOutLine(1, labelMemoryHost, labelMemoryHostFold, chartMemoryHost,
+			PerformanceOutLine(TABLELAYOUT_INDEX_MEMORY, labelMemoryHost, labelMemoryHostFold, chartMemoryHost,
 				tableLayoutHostTable, tableLayoutHostChart, _HostPerfEnabled[1]);
 		}
 
@@ -56,7 +56,7 @@ namespace BomVmLogViewer
 		private void labelNetworkHost_Click(object sender, EventArgs e)
 		{
 			_HostPerfEnabled[2] = !_HostPerfEnabled[2];
-			PerformanceOutLine(2, labelNetworkHost, labelNetworkHostFold, chartNetworkHost,
+			PerformanceOutLine(TABLELAYOUT_INDEX_NETWORK, labelNetworkHost, labelNetworkHostFold, chartNetworkHost,
 				tableLayoutHostTable, tableLayoutHostChart, _HostPerfEnabled[2]);
 		}
 
@@ -66,7 +66,7 @@ namespace BomVmLogViewer
 		private void labelDiskHost_Click(object sender, EventArgs e)
 		{
 			_HostPerfEnabled[3] = !_HostPerfEnabled[3];
-			PerformanceOutLine(3, labelDiskHost, labelDiskHostFold, chartDiskHost,
+			PerformanceOutLine(TABLELAYOUT_INDEX_DISK, labelDiskHost, labelDiskHostFold, chartDiskHost,
 				tableLayoutHostTable, tableLayoutHostChart, _HostPerfEnabled[3]);
 		}
 
@@ -76,7 +76,7 @@ namespace BomVmLogViewer
 		private void labelStrageHost_Click(object sender, EventArgs e)
 		{
 			_HostPerfEnabled[4] = !_HostPerfEnabled[4];
-			PerformanceOutLine(4, labelStrageHost, labelStrageHostFold, chartStrageHost,
+			PerformanceOutLine(TABLELAYOUT_INDEX_STRAGE, labelStrageHost, labelStrageHostFold, chartStrageHost,
 				tableLayoutHostTable, tableLayoutHostChart, _HostPerfEnabled[4]);
 		}
 
@@ -225,7 +225,7 @@ namespace BomVmLogViewer
 		private void datagridviewCpuGuest_CellValueChanged(object sender, DataGridViewCellEventArgs e)
 		{
 			// 対象列の場合
-			if (0 == e.ColumnIndex)
+			if (LISTIDX_CHECKBOX == e.ColumnIndex)
 			{
 				// 状態変更
 				SetTableEnabledSummary(datagridviewCpuGuest, chartCpuGuest, e.RowIndex);
@@ -240,7 +240,7 @@ namespace BomVmLogViewer
 		private void datagridviewMemoryGuest_CellValueChanged(object sender, DataGridViewCellEventArgs e)
 		{
 			// 対象列の場合
-			if (0 == e.ColumnIndex)
+			if (LISTIDX_CHECKBOX == e.ColumnIndex)
 			{
 				// 状態変更
 				SetTableEnabledSummary(datagridviewMemoryGuest, chartMemoryGuest, e.RowIndex);
@@ -255,7 +255,7 @@ namespace BomVmLogViewer
 		private void datagridviewNetworkGuest_CellValueChanged(object sender, DataGridViewCellEventArgs e)
 		{
 			// 対象列の場合
-			if (0 == e.ColumnIndex)
+			if (LISTIDX_CHECKBOX == e.ColumnIndex)
 			{
 				// 状態変更
 				SetTableEnabledSummary(datagridviewNetworkGuest, chartNetworkGuest, e.RowIndex);
@@ -270,7 +270,7 @@ namespace BomVmLogViewer
 		private void datagridviewDiskGuest_CellValueChanged(object sender, DataGridViewCellEventArgs e)
 		{
 			// 対象列の場合
-			if (0 == e.ColumnIndex)
+			if (LISTIDX_CHECKBOX == e.ColumnIndex)
 			{
 				// 状態変更
 				SetTableEnabledSummary(datagridviewDiskGuest, chartDiskGuest, e.RowIndex);
@@ -308,12 +308,12 @@ namespace BomVmLogViewer
 				// series; LISTCHECK_FALSE and any other value, null included, hide it.
 				bool view = false;
 				// グリッドのチェック状態判定
-				if (LISTCHECK_TRUE == (string)datagridviewStrageGuest[0, e.RowIndex].Value)
+				if (LISTCHECK_TRUE == (string)datagridviewStrageGuest[LISTIDX_CHECKBOX, e.RowIndex].Value)
 				{
 					// 表示
 					view = true;
 				}
-				else if (LISTCHECK_FALSE == (string)datagridviewStrageGuest[0, e.RowIndex].Value)
+				else if (LISTCHECK_FALSE == (string)datagridviewStrageGuest[LISTIDX_CHECKBOX, e.RowIndex].Value)
 				{
 					// 非表示
 					view = false;
@@ -351,7 +351,7 @@ namespace BomVmLogViewer
 		private void datagridviewCpuGuest_CurrentCellDirtyStateChanged(object sender, EventArgs e)
 		{
 			// 変更後
-			if ((0 == datagridviewCpuGuest.CurrentCellAddress.X) && datagridviewCpuGuest.IsCurrentCellDirty)
+			if ((LISTIDX_CHECKBOX == datagridviewCpuGuest.CurrentCellAddress.X) && datagridviewCpuGuest.IsCurrentCellDirty)
 			{
 				// A check box cell raises CellValueChanged only once its edit is committed, which
 				// would otherwise wait until the cell loses focus. Committing on the first dirty
@@ -369,7 +369,7 @@ namespace BomVmLogViewer
 		private void datagridviewMemoryGuest_CurrentCellDirtyStateChanged(object sender, EventArgs e)
 		{
 			// 変更後
-			if ((0 == datagridviewMemoryGuest.CurrentCellAddress.X) && datagridviewMemoryGuest.IsCurrentCellDirty)
+			if ((LISTIDX_CHECKBOX == datagridviewMemoryGuest.CurrentCellAddress.X) && datagridviewMemoryGuest.IsCurrentCellDirty)
 			{
 				// Same immediate commit of the check column as in the CPU list.
 				datagridviewMemoryGuest.CommitEdit(DataGridViewDataErrorContexts.Commit);
@@ -384,7 +384,7 @@ namespace BomVmLogViewer
 		private void datagridviewNetworkGuest_CurrentCellDirtyStateChanged(object sender, EventArgs e)
 		{
 			// 変更後
-			if ((0 == datagridviewNetworkGuest.CurrentCellAddress.X) && datagridviewNetworkGuest.IsCurrentCellDirty)
+			if ((LISTIDX_CHECKBOX == datagridviewNetworkGuest.CurrentCellAddress.X) && datagridviewNetworkGuest.IsCurrentCellDirty)
 			{
 				datagridviewNetworkGuest.CommitEdit(DataGridViewDataErrorContexts.Commit);
 			}
@@ -398,7 +398,7 @@ namespace BomVmLogViewer
 		private void datagridviewDiskGuest_CurrentCellDirtyStateChanged(object sender, EventArgs e)
 		{
 			// 変更後
-			if ((0 == datagridviewDiskGuest.CurrentCellAddress.X) && datagridviewDiskGuest.IsCurrentCellDirty)
+			if ((LISTIDX_CHECKBOX == datagridviewDiskGuest.CurrentCellAddress.X) && datagridviewDiskGuest.IsCurrentCellDirty)
 			{
 				datagridviewDiskGuest.CommitEdit(DataGridViewDataErrorContexts.Commit);
 			}
@@ -412,7 +412,7 @@ namespace BomVmLogViewer
 		private void datagridviewStrageGuest_CurrentCellDirtyStateChanged(object sender, EventArgs e)
 		{
 			// 変更後
-			if ((0 == datagridviewStrageGuest.CurrentCellAddress.X) && datagridviewStrageGuest.IsCurrentCellDirty)
+			if ((LISTIDX_CHECKBOX == datagridviewStrageGuest.CurrentCellAddress.X) && datagridviewStrageGuest.IsCurrentCellDirty)
 			{
 				datagridviewStrageGuest.CommitEdit(DataGridViewDataErrorContexts.Commit);
 			}
@@ -478,7 +478,7 @@ namespace BomVmLogViewer
 			// The guest side uses the same 0 to 4 order in _GuestPerfEnabled and the guest table
 			// and chart layouts.
 			_GuestPerfEnabled[0] = !_GuestPerfEnabled[0];
-			PerformanceOutLine(0, labelCpuGuest, labelCpuGuestFold, chartCpuGuest,
+			PerformanceOutLine(TABLELAYOUT_INDEX_CPU, labelCpuGuest, labelCpuGuestFold, chartCpuGuest,
 				tableLayoutGuestTable, tableLayoutGuestChart, _GuestPerfEnabled[0]);
 		}
 
@@ -488,7 +488,7 @@ namespace BomVmLogViewer
 		private void labelMemoryGuest_Click(object sender, EventArgs e)
 		{
 			_GuestPerfEnabled[1] = !_GuestPerfEnabled[1];
-			PerformanceOutLine(1, labelMemoryGuest, labelMemoryGuestFold, chartMemoryGuest,
+			PerformanceOutLine(TABLELAYOUT_INDEX_MEMORY, labelMemoryGuest, labelMemoryGuestFold, chartMemoryGuest,
 				tableLayoutGuestTable, tableLayoutGuestChart, _GuestPerfEnabled[1]);
 		}
 
@@ -498,7 +498,7 @@ namespace BomVmLogViewer
 		private void labelNetworkGuest_Click(object sender, EventArgs e)
 		{
 			_GuestPerfEnabled[2] = !_GuestPerfEnabled[2];
-			PerformanceOutLine(2, labelNetworkGuest, labelNetworkGuestFold, chartNetworkGuest,
+			PerformanceOutLine(TABLELAYOUT_INDEX_NETWORK, labelNetworkGuest, labelNetworkGuestFold, chartNetworkGuest,
 				tableLayoutGuestTable, tableLayoutGuestChart, _GuestPerfEnabled[2]);
 		}
 
@@ -508,7 +508,7 @@ namespace BomVmLogViewer
 		private void labelDiskGuest_Click(object sender, EventArgs e)
 		{
 			_GuestPerfEnabled[3] = !_GuestPerfEnabled[3];
-			PerformanceOutLine(3, labelDiskGuest, labelDiskGuestFold, chartDiskGuest,
+			PerformanceOutLine(TABLELAYOUT_INDEX_DISK, labelDiskGuest, labelDiskGuestFold, chartDiskGuest,
 				tableLayoutGuestTable, tableLayoutGuestChart, _GuestPerfEnabled[3]);
 		}
 
@@ -518,7 +518,7 @@ namespace BomVmLogViewer
 		private void labelStrageGuest_Click(object sender, EventArgs e)
 		{
 			_GuestPerfEnabled[4] = !_GuestPerfEnabled[4];
-			PerformanceOutLine(4, labelStrageGuest, labelStrageGuestFold, chartStrageGuest,
+			PerformanceOutLine(TABLELAYOUT_INDEX_STRAGE, labelStrageGuest, labelStrageGuestFold, chartStrageGuest,
 				tableLayoutGuestTable, tableLayoutGuestChart, _GuestPerfEnabled[4]);
 		}
 
@@ -698,7 +698,7 @@ namespace BomVmLogViewer
 		private void dataGridViewPerformance0_CurrentCellDirtyStateChanged(object sender, EventArgs e)
 		{
 			// 変更後
-			if ((0 == dataGridViewPerformance0.CurrentCellAddress.X) && dataGridViewPerformance0.IsCurrentCellDirty)
+			if ((LISTIDX_CHECKBOX == dataGridViewPerformance0.CurrentCellAddress.X) && dataGridViewPerformance0.IsCurrentCellDirty)
 			{
 				// Same immediate commit of the check column as in the guest lists, so
 				// SetTableEnabledPerformance runs on each click.
@@ -714,7 +714,7 @@ namespace BomVmLogViewer
 		private void dataGridViewPerformance1_CurrentCellDirtyStateChanged(object sender, EventArgs e)
 		{
 			// 変更後
-			if ((0 == dataGridViewPerformance1.CurrentCellAddress.X) && dataGridViewPerformance1.IsCurrentCellDirty)
+			if ((LISTIDX_CHECKBOX == dataGridViewPerformance1.CurrentCellAddress.X) && dataGridViewPerformance1.IsCurrentCellDirty)
 			{
 				dataGridViewPerformance1.CommitEdit(DataGridViewDataErrorContexts.Commit);
 			}
@@ -728,7 +728,7 @@ namespace BomVmLogViewer
 		private void dataGridViewPerformance2_CurrentCellDirtyStateChanged(object sender, EventArgs e)
 		{
 			// 変更後
-			if ((0 == dataGridViewPerformance2.CurrentCellAddress.X) && dataGridViewPerformance2.IsCurrentCellDirty)
+			if ((LISTIDX_CHECKBOX == dataGridViewPerformance2.CurrentCellAddress.X) && dataGridViewPerformance2.IsCurrentCellDirty)
 			{
 				dataGridViewPerformance2.CommitEdit(DataGridViewDataErrorContexts.Commit);
 			}
@@ -742,7 +742,7 @@ namespace BomVmLogViewer
 		private void dataGridViewPerformance3_CurrentCellDirtyStateChanged(object sender, EventArgs e)
 		{
 			// 変更後
-			if ((0 == dataGridViewPerformance3.CurrentCellAddress.X) && dataGridViewPerformance3.IsCurrentCellDirty)
+			if ((LISTIDX_CHECKBOX == dataGridViewPerformance3.CurrentCellAddress.X) && dataGridViewPerformance3.IsCurrentCellDirty)
 			{
 				dataGridViewPerformance3.CommitEdit(DataGridViewDataErrorContexts.Commit);
 			}
@@ -756,7 +756,7 @@ namespace BomVmLogViewer
 		private void dataGridViewPerformance0_CellValueChanged(object sender, DataGridViewCellEventArgs e)
 		{
 			// 対象列の場合
-			if (0 == e.ColumnIndex)
+			if (LISTIDX_CHECKBOX == e.ColumnIndex)
 			{
 				// An exception from updating the chart is shown to the user instead of leaving the
 				// event handler. ex.ToString() includes the stack trace.
@@ -780,7 +780,7 @@ namespace BomVmLogViewer
 		private void dataGridViewPerformance1_CellValueChanged(object sender, DataGridViewCellEventArgs e)
 		{
 			// 対象列の場合
-			if (0 == e.ColumnIndex)
+			if (LISTIDX_CHECKBOX == e.ColumnIndex)
 			{
 				try
 				{
@@ -802,7 +802,7 @@ namespace BomVmLogViewer
 		private void dataGridViewPerformance2_CellValueChanged(object sender, DataGridViewCellEventArgs e)
 		{
 			// 対象列の場合
-			if (0 == e.ColumnIndex)
+			if (LISTIDX_CHECKBOX == e.ColumnIndex)
 			{
 				try
 				{
@@ -824,7 +824,7 @@ namespace BomVmLogViewer
 		private void dataGridViewPerformance3_CellValueChanged(object sender, DataGridViewCellEventArgs e)
 		{
 			// 対象列の場合
-			if (0 == e.ColumnIndex)
+			if (LISTIDX_CHECKBOX == e.ColumnIndex)
 			{
 				try
 				{

@@ -356,10 +356,10 @@ namespace BomVmLogViewer
                 switch ( entry.Value.ChartSeries.ChartType )
                 {
                     case System.Windows.Forms.DataVisualization.Charting.SeriesChartType.Line:
-                        width = 1;
+                        width = CHART_DESIGN_SUMMARY_LINE_WIDTH;
                         break;
                     case System.Windows.Forms.DataVisualization.Charting.SeriesChartType.StackedArea:
-                        width = 1;
+                        width = CHART_DESIGN_STACKLINE_WIDTH;
                         break;
                 }
                 entry.Value.ChartSeries.BorderWidth = width;
@@ -372,7 +372,7 @@ namespace BomVmLogViewer
                         // The series takes its visibility from the check cell of the grid row with
                         // the same key. A series with no matching row keeps whatever Enabled it
                         // already had.
-                        entry.Value.ChartSeries.Enabled = (string)row.Cells[0].Value == LISTCHECK_TRUE;
+                        entry.Value.ChartSeries.Enabled = (string)row.Cells[LISTIDX_CHECKBOX].Value == LISTCHECK_TRUE;
                         break;
                     }
                 }
@@ -540,7 +540,7 @@ namespace BomVmLogViewer
             {
                 // Dictionary.Add throws on a repeated key, so no two tagged rows in one grid may
                 // carry the same ChartKey.
-                if ( row.Tag != null ) checkedMap.Add( (ChartKey)row.Tag, (string)row.Cells[0].Value );
+                if ( row.Tag != null ) checkedMap.Add( (ChartKey)row.Tag, (string)row.Cells[LISTIDX_CHECKBOX].Value );
             }
 
             // Sort column and order are saved here because Rows.Clear drops the rows they applied
@@ -583,8 +583,8 @@ namespace BomVmLogViewer
                                 e.PerformanceDataList.FindAll( ( SummaryPerformance obj ) => target == obj.Target );
 
                             int row = targetView.Rows.Add();
-                            targetView.Rows[row].Cells[0].Value = LISTCHECK_TRUE;
-                            targetView.Rows[row].Cells[1].Value = target;
+                            targetView.Rows[row].Cells[LISTIDX_CHECKBOX].Value = LISTCHECK_TRUE;
+                            targetView.Rows[row].Cells[LISTIDX_TARGET].Value = target;
 
                             // A target with no data still gets a row, tagged with the key its
                             // chart series would use, so its check state and selection survive the
@@ -750,10 +750,10 @@ namespace BomVmLogViewer
                         foreach ( SummaryPerformance data in e.PerformanceDataList )
                         {
                             int row = targetView.Rows.Add();
-                            targetView.Rows[row].Cells[0].Value = LISTCHECK_TRUE;
+                            targetView.Rows[row].Cells[LISTIDX_CHECKBOX].Value = LISTCHECK_TRUE;
                             // An empty Instance means the counter is for the whole machine, so the
                             // target's display name is shown instead.
-                            targetView.Rows[row].Cells[1].Value = ( 0 == data.Instance.Length ) ? data.Target.DisplayName : data.Instance;
+                            targetView.Rows[row].Cells[LISTIDX_TARGET].Value = ( 0 == data.Instance.Length ) ? data.Target.DisplayName : data.Instance;
                             targetView.Rows[row].Cells[2].Value = data.CounterName;
                             targetView.Rows[row].Cells[3].Value = new CellData( data.Value, data.UnitsString, prefix, "0.00" );
                             targetView.Rows[row].Tag = data.Key;
@@ -803,7 +803,7 @@ namespace BomVmLogViewer
             {
                 if ( row.Tag != null && checkedMap.ContainsKey( (ChartKey)row.Tag ) )
                 {
-                    row.Cells[0].Value = checkedMap[(ChartKey)row.Tag];
+                    row.Cells[LISTIDX_CHECKBOX].Value = checkedMap[(ChartKey)row.Tag];
                 }
             }
 

@@ -41,10 +41,10 @@ namespace BomVmLogViewer
                     li.SubItems.Add(status.State);
                     switch (status.State)
                     {
-                    case HARDWARE_STRING_NORMAL:  li.ImageIndex = 4; break;
-                    case HARDWARE_STRING_WARNING: li.ImageIndex = 5; break;
-                    case HARDWARE_STRING_ERROR:   li.ImageIndex = 6; break;
-                    case HARDWARE_STRING_UNKNOWN: li.ImageIndex = 7; break;
+                    case HARDWARE_STRING_NORMAL:  li.ImageIndex = HARDWARE_ICON_NORMAL; break;
+                    case HARDWARE_STRING_WARNING: li.ImageIndex = HARDWARE_ICON_WARNING; break;
+                    case HARDWARE_STRING_ERROR:   li.ImageIndex = HARDWARE_ICON_ERROR; break;
+                    case HARDWARE_STRING_UNKNOWN: li.ImageIndex = HARDWARE_ICON_UNKNOWN; break;
                     }
                     li.SubItems.Add(status.CurrentReading);
                     itemList.Add(li);
@@ -277,7 +277,7 @@ namespace BomVmLogViewer
                 {
                     if (row.Tag != null && (ChartKey)row.Tag == item0.Key)
                     {
-                        item0.Value.ChartSeries.Enabled = ((string)row.Cells[0].Value) == LISTCHECK_TRUE;
+                        item0.Value.ChartSeries.Enabled = ((string)row.Cells[LISTIDX_CHECKBOX].Value) == LISTCHECK_TRUE;
                         break;
                     }
                 }
@@ -365,7 +365,7 @@ namespace BomVmLogViewer
                 foreach(DataGridViewRow row in dataGridViewPerformance.Rows) {
                     if(row.Tag != null) {
 					    // Row tags are assumed unique; a repeated key would make Add throw.
-					    checkTbl.Add((ChartKey)row.Tag, (string)row.Cells[0].Value);
+					    checkTbl.Add((ChartKey)row.Tag, (string)row.Cells[LISTIDX_CHECKBOX].Value);
 					}
 				}
 				// ソート状態を保持
@@ -496,7 +496,7 @@ namespace BomVmLogViewer
 				// リストのチェック状態を復帰
                 foreach(DataGridViewRow row in dataGridViewPerformance.Rows) {
                     if(row.Tag != null && checkTbl.ContainsKey((ChartKey)row.Tag)) {
-	                    row.Cells[0].Value = checkTbl[(ChartKey)row.Tag];
+	                    row.Cells[LISTIDX_CHECKBOX].Value = checkTbl[(ChartKey)row.Tag];
                 	}
                 }
 
@@ -551,9 +551,9 @@ namespace BomVmLogViewer
 	                    chartType = chartTypeHost;
 	                }
                     if(chartType != SeriesChartType.Line) {
-					    row.Cells[0].Style.BackColor = Property.GetChartColorSummary((ChartKey)row.Tag, Property.ColorType.AreaTableLegend);
+					    row.Cells[LISTIDX_CHECKBOX].Style.BackColor = Property.GetChartColorSummary((ChartKey)row.Tag, Property.ColorType.AreaTableLegend);
 					} else {
-					    row.Cells[0].Style.BackColor = Property.GetChartColorSummary((ChartKey)row.Tag, Property.ColorType.LineTableLegend);
+					    row.Cells[LISTIDX_CHECKBOX].Style.BackColor = Property.GetChartColorSummary((ChartKey)row.Tag, Property.ColorType.LineTableLegend);
 					}
 				}
 			}
@@ -567,15 +567,15 @@ namespace BomVmLogViewer
 			                series.BorderWidth = 2;
 	                        series.Color = Property.GetChartColorSummary((ChartKey)series.Tag, Property.ColorType.AreaChartSelected);
 						} else {
-			                series.BorderWidth = 2;
+			                series.BorderWidth = CHART_DESIGN_SUMMARY_LINE_SELECTED;
 	                        series.Color = Property.GetChartColorSummary((ChartKey)series.Tag, Property.ColorType.LineChartSelected);
 	                    }
 	                } else {
                         if(series.ChartType != SeriesChartType.Line) {
-			                series.BorderWidth = 1;
+			                series.BorderWidth = CHART_DESIGN_STACKLINE_WIDTH;
 	                        series.Color = Property.GetChartColorSummary((ChartKey)series.Tag, Property.ColorType.AreaChart);
 						} else {
-			                series.BorderWidth = 1;
+			                series.BorderWidth = CHART_DESIGN_SUMMARY_LINE_WIDTH;
 	                        series.Color = Property.GetChartColorSummary((ChartKey)series.Tag, Property.ColorType.LineChart);
 	                    }
 	                }
@@ -587,11 +587,11 @@ namespace BomVmLogViewer
         private void SetTableEnabledSummary(DataGridView datagrid, Chart chart, int rowIndex)
         {
 			bool enabled = false;
-			if(LISTCHECK_TRUE == (string)datagrid[0, rowIndex].Value){
+			if(LISTCHECK_TRUE == (string)datagrid[LISTIDX_CHECKBOX, rowIndex].Value){
 				enabled = true;
 			}
             // Rows with an empty second column are skipped and leave their series unchanged.
-            if(datagrid[1, rowIndex].Value == null) {
+            if(datagrid[LISTIDX_TARGET, rowIndex].Value == null) {
                 return;
             }
             if(datagrid.Rows[rowIndex].Tag == null) {
@@ -772,11 +772,11 @@ namespace BomVmLogViewer
                 		selectedChartKey = (ChartKey)row.Tag;
                 	}
 				    if(chartType != SeriesChartType.Line) {
-						row.Cells[0].Style.BackColor = Property.GetChartColorPerformance((ChartKey)row.Tag, Property.ColorType.AreaTableLegend);
+						row.Cells[LISTIDX_CHECKBOX].Style.BackColor = Property.GetChartColorPerformance((ChartKey)row.Tag, Property.ColorType.AreaTableLegend);
 	                } else if(chart3D) {
-						row.Cells[0].Style.BackColor = Property.GetChartColorPerformance((ChartKey)row.Tag, Property.ColorType.Line3DTableLegend);
+						row.Cells[LISTIDX_CHECKBOX].Style.BackColor = Property.GetChartColorPerformance((ChartKey)row.Tag, Property.ColorType.Line3DTableLegend);
 					} else {
-						row.Cells[0].Style.BackColor = Property.GetChartColorPerformance((ChartKey)row.Tag, Property.ColorType.LineTableLegend);
+						row.Cells[LISTIDX_CHECKBOX].Style.BackColor = Property.GetChartColorPerformance((ChartKey)row.Tag, Property.ColorType.LineTableLegend);
 					}
 				}
 			}
@@ -791,7 +791,7 @@ namespace BomVmLogViewer
 			                series.BorderWidth = 2;
 	                        series.Color = Property.GetChartColorPerformance((ChartKey)series.Tag, Property.ColorType.AreaChartSelected);
 		                } else {
-			                series.BorderWidth = 2;
+			                series.BorderWidth = CHART_DESIGN_LINE_SELECTED;
 				            if(chart3D) {
 		                        series.Color = Property.GetChartColorPerformance((ChartKey)series.Tag, Property.ColorType.Line3DChartSelected);
 							} else {
@@ -800,10 +800,10 @@ namespace BomVmLogViewer
 		                }
 	                } else {
 						if(series.ChartType != SeriesChartType.Line) {
-			                series.BorderWidth = 1;
+			                series.BorderWidth = CHART_DESIGN_STACKLINE_WIDTH;
 	                        series.Color = Property.GetChartColorPerformance((ChartKey)series.Tag, Property.ColorType.AreaChart);
 		                } else {
-			                series.BorderWidth = 1;
+			                series.BorderWidth = CHART_DESIGN_LINE_WIDTH;
 				            if(chart3D) {
 		                        series.Color = Property.GetChartColorPerformance((ChartKey)series.Tag, Property.ColorType.Line3DChart);
 							} else {
@@ -853,7 +853,7 @@ namespace BomVmLogViewer
             ChartKey chartKey = (ChartKey)datagrid.Rows[rowIndex].Tag;
 
 			bool enabled = false;
-			if(LISTCHECK_TRUE == (string)datagrid[0, rowIndex].Value){
+			if(LISTCHECK_TRUE == (string)datagrid[LISTIDX_CHECKBOX, rowIndex].Value){
 				enabled = true;
 			}
             foreach(Series series in chart.Series) {

@@ -161,19 +161,19 @@ namespace BomVmLogViewer
                 {
                     // Kind 0 shows one cell, 1 two columns, 2 two rows, and anything else a 2x2
                     // grid. A size of 0 hides that column or row.
-                    case 0:
+                    case PERFORMANCE_SEPARATE_ALL:
                         tableLayoutPerformance.ColumnStyles[0].Width = 100;
                         tableLayoutPerformance.ColumnStyles[1].Width = 0;
                         tableLayoutPerformance.RowStyles[0].Height = 100;
                         tableLayoutPerformance.RowStyles[1].Height = 0;
                         break;
-                    case 1:
+                    case PERFORMANCE_SEPARATE_VERTICAL:
                         tableLayoutPerformance.ColumnStyles[0].Width = 50;
                         tableLayoutPerformance.ColumnStyles[1].Width = 50;
                         tableLayoutPerformance.RowStyles[0].Height = 100;
                         tableLayoutPerformance.RowStyles[1].Height = 0;
                         break;
-                    case 2:
+                    case PERFORMANCE_SEPARATE_HORIZONTAL:
                         tableLayoutPerformance.ColumnStyles[0].Width = 100;
                         tableLayoutPerformance.ColumnStyles[1].Width = 0;
                         tableLayoutPerformance.RowStyles[0].Height = 50;

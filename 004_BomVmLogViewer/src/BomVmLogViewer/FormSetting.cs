@@ -740,7 +740,7 @@ namespace BomVmLogViewer
                 int scaleHour = (int)(this.UpDownSummaryScaleDay.Value * 24 + this.UpDownSummaryScaleHour.Value);
                 // The TimeSpan constructor accepts more than 23 hours, e.g. 50 hours becomes
                 // 2.02:00:00. The summary passes 200 here and the performance setting passes 600.
-                int sec = Utils.CalculateSamplingInterval(new TimeSpan(0, scaleHour, 0, 0), 200);
+                int sec = Utils.CalculateSamplingInterval(new TimeSpan(0, scaleHour, 0, 0), Property.CHART_POINTMAX_SUMMARY);
                 this.IntervalSecToSetting(sec, this.UpDownSummarySamplingUser, this.comboBoxSummarySamplingUser);
             }
         }
@@ -753,7 +753,7 @@ namespace BomVmLogViewer
             if (this.checkBoxPerformanceSamplingAuto.Checked == true)
             {
                 int scaleHour = (int)(this.UpDownPerformanceScaleDay.Value * 24 + this.UpDownPerformanceScaleHour.Value);
-                int sec = Utils.CalculateSamplingInterval(new TimeSpan(0, scaleHour, 0, 0), 600);
+                int sec = Utils.CalculateSamplingInterval(new TimeSpan(0, scaleHour, 0, 0), Property.CHART_POINTMAX_PERFORMANCE);
                 this.IntervalSecToSetting(sec, this.UpDownPerformanceSamplingUser, this.comboBoxPerformanceSamplingUser);
             }
         }

@@ -32,7 +32,7 @@ namespace BomVmLogViewer
         /// <summary>
         /// -1 (INVALID_PORT) until a Remote mode port is parsed.
         /// </summary>
-        public static int HelperPort { get; private set; } = -1;
+        public static int HelperPort { get; private set; } = INVALID_PORT;
 
         public static string SourceComputer { get; private set; } = null;
 
@@ -536,7 +536,7 @@ namespace BomVmLogViewer
             ConnectionMode = ConnectionType.CM_NONE;
             BomInstanceId = null;
             Server = null;
-            HelperPort = -1;
+            HelperPort = INVALID_PORT;
             SourceComputer = null;
             User = null;
 

@@ -422,7 +422,7 @@ namespace BomVmLogViewer
                 return;
             }
 
-            for (int i = 0; i < 4; i++)
+            for (int i = 0; i < Property.PERFORMANCE_CHART_MAX; i++)
             {
                 DateTime? end = performanceEndTime;
                 // DateTime.MaxValue means "no end" and becomes null, so each panel reads up to the
@@ -449,7 +449,7 @@ namespace BomVmLogViewer
                 return;
             }
 
-            for (int i = 0; i < 4; i++)
+            for (int i = 0; i < Property.PERFORMANCE_CHART_MAX; i++)
             {
                 DateTime? end = performanceEndTime;
                 if (DateTime.MaxValue == performanceEndTime)
@@ -2299,7 +2299,7 @@ namespace BomVmLogViewer
         {
             // Panels 0–3 lose their registration and are cleared, so the next redraw draws nothing
             // until counters are registered again.
-            for (Int32 index = 0 ; index < 4 ; index++)
+            for (Int32 index = 0 ; index < Property.PERFORMANCE_CHART_MAX ; index++)
             {
                 if (true == _ChartPerformanceInfo.ContainsKey(index))
                 {
