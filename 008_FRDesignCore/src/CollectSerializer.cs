@@ -31,8 +31,7 @@ namespace FRDesignCore
                 // Rewinds so the second serializer reads from the start of what was just written.
                 ms.Seek(0, SeekOrigin.Begin);
                 DataContractSerializer dcs2 = new DataContractSerializer(typeof(T1));
-                T1 retObj = (T1)dcs2.ReadObject(XmlDictionaryReader.CreateTextReader(ms, XmlDictionaryReaderQuotas.Max), false);
-                return retObj;
+                return (T1)dcs2.ReadObject(XmlDictionaryReader.CreateTextReader(ms, XmlDictionaryReaderQuotas.Max), false);
             }
         }
 
@@ -42,8 +41,7 @@ namespace FRDesignCore
             using (MemoryStream ms = new MemoryStream(new UTF8Encoding(false).GetBytes(text.Trim())))
             {
                 ms.Position = 0;
-                var ret = (T)new DataContractJsonSerializer(typeof(T)).ReadObject(ms);
-                return ret;
+                return (T)new DataContractJsonSerializer(typeof(T)).ReadObject(ms);
             }
         }
         /// <summary>

@@ -301,22 +301,22 @@ namespace FRDesignCore
             List<string> paramlist = GetValueList(PARAM_PARAMETERS);
             foreach (string p in paramlist)
             {
-                string[] pcat = p.Split(':');
+                string[] parts = p.Split(':');
                 string key = "";
                 string val = "";
-                if (pcat.Length > 1)
+                if (parts.Length > 1)
                 {
-                    for (int i = 0 ; i < pcat.Length ; i++)
+                    for (int i = 0 ; i < parts.Length ; i++)
                     {
                         if (i == 0){
-                            key = pcat[i];
+                            key = parts[i];
                             continue;
                         }
                         // Puts back the colons that Split removed between later parts.
                         if (i > 1){
                             val += ":";
                         }
-                        val += pcat[i];
+                        val += parts[i];
                    }
                 }
                 else

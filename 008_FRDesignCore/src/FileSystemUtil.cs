@@ -33,8 +33,8 @@ namespace FRDesignCore
         {
             // A path counts as absolute only if GetFullPath returns it unchanged apart from case.
             // So "C:\x\..\y" is treated as relative.
-            string baseDir = Path.GetFullPath(path);
-            if (!string.IsNullOrEmpty(baseDir) && baseDir.Equals(path, StringComparison.OrdinalIgnoreCase))
+            string fullPath = Path.GetFullPath(path);
+            if (!string.IsNullOrEmpty(fullPath) && fullPath.Equals(path, StringComparison.OrdinalIgnoreCase))
             {
                 return true;
             }

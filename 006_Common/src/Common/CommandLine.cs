@@ -46,7 +46,7 @@ namespace Common
         // パラメータ追加(値なし)
         public void AddParam(string paramName)
         {
-            AddParam(paramName, (string)null);
+            AddParam(paramName, null);
         }
 
         // パラメータ追加

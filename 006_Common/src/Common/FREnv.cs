@@ -195,7 +195,7 @@ namespace Common
         {
             if (_setting != null)
             {
-                ((IDisposable)_setting).Dispose();
+                _setting.Dispose();
                 _setting = null;
             }
 

@@ -160,20 +160,18 @@ namespace Common
         /// </summary>
         /// <param name="cmd"></param>
         /// <returns></returns>
-        public bool ToPrinterCommandLine(ref string cmd, int iid = 0)
+        public bool ToPrinterCommandLine(ref string cmd, int index = 0)
         {
 
             // This method always returns true, even when the inner call fails to produce a command
             // line; in that case cmd keeps its incoming value.
-            var result = true;
-
             var commandLine = new CommandLine();
-            if (this.ToPrinterCommandLine(ref commandLine, iid))
+            if (this.ToPrinterCommandLine(ref commandLine, index))
             {
                 cmd = commandLine.CreateCommandLine();
             }
 
-            return result;
+            return true;
         }
 
         /// <summary>
@@ -183,8 +181,6 @@ namespace Common
         /// </summary>
         public bool ToPrinterCommandLine(ref CommandLine cmd, int index = 0)
         {
-            var result = true;
-
             var isid = 0;
             var commandLine = new CommandLine();
 
@@ -268,7 +264,7 @@ namespace Common
             cmd = commandLine;
 
 
-            return result;
+            return true;
         }
 
 

@@ -51,10 +51,10 @@ namespace ReportPrinter
             ReportPrinter.Arguments.PrinterProperty prop = new ReportPrinter.Arguments.PrinterProperty();
 
             //----- コマンドラインの解析 -----
-            bool colst = false;
+            bool parsed = false;
             try
             {
-                colst = prop.ParseArgument(args);
+                parsed = prop.ParseArgument(args);
             }
             catch (System.Exception e)
             {
@@ -70,7 +70,7 @@ namespace ReportPrinter
             }
 
             //エラー?
-            if (colst.Equals(false))
+            if (parsed.Equals(false))
             {
                 // Each rejected argument is printed as "key:message"; the licence error uses the
                 // key "l".
@@ -152,7 +152,7 @@ namespace ReportPrinter
         {
             // Starts as 2 and becomes success once any layout is exported. Later failures do not
             // reset it, so one good layout is enough for exit code 0.
-            int ret = 2;
+            int ret = EXE_RETURN_ERROR_OTHER;
             string output = prop.OutPath;
             string designRelativePath = string.Empty;
             string msg = string.Empty;
@@ -267,7 +267,7 @@ namespace ReportPrinter
         static int AggregatePrints(ref Arguments.PrinterProperty prop)
         {
             // Stays 2 until at least one layout prepares; if none does, nothing is exported.
-            int ret = 2;
+            int ret = EXE_RETURN_ERROR_OTHER;
             // False for the first successful Prepare, which starts a new set of pages. True
             // afterwards, so each later layout's pages are appended to those already prepared.
             bool preparedFlag = false;
