@@ -61,7 +61,7 @@ namespace BomEasySettingInstaller
             //ログ出力用フォルダーとファイル作成
             try
             {
-                DirectoryInfo wDi = Directory.CreateDirectory(wLogFolderPath);
+                Directory.CreateDirectory(wLogFolderPath);
                 using (FileStream fs = File.Create(wLogFilePath))
                 {
                 }
@@ -338,11 +338,11 @@ namespace BomEasySettingInstaller
                         String filename = System.IO.Path.GetFileName(wFiles[i]);
 
                         //フォルダパスとファイル名を結合してコピー元パスを作る
-                        string tmpEnvConfigFolderPath = Path.Combine(wEnvConfigFolderPath, filename);
-                        string tmpEnvSetFolderPath = Path.Combine(wEnvSetFolderPath, filename);
+                        string tmpEnvConfigFilePath = Path.Combine(wEnvConfigFolderPath, filename);
+                        string tmpEnvSetFilePath = Path.Combine(wEnvSetFolderPath, filename);
                         // The loop stops at the first failed copy, so wRet stays false for it. An
                         // empty folder leaves wRet false and exits with 10.
-                        wRet = CommonAction.FnFileCopy(tmpEnvConfigFolderPath, tmpEnvSetFolderPath, true);
+                        wRet = CommonAction.FnFileCopy(tmpEnvConfigFilePath, tmpEnvSetFilePath, true);
                         if (!wRet)
                         {
                             break;
@@ -408,7 +408,7 @@ namespace BomEasySettingInstaller
                 // These are the defaults when the instances ini is missing: monitors are auto-made
                 // (1) and services are started (0).
                 Int32 wAutoMake = 1;
-                Int32 wNoServerStart = 0;
+                Int32 wNoServiceStart = 0;
                 String wWorkInstancesIniFile = Path.Combine(wInstanceFolderPath, controlvalue.cINSTANCES_INI);
                 Logger.Logger.Instance.Debug("インスタンス全体設定ファイルパス :  " + wWorkInstancesIniFile);
                 if (CommonAction.FnFileCheck(wWorkInstancesIniFile))
@@ -417,10 +417,10 @@ namespace BomEasySettingInstaller
                     // Int32.Parse throws on a missing or non-numeric key, which ends the run with
                     // code 99 through the unhandled-exception handler.
                     wAutoMake = Int32.Parse(tmpIni.ReadValue(controlvalue.cINSTANCES_SECTION, controlvalue.cINSTANCES_KEY_MONAUTOMAKE));
-                    wNoServerStart = Int32.Parse(tmpIni.ReadValue(controlvalue.cINSTANCES_SECTION, controlvalue.cINSTANCES_KEY_NOSERVICESTART));
+                    wNoServiceStart = Int32.Parse(tmpIni.ReadValue(controlvalue.cINSTANCES_SECTION, controlvalue.cINSTANCES_KEY_NOSERVICESTART));
                     Logger.Logger.Instance.Trace("インスタンス全体設定ファイルを読み込みました。");
                     Logger.Logger.Instance.Debug(String.Format("監視項目自動生成           : {0}", wAutoMake));
-                    Logger.Logger.Instance.Debug(String.Format("インストール後サービス実行 : {0}", wNoServerStart));
+                    Logger.Logger.Instance.Debug(String.Format("インストール後サービス実行 : {0}", wNoServiceStart));
                 }
 
                 //BOMCmd.ini から ２．インスタンス全般の規定値 を取得。
@@ -670,7 +670,7 @@ namespace BomEasySettingInstaller
                     }
                 }
                 //サービスの開始
-                if (wNoServerStart == 0)
+                if (wNoServiceStart == 0)
                 {
                     if (FnCustomExecute("StartServiceBefore") != 0)
                     {
@@ -713,7 +713,7 @@ namespace BomEasySettingInstaller
             int wExitCode = 0;
             
             // カスタムファイルの存在確認
-            string wCarryFileName = strFileName + ".*";
+            string wSearchPattern = strFileName + ".*";
             string wFolder = System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "custom");
             wFolder = System.IO.Path.GetFullPath(wFolder);
             // カスタムフォルダーが存在しない場合は終了
@@ -726,13 +726,13 @@ namespace BomEasySettingInstaller
             System.IO.DirectoryInfo wDi = new System.IO.DirectoryInfo(wFolder);
             // Only the first file matching "<step>.*" is used. If several extensions exist, which
             // one runs depends on GetFiles order.
-            System.IO.FileInfo[] wArrf = wDi.GetFiles(wCarryFileName);
+            System.IO.FileInfo[] wArrf = wDi.GetFiles(wSearchPattern);
 
             if (wArrf.Length > 0)
             {
                 String wCommand = "";
-                String wArr = wArrf[0].ToString();
-                String wExt = System.IO.Path.GetExtension(wArr);
+                String wFilePath = wArrf[0].ToString();
+                String wExt = System.IO.Path.GetExtension(wFilePath);
 
                 // 拡張子に応じた command 設定
                 if (wExt.Equals(".bat", StringComparison.OrdinalIgnoreCase))
@@ -772,7 +772,7 @@ namespace BomEasySettingInstaller
         /// <returns>true:取得成功　false:取得失敗</returns>
         public static bool FnGetMsiProductCode(string msiPath, ref string productCode)
         {
-            bool FnGetMsiProductCode = true;
+            bool bRet = true;
             try
             {
                 using (Database database = new Database(msiPath, DatabaseOpenMode.ReadOnly))
@@ -792,10 +792,10 @@ namespace BomEasySettingInstaller
             }
             catch (Exception ex)
             {
-                FnGetMsiProductCode = false;
+                bRet = false;
                 Logger.Logger.Instance.Exception(String.Format("Error:{0}", ex));
             }
-            return FnGetMsiProductCode;
+            return bRet;
         }
         /// <summary>
         /// BOMをインストールを行う
@@ -806,7 +806,7 @@ namespace BomEasySettingInstaller
         /// <returns>true:インストール成功　false:インストール失敗</returns>
         public static bool FnBomInstall(string LogFolderPath, string Drive, string msiPath)
         {
-            bool FnBomInstall = true;
+            bool bRet = true;
             //常駐サービスのインストールディレクトリのデフォルト値
             string installDir = "\"" + Drive + "\\" + controlvalue.cINSTALL_DIR_COMPANY_NAME + "\"";
             //インストーラーのインストールログファイルパス
@@ -816,14 +816,14 @@ namespace BomEasySettingInstaller
             //インストールのコマンドを生成
             string wCommand = "msiexec /i \"" + msiPath + "\" /passive /norestart /l*v+ \"" + msiLogPath + "\" INSTALL_HELPER=1 INSTALL_ARCHIVE=1 INSTALL_OP_LINUX=1 INSTALL_OP_VM=1 INSTALL_CONTROL=1 INSTALL_MNG=1 INSTALLDIR=" + installDir + " " + installOption;
             //インストール処理
-            int messageExitCode = CommonAction.FnCommandLog(wCommand);
+            int msiExitCode = CommonAction.FnCommandLog(wCommand);
             //ExitCodeチェック
-            if (!(messageExitCode == 0 || messageExitCode == 1641 || messageExitCode == 3010))
+            if (!(msiExitCode == 0 || msiExitCode == 1641 || msiExitCode == 3010))
             {
-                FnBomInstall = false;
+                bRet = false;
                 Logger.Logger.Instance.Error(controlvalue.cBOM_MAJOR_VERSION + "のインストールに失敗しました。");
             }
-            return FnBomInstall;
+            return bRet;
         }
         /// <summary>
         /// 監視追加を行う
@@ -836,7 +836,7 @@ namespace BomEasySettingInstaller
         {
             Logger.Logger.Instance.Trace("インスタンス" + instanceID + "への監視設定を含むCABファイルのインポートを実行します。");
             string[] InstanceIdFolderFiles = System.IO.Directory.GetFiles(InstanceIdFolderPath);
-            bool importMonCommand = true;
+            bool bRet = true;
             // Every .cab in the instance folder is imported. A failure is logged and the loop goes
             // on, so all cabs are tried before false is returned.
             for (Int32 i = 0; i < InstanceIdFolderFiles.Length; i++)
@@ -853,12 +853,12 @@ namespace BomEasySettingInstaller
                     if (CommonAction.FnCommandLog(CommandString) != 0)
                     {
                         Logger.Logger.Instance.Error(importCabName + "監視設定を含むCABファイルのインポートに失敗しました。");
-                        importMonCommand = false;
+                        bRet = false;
                     }
                 }
             }
 
-            return importMonCommand;
+            return bRet;
         }
 
         /// <summary>

@@ -92,8 +92,7 @@ namespace Common
             // instance "D:", "\\LogicalDisk(C:)\\% Free Space" becomes "\\LogicalDisk(D:)\\% Free Space".
             string targetStr = @"\(.*\)\\";
             string replacementStr = @"(" + instance + @")\";
-            string replaceCounterPath = System.Text.RegularExpressions.Regex.Replace(CounterPath, targetStr, replacementStr);
-            return replaceCounterPath;
+            return System.Text.RegularExpressions.Regex.Replace(CounterPath, targetStr, replacementStr);
         }
 
         //Process UsingのDisposeを行うと子プロセスが起動したままDisposeまで戻らず処理が停止する
@@ -277,7 +276,6 @@ namespace Common
         }
         public static string FnGetComExecComputerParam(ref CInstanceXML objInstanceXml)
         {
-            string ret;
             string extParam = "";
             if (!string.IsNullOrWhiteSpace(objInstanceXml.Host))
             {
@@ -295,8 +293,7 @@ namespace Common
             {
                 extParam += " -domain:" + objInstanceXml.Domain;
             }
-            ret = extParam + " ";
-            return ret;
+            return extParam + " ";
         }
     }
     /// <summary>

@@ -69,12 +69,9 @@ namespace MakeInstance
         //iniファイルから情報取得
         private static string FnGetIniParam(string iniFilePath, string section, string key)
         {
-            string retValue = "";
             Inifile inifile = new Inifile();
             inifile.Load(iniFilePath);
-            retValue = inifile.ReadValue(section, key);
-     
-            return retValue;
+            return inifile.ReadValue(section, key);
         }
 
         private static bool FnCmdInstanceCreate(string cmdParam, string instanceId, string licenseKey, string BomBinPath, string helperParam)
@@ -89,9 +86,7 @@ namespace MakeInstance
             // other parts are joined as they are.
             var command = "\"" + make_instance_exePath + "\"" + " " + cmdParam + " " + helperParam;
 
-            var ret = CommonAction.FnCommandLog(command) == 0;
-
-            return ret;
+            return CommonAction.FnCommandLog(command) == 0;
 
         }
 
@@ -101,9 +96,7 @@ namespace MakeInstance
             // "Agent_" and ID "01" give "Agent_01". sc needs the space after "start=".
             var command = "sc config " + "\"" + ServiceAgentHeader + instanceId + "\"" + " start= " + startupType;
 
-            var ret = CommonAction.FnCommandLog(command) == 0;
-
-            return ret;
+            return CommonAction.FnCommandLog(command) == 0;
 
         }
 

@@ -102,13 +102,13 @@ namespace MonitorBase
         {
             get
             {
-                string[] bind = { ROOT_XPATH, DBNAME_XPATH };
-                return ObjXml.ReadNodeValue(bind);
+                string[] dbName = { ROOT_XPATH, DBNAME_XPATH };
+                return ObjXml.ReadNodeValue(dbName);
             }
             set
             {
-                string[] bind = { ROOT_XPATH, DBNAME_XPATH };
-                ObjXml.WriteNodeValue(bind, value);
+                string[] dbName = { ROOT_XPATH, DBNAME_XPATH };
+                ObjXml.WriteNodeValue(dbName, value);
             }
         }
 

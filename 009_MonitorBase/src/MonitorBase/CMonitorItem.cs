@@ -29,13 +29,13 @@ namespace MonitorBase
         {
             get
             {
-                string[] objectNameXpath = { ROOT_XPATH, TYPE_XPATH };
-                return m_objXml.ReadNodeValue(objectNameXpath);
+                string[] typeXpath = { ROOT_XPATH, TYPE_XPATH };
+                return m_objXml.ReadNodeValue(typeXpath);
             }
             set
             {
-                string[] objectNameXpath = { ROOT_XPATH, TYPE_XPATH };
-                m_objXml.WriteNodeValue(objectNameXpath, value);
+                string[] typeXpath = { ROOT_XPATH, TYPE_XPATH };
+                m_objXml.WriteNodeValue(typeXpath, value);
             }
         }
 
@@ -43,13 +43,13 @@ namespace MonitorBase
         {
             get
             {
-                string[] valueXpath = { ROOT_XPATH, NAME_XPATH };
-                return m_objXml.ReadNodeValue(valueXpath);
+                string[] nameXpath = { ROOT_XPATH, NAME_XPATH };
+                return m_objXml.ReadNodeValue(nameXpath);
             }
             set
             {
-                string[] valueXpath = { ROOT_XPATH, NAME_XPATH };
-                m_objXml.WriteNodeValue(valueXpath, value);
+                string[] nameXpath = { ROOT_XPATH, NAME_XPATH };
+                m_objXml.WriteNodeValue(nameXpath, value);
             }
         }
         public string ObjectName
@@ -69,13 +69,13 @@ namespace MonitorBase
         {
             get
             {
-                string[] objectNameXpath = { ROOT_XPATH, ENABLED_XPATH };
-                return m_objXml.ReadNodeValue(objectNameXpath);
+                string[] enabledXpath = { ROOT_XPATH, ENABLED_XPATH };
+                return m_objXml.ReadNodeValue(enabledXpath);
             }
             set
             {
-                string[] objectNameXpath = { ROOT_XPATH, ENABLED_XPATH };
-                m_objXml.WriteNodeValue(objectNameXpath, value);
+                string[] enabledXpath = { ROOT_XPATH, ENABLED_XPATH };
+                m_objXml.WriteNodeValue(enabledXpath, value);
             }
         }
 
@@ -100,8 +100,7 @@ namespace MonitorBase
         }
         public bool Save()
         {
-            bool bRet = m_objXml.Save();
-            return bRet;
+            return m_objXml.Save();
         }
 
         public string CMonTostring()

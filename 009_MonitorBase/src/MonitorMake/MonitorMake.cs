@@ -96,8 +96,7 @@ namespace MonitorMake
             {
                 Condition = new MonitorValue.CFreeDiskSpace()
             };
-            bool bRet = condition.FnMakeMonitor(ref orgMon, tempPath, bomBinPath, ref objInstanceXml, ref addMonitorCount);
-            return bRet;
+            return condition.FnMakeMonitor(ref orgMon, tempPath, bomBinPath, ref objInstanceXml, ref addMonitorCount);
         }
         public static bool FnMakeDiskAccess(ref List<CMonitorItem> orgMon, string tempPath, string bomBinPath, ref CInstanceXML objInstanceXml, ref int addMonitorCount)
         {
@@ -105,8 +104,7 @@ namespace MonitorMake
             {
                 Condition = new MonitorValue.CDiskAccess()
             };
-            bool bRet = condition.FnMakeMonitor(ref orgMon, tempPath, bomBinPath, ref objInstanceXml, ref addMonitorCount);
-            return bRet;
+            return condition.FnMakeMonitor(ref orgMon, tempPath, bomBinPath, ref objInstanceXml, ref addMonitorCount);
         }
         public static bool FnMakeInterface(ref List<CMonitorItem> orgMon, string tempPath, string bomBinPath, ref CInstanceXML objInstanceXml, ref int addMonitorCount)
         {
@@ -114,8 +112,7 @@ namespace MonitorMake
             {
                 Condition = new MonitorValue.CPerfNetworkInterface()
             };
-            bool bRet = condition.FnMakeMonitor(ref orgMon, tempPath, bomBinPath, ref objInstanceXml, ref addMonitorCount);
-            return bRet;
+            return condition.FnMakeMonitor(ref orgMon, tempPath, bomBinPath, ref objInstanceXml, ref addMonitorCount);
         }
         public static bool FnMakeNetWorkAdapter(ref List<CMonitorItem> orgMon, string tempPath, string bomBinPath, ref CInstanceXML objInstanceXml, ref int addMonitorCount)
         {
@@ -123,8 +120,7 @@ namespace MonitorMake
             {
                 Condition = new MonitorValue.CPerfNetworkAdapter()
             };
-            bool bRet = condition.FnMakeMonitor(ref orgMon, tempPath, bomBinPath, ref objInstanceXml, ref addMonitorCount);
-            return bRet;
+            return condition.FnMakeMonitor(ref orgMon, tempPath, bomBinPath, ref objInstanceXml, ref addMonitorCount);
         }
         /// <summary>
         /// The four performance-counter creators use PerfomanceCounterAutoCreateCls; the other four
@@ -136,8 +132,7 @@ namespace MonitorMake
             {
                 Condition = new MonitorValue.CPerfPhysicalDisk()
             };
-            bool bRet = condition.FnMakePerfomancecounterMonitor(ref orgMon, tempPath, bomBinPath, ref objInstanceXml, ref addMonitorCount);
-            return bRet;
+            return condition.FnMakePerfomancecounterMonitor(ref orgMon, tempPath, bomBinPath, ref objInstanceXml, ref addMonitorCount);
         }
         public static bool FnMakePerfLogicalDisk(ref List<CMonitorItem> orgMon, string tempPath, string bomBinPath, ref CInstanceXML objInstanceXml, ref int addMonitorCount)
         {
@@ -145,8 +140,7 @@ namespace MonitorMake
             {
                 Condition = new MonitorValue.CPerfLogicalDisk()
             };
-            bool bRet = condition.FnMakePerfomancecounterMonitor(ref orgMon, tempPath, bomBinPath, ref objInstanceXml, ref addMonitorCount);
-            return bRet;
+            return condition.FnMakePerfomancecounterMonitor(ref orgMon, tempPath, bomBinPath, ref objInstanceXml, ref addMonitorCount);
         }
         public static bool FnMakePerfNetworkInterface(ref List<CMonitorItem> orgMon, string tempPath, string bomBinPath, ref CInstanceXML objInstanceXml, ref int addMonitorCount)
         {
@@ -154,8 +148,7 @@ namespace MonitorMake
             {
                 Condition = new MonitorValue.CPerfNetworkInterface()
             };
-            bool bRet = condition.FnMakePerfomancecounterMonitor(ref orgMon, tempPath, bomBinPath, ref objInstanceXml, ref addMonitorCount);
-            return bRet;
+            return condition.FnMakePerfomancecounterMonitor(ref orgMon, tempPath, bomBinPath, ref objInstanceXml, ref addMonitorCount);
         }
         public static bool FnMakePerfNetworkAdapter(ref List<CMonitorItem> orgMon, string tempPath, string bomBinPath, ref CInstanceXML objInstanceXml, ref int addMonitorCount)
         {
@@ -163,8 +156,7 @@ namespace MonitorMake
             {
                 Condition = new MonitorValue.CPerfNetworkAdapter()
             };
-            bool bRet = condition.FnMakePerfomancecounterMonitor(ref orgMon, tempPath, bomBinPath, ref objInstanceXml, ref addMonitorCount);
-            return bRet;
+            return condition.FnMakePerfomancecounterMonitor(ref orgMon, tempPath, bomBinPath, ref objInstanceXml, ref addMonitorCount);
         }
     }
 }

@@ -93,7 +93,7 @@ namespace MonitorSetting
 
 
             int total = 0;
-            int newMonFlg = 1;
+            int autoGrpNo = 1;
 
             // Throws if ConType is not an integer. For types other than 0 or 1, total stays 0 and
             // no file is added.
@@ -117,18 +117,18 @@ namespace MonitorSetting
                 {
                     if (!grpFlag[i2])
                     {
-                        string grpNo03 = (i2 + 1).ToString().PadLeft(2, '0');
-                        string grpPath03 = System.IO.Path.Combine(grpPath, "GRP" + grpNo03);
-                        System.IO.Directory.CreateDirectory(grpPath03);
+                        string grpNo = (i2 + 1).ToString().PadLeft(2, '0');
+                        string newGrpPath = System.IO.Path.Combine(grpPath, "GRP" + grpNo);
+                        System.IO.Directory.CreateDirectory(newGrpPath);
 
-                        string group01TemplatePath = System.IO.Path.Combine(bomRootPath, monitorValue.BomCommonOption, monitorValue.BomGrpXml);
-                        System.IO.File.Copy(group01TemplatePath, System.IO.Path.Combine(grpPath03, monitorValue.BomGrpXml), true);
+                        string grpTemplatePath = System.IO.Path.Combine(bomRootPath, monitorValue.BomCommonOption, monitorValue.BomGrpXml);
+                        System.IO.File.Copy(grpTemplatePath, System.IO.Path.Combine(newGrpPath, monitorValue.BomGrpXml), true);
 
-                        CGrpItem group03 = new CGrpItem();
-                        group03.Load(System.IO.Path.Combine(grpPath03.ToString(), monitorValue.BomGrpXml));
-                        group03.Name = "自動生成グループ" + newMonFlg.ToString().PadLeft(2, '0');
-                        group03.Save();
-                        newMonFlg++;
+                        CGrpItem newGroup = new CGrpItem();
+                        newGroup.Load(System.IO.Path.Combine(newGrpPath, monitorValue.BomGrpXml));
+                        newGroup.Name = "自動生成グループ" + autoGrpNo.ToString().PadLeft(2, '0');
+                        newGroup.Save();
+                        autoGrpNo++;
 
                         // MON numbering starts at 01, so a group takes at most monMax-1 new
                         // monitors.
@@ -136,8 +136,8 @@ namespace MonitorSetting
                         {
                             if (maxMon <= orgTotalCount + createMonCount)
                             {
-                                int NewOrgTotalCoynt = orgTotalCount + createMonCount;
-                                string NewOrgCountMaxMon = NewOrgTotalCoynt.ToString() + "/" + maxMon.ToString();
+                                int NewOrgTotalCount = orgTotalCount + createMonCount;
+                                string NewOrgCountMaxMon = NewOrgTotalCount.ToString() + "/" + maxMon.ToString();
                                 Logger.Logger.Instance.Trace("監視項目数の上限（" + NewOrgCountMaxMon + ")に達しているので監視設定の編集を行いませんでした。(GRP追加)");
                                 // Reaching the limit here returns false, and the temp folder is
                                 // not deleted on this path.
@@ -147,7 +147,7 @@ namespace MonitorSetting
                             // The temp files are numbered from 1, so createMonCount+1 selects the
                             // next file that has not been copied.
                             string TmpMonPath = Common.CommonAction.FnMakeTempMonFilePath(tmpXmlPath, createMonCount + 1);
-                            string targetMonPath = System.IO.Path.Combine(grpPath03, "MON" + (j2).ToString().PadLeft(2, '0') + ".xml");
+                            string targetMonPath = System.IO.Path.Combine(newGrpPath, "MON" + (j2).ToString().PadLeft(2, '0') + ".xml");
                             Common.CommonAction.FnFileCopy(TmpMonPath, targetMonPath, true);
      
                             createMonCount++;
@@ -179,8 +179,8 @@ namespace MonitorSetting
                         {
                             if (maxMon <= orgTotalCount + createMonCount)
                             {
-                                int NewOrgTotalCoynt = orgTotalCount + createMonCount;
-                                string NewOrgCountMaxMon = NewOrgTotalCoynt.ToString() + "/" + maxMon.ToString();
+                                int NewOrgTotalCount = orgTotalCount + createMonCount;
+                                string NewOrgCountMaxMon = NewOrgTotalCount.ToString() + "/" + maxMon.ToString();
                                 Logger.Logger.Instance.Trace("監視項目数の上限（" + NewOrgCountMaxMon + ")に達しているので監視設定の編集を行いませんでした。(MON追加)");
                                 return false;
                             }
@@ -190,8 +190,7 @@ namespace MonitorSetting
                             if (!Common.CommonAction.FnFileCheck(monitem))
                             {
                                 string TmpMonPath = Common.CommonAction.FnMakeTempMonFilePath(tmpXmlPath, createMonCount + 1);
-                                string targetMonPath = monitem;
-                                Common.CommonAction.FnFileCopy(TmpMonPath, targetMonPath, true);
+                                Common.CommonAction.FnFileCopy(TmpMonPath, monitem, true);
 
                                 createMonCount++;
                             }

@@ -170,7 +170,7 @@ namespace MonitorSetting
                             // copy also keeps the previous edits; ObjectName is rebuilt from the
                             // already changed value.
                             container.FirstMonitor.Enabled = "true";
-                            //310181 監視名称が長いため切り捨て
+                            // 監視名称が長いため切り捨て
                             string monitorName = Condition.MonitorPerfName(subKey, ik + 1);
                             // Example: a 200-character name is cut to its first 127 characters;
                             // this counts chars, not bytes.

@@ -246,8 +246,7 @@ namespace MonitorValue
 
         public bool FnIsAllInstancePerfMonitor(string instance)
         {
-            bool retValue = false;
-            return retValue;
+            return false;
         }
     }
 

@@ -15,8 +15,7 @@ namespace startUp
             // the window title; /wait makes the exit code reflect the tool, so later checks see
             // real completion.
             var command = $@"start /b /wait """" ""{cmdPath}""";
-            var cmdPath1 = $@"{command} -start_mxagent";
-            if (CommonAction.FnCommandLog(cmdPath1) == 0)
+            if (CommonAction.FnCommandLog($@"{command} -start_mxagent") == 0)
             {
                 Logger.Logger.Instance.Trace($"全インスタンスサービスの開始に成功しました。");
 
