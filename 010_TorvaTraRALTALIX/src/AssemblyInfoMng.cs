@@ -185,13 +185,13 @@ namespace TorvaTra.RALTALIX
             {
                 return null;
             }
-            using (var stream = new StreamReader(resourceStream, encoding))
+            using (var reader = new StreamReader(resourceStream, encoding))
             {
-                if (stream == null)
+                if (reader == null)
                 {
                     return null;
                 }
-                return stream.ReadToEnd();
+                return reader.ReadToEnd();
             }
         }
         /// <summary>
