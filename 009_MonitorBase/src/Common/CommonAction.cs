@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Threading.Tasks;
 
 using System.IO;
 using Logger;
@@ -174,12 +173,8 @@ namespace Common
 
             Logger.Logger.Instance.Trace("■[" + logText + "]を実行します。");
             var process = Process.Start(processInfo);
-            // Task.Delay is not awaited, so this loop spins. The pipes are only read after exit,
-            // so large output can block the child.
-            while (!process.HasExited)
-            {
-                Task.Delay(1);
-            }
+            // The pipes are only read after exit, so large output can block the child.
+            process.WaitForExit();
             int ret = process.ExitCode;
 
             string stdOutresults = process.StandardOutput.ReadToEnd();
