@@ -2588,15 +2588,15 @@ namespace BomVmLogViewer
             var binaryTextList = new String[]{Property.PerfData0, Property.PerfData1, Property.PerfData2, Property.PerfData3};
             // The existing saved text is loaded and the entry for this instance and target is
             // added to it, so entries for other targets in the same slot are preserved.
-            var persSeri = new PerformanceSerialize(binaryTextList[index]);
+            var perfSeri = new PerformanceSerialize(binaryTextList[index]);
 
             lock (perInfo.Value.CounterIdMap)
             {
-                persSeri.AddPerformanceSerialize(Property.BomInstanceId, perInfo.Value.Target.Name, perInfo.Value.CounterIdMap);
+                perfSeri.AddPerformanceSerialize(Property.BomInstanceId, perInfo.Value.Target.Name, perInfo.Value.CounterIdMap);
             }
 
             //記録しておく
-            var serializeText = persSeri.GetString();
+            var serializeText = perfSeri.GetString();
             // Slot index 0–3 maps to PerfData0–3. Any other index saves nothing to a slot, but the
             // configuration is still written.
             switch(index)
