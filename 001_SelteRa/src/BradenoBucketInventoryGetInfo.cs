@@ -57,12 +57,12 @@ namespace SelteRa
         /// <summary>
         /// 対象バケットの名称
         /// </summary>
-        private static string _bucket;
+        private string _bucket;
 
         /// <summary>
         /// AWSのS3クラス
         /// </summary>
-        private static Teltatro _s3;
+        private Teltatro _s3;
 
         /// <summary>
         /// コンストラクタ
@@ -71,8 +71,6 @@ namespace SelteRa
         /// <param name="bucket">対象バケット名称</param>
         public BradenoBucketInventoryConfigurations(Teltatro s3 , string bucket)
         {
-            // Both fields are static, so creating another instance for a different bucket or
-            // connection changes what every existing instance reads.
             _s3 = s3;
             _bucket = bucket;
         }

@@ -25,11 +25,7 @@ namespace SelteRa
         private string _bucket;
         private string _prefix;
         private bool _flgList;
-        /// <summary>
-        /// Static, so every instance shares the last client passed to any constructor; a new
-        /// instance replaces the client for older ones.
-        /// </summary>
-        private static Teltatro _s3 = null;
+        private Teltatro _s3 = null;
         private string _type;
         private string _countertype;
 

@@ -115,10 +115,14 @@ namespace SelteRa.Tests
             _s3.Client.PutBucket("bkt-np");
             S3Seed.AddInventory(_s3.Client, "bkt-np", "np", null);
             _s3.Client.PutObject(new PutObjectRequest { BucketName = "bkt-np", Key = "bkt-np/np/2026-03-01T00-00Z/manifest.json", ContentBody = "{}" });
+            var first = configs;
             configs = new BradenoBucketInventoryConfigurations(_s3, "bkt-np");
             Assert.Equal(1, configs.SetListConfig());
             Assert.Equal("bkt-np/np/", configs.List[0].InventoryDirKey);
             Assert.Equal("2026-03-01T00-00Z", configs.List[0].LatestManifestFolderName);
+            // the earlier instance still reads its own bucket
+            Assert.Equal(1, first.SetListConfig());
+            Assert.Equal("daily", first.List[0].InventoryId);
         }
 
         [Fact]

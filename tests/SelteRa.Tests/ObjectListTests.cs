@@ -98,6 +98,17 @@ namespace SelteRa.Tests
         }
 
         [Fact]
+        public void EachInstanceListsThroughItsOwnClient()
+        {
+            var first = new BradenoS3ObjectListGetInfo(_s3, Bucket, "dir1/", "folder", false, "size");
+            var other = new Teltatro("id", "key", "http://127.0.0.1:1") { Retrytime = 0 };
+            other.SetS3Client();
+            new BradenoS3ObjectListGetInfo(other, Bucket, "dir1/", "folder", false, "size");
+            first.GetInfo();
+            Assert.Equal(16, first.Size);
+        }
+
+        [Fact]
         public void MissingBucketFailsWithServiceException()
         {
             var info = new BradenoS3ObjectListGetInfo(_s3, "no-such-bucket", "", "file", false, "number");
