@@ -101,6 +101,8 @@ namespace ReportPrinter.Tests
             Assert.Equal(new[] { "l" }, prop.ErrorMessages.Keys.ToArray());
             Assert.Equal("TEST-KEY", prop.LicenceKey);
             Assert.Equal(outPath, prop.OutPath);
+            // a bare file name goes to the current folder
+            Assert.Equal("rep_123456", Parsed("-out:rep_123456").OutPath);
         }
 
         [Theory]

@@ -442,7 +442,8 @@ namespace Common
                 // 出力パス                
                 this.OutPath = cmd.GetValue(PARAM_OUT_PATH);
                 var dir = Path.GetDirectoryName(this.OutPath);
-                if (!Directory.Exists(dir))
+                // A bare file name has no folder to create: it is written to the current folder.
+                if (dir != "" && !Directory.Exists(dir))
                 {
                     try
                     {
