@@ -145,6 +145,25 @@ namespace MonitorBase.Tests
         }
 
         [Fact]
+        public void IniValuesWithEqualsSignsRepeatedKeysAndMultibyteCounterNames()
+        {
+            // a password holding '=', and a key given twice (the first counts)
+            Write(@"Instances\server01\BOMCmd.ini", "[BOMCMD MAKEINSTANCE]\r\nPARAMETER=-host:server01 -user:admin -pw:se=cret -contype:1\r\n[Service]\r\nstartup=demand\r\nstartup=auto\r\n");
+            // an adapter whose counter monitor name is under 127 characters but over 127 bytes
+            string adapter = string.Concat(Enumerable.Repeat("イーサネット", 5));
+            File.WriteAllText(Path.Combine(root, "objects.dat"), "DriveLetter\tC:\n234\t0 C:\n236\tC:\n1820\tEthernet0\n1820\t" + adapter + "\n");
+
+            Assert.Equal(0, Run());
+            Assert.Contains("-pw:se=cret -contype:1 -i:server01", Commands);
+            Assert.Contains("sc config BOM8Agent_server01 start= demand", Commands);
+            string mon = Directory.GetFiles(Path.Combine(Data, "server01", "Monitor", "GRP02"), "MON*.xml").Select(Xml)
+                .Single(x => x.Contains(@"<ObjectName>\Network Adapter(" + adapter + @")\Bytes Total/sec</ObjectName>"));
+            string name = System.Xml.Linq.XElement.Parse(mon).Element("Name").Value;
+            Assert.StartsWith(adapter, name);
+            Assert.True(System.Text.Encoding.UTF8.GetByteCount(name) <= 127, name);
+        }
+
+        [Fact]
         public void LicenceCountLimitsTheAutoCreatedMonitorsAndEndsWith15()
         {
             // 9 default monitors and a licence for 10: the first instance set up gets one monitor more
@@ -189,7 +208,8 @@ namespace MonitorBase.Tests
         [Fact]
         public void FailingCustomHookEndsWith1()
         {
-            Write(@"custom\CreateInstanceBefore.bat", "exit 3\n");
+            // more output than a pipe holds, then a failure
+            Write(@"custom\CreateInstanceBefore.bat", "seq 1 20000\nexit 3\n");
 
             Assert.Equal(1, Run());
             Assert.Contains("cmd /c " + Path.Combine(App, "custom", "CreateInstanceBefore.bat"), Commands);

@@ -117,13 +117,13 @@ namespace Common
             pStartInfo.Arguments = "/c " + command;
             Logger.Logger.Instance.Trace("■[" + command + "]を実行します。");
 
-            // This waits for the process to exit before reading stdout and stderr. If a child
-            // fills either pipe, it blocks and this wait never returns.
+            // Both pipes are read while the process runs (stderr in the background), so a child
+            // that writes more than a pipe holds is not blocked.
             Process p = Process.Start(pStartInfo);
-            p.WaitForExit();
-
+            var stdErrRead = p.StandardError.ReadToEndAsync();
             string stdOutresults = p.StandardOutput.ReadToEnd();
-            string stdErrresults = p.StandardError.ReadToEnd();
+            string stdErrresults = stdErrRead.Result;
+            p.WaitForExit();
             int ret = p.ExitCode;
             if (!string.IsNullOrWhiteSpace(stdOutresults))
                 Logger.Logger.Instance.Trace("[StdOut]\n" + stdOutresults);
@@ -173,12 +173,12 @@ namespace Common
 
             Logger.Logger.Instance.Trace("■[" + logText + "]を実行します。");
             var process = Process.Start(processInfo);
-            // The pipes are only read after exit, so large output can block the child.
+            // Both pipes are read while the process runs, so large output does not block the child.
+            var stdErrRead = process.StandardError.ReadToEndAsync();
+            string stdOutresults = process.StandardOutput.ReadToEnd();
+            string stdErrresults = stdErrRead.Result;
             process.WaitForExit();
             int ret = process.ExitCode;
-
-            string stdOutresults = process.StandardOutput.ReadToEnd();
-            string stdErrresults = process.StandardError.ReadToEnd();
             // Splitting on the separate CR and LF characters gives empty pieces between them.
             // Those are dropped below, so blank lines never reach readText.
             string[] lines = stdOutresults.Split(Environment.NewLine.ToCharArray());
@@ -313,14 +313,20 @@ namespace Common
         /// </summary>
         ~TempPathCls()
         {
-            if (CommonAction.FnFileCheck(tempPath))
+            // A file still in use is left behind: an exception escaping a finalizer ends the process.
+            try
             {
-                File.Delete(tempPath);
+                if (CommonAction.FnFileCheck(tempPath))
+                {
+                    File.Delete(tempPath);
+                }
+                else if (CommonAction.FnFolderCheck(tempPath))
+                {
+                    Directory.Delete(tempPath, true);
+                }
             }
-            else if (CommonAction.FnFolderCheck(tempPath))
-            {
-                Directory.Delete(tempPath, true);
-            }
+            catch (IOException) { }
+            catch (UnauthorizedAccessException) { }
         }
     }
 }

@@ -57,9 +57,8 @@ namespace Libini
                     }
                     else if (Regex.IsMatch(m_arrLines[i], pattern_key))
                     {
-                        // Only the text between the first and second '=' becomes the value, so
-                        // "a=b=c" gives "b".
-                        var arrSpl = m_arrLines[i].Split('=');
+                        // The value is all the text after the first '=', so "a=b=c" gives "b=c".
+                        var arrSpl = m_arrLines[i].Split(new[] { '=' }, 2);
                         if (arrSpl.Length > 1)
                         {
 
@@ -72,9 +71,11 @@ namespace Libini
                             //　;以降の文を空白に置換する場合はこの次の行を使用 
                             strValue = Regex.Replace(strValue, ";.*$", "");
                             strValue = strValue.Replace("\r", "");
-                            // A key that appears twice in the same section makes Add throw, and
-                            // the rest of Load is not run.
-                            m_dic.Add(strKeyName, strValue);
+                            // A key that appears twice in the same section keeps its first value.
+                            if (!m_dic.ContainsKey(strKeyName))
+                            {
+                                m_dic.Add(strKeyName, strValue);
+                            }
 
                         }
                     }

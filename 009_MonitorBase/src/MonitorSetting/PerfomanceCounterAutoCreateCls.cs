@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Text;
 using System.Text.RegularExpressions;
 
 using Common;
@@ -172,9 +173,13 @@ namespace MonitorSetting
                             container.FirstMonitor.Enabled = "true";
                             // 監視名称が長いため切り捨て
                             string monitorName = Condition.MonitorPerfName(subKey, ik + 1);
-                            // Example: a 200-character name is cut to its first 127 characters;
-                            // this counts chars, not bytes.
-                            container.FirstMonitor.Name = monitorName.Length > MONITOR_NAME_MAX_LENGTH ? monitorName.Substring(0, MONITOR_NAME_MAX_LENGTH) : monitorName;
+                            // Cut at a whole character to 127 bytes in UTF-8, the encoding the monitor
+                            // file is saved in (no name is longer in Shift_JIS).
+                            while (Encoding.UTF8.GetByteCount(monitorName) > MONITOR_NAME_MAX_LENGTH)
+                            {
+                                monitorName = monitorName.Substring(0, monitorName.Length - 1);
+                            }
+                            container.FirstMonitor.Name = monitorName;
                             container.FirstMonitor.ObjectName = CommonAction.FnMakeCounterPath(container.FirstMonitor.ObjectName, subKey);
 
                             // The counter was incremented first, so the first copy uses number 1.
