@@ -164,11 +164,11 @@ namespace TorvaTra.RALTALIX
                 // ZipArchiveException.
                 using (MemoryStream ms = new MemoryStream(content))
                 {
-                    using (StreamWriter writer = new StreamWriter(entry.Open(), _encoding))
+                    // The bytes are copied unchanged into the entry stream: a StreamWriter would
+                    // add its encoding's byte-order mark after them.
+                    using (Stream writer = entry.Open())
                     {
-                        // The bytes are copied unchanged through BaseStream. The writer only owns
-                        // and closes the entry stream.
-                        ms.WriteTo(writer.BaseStream);
+                        ms.WriteTo(writer);
                         writer.Flush();
                     }
                 }

@@ -218,6 +218,23 @@ namespace TorvaTra.RALTALIX.Tests
             Assert.Throws<ExternalProgramException>(() => ProcessUtil.Execute("no-such-program-here", "", 10000));
         }
 
+        [Fact]
+        public void OutputArchive_KeepsFileBytesWithAByteOrderMarkEncoding()
+        {
+            string zip = Path.Combine(_dir, "bom.zip");
+            using (var output = new OutputArchive(zip, Encoding.UTF8))
+            {
+                output.AddFile(new byte[] { 1, 2, 3 }, "/a.bin");
+                output.SaveArchive();
+            }
+            using (var archive = ZipFile.OpenRead(zip))
+            using (var stored = new MemoryStream())
+            {
+                archive.GetEntry("a.bin").Open().CopyTo(stored);
+                Assert.Equal(new byte[] { 1, 2, 3 }, stored.ToArray());
+            }
+        }
+
         private static void Seed(string subKey, params string[] nameValues)
         {
             using (var key = Registry.LocalMachine.CreateSubKey(subKey))
